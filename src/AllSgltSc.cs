@@ -1,0 +1,135 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using FindingLoveGame;
+using QFramework;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+public class AllSgltSc : MonoSingleton<AllSgltSc>, IController
+{
+    private AndroidJavaObject _androidObj;
+    public delegate void CallBackFun();
+    public delegate void PerSecDele();
+    public PerSecDele PerSecCall;
+    private CallBackFun currBack;
+    private float waitTime;
+    private Action currWaitCall;
+    
+    void Awake()
+    {
+        // The Android activity is fetched in Awake so that CallAndroid works from any Start.
+        initSDK();
+    }
+
+    private void initSDK()
+    {
+        var jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        _androidObj = jc.GetStatic<AndroidJavaObject>("currentActivity");
+    }
+
+    public void CallAndroid(string mName, params object[] objs)
+    {
+        _androidObj.Call(mName, objs);
+    }
+
+    public string CallTest()
+    {
+        return _androidObj.Call<int>("OneKey").ToString();
+    }
+
+    void Start()
+    {
+        if (TheGameUtils.GetJumpDay)
+        {
+            // The daily strength purchase count resets when a new day has begun.
+            TheGameUtils.PBM.DailyBuyStrenTimes.Value = 0;
+            
+        }
+        
+        initChildTimeCount();
+        StartCoroutine(nameof(perSecFun));
+    }
+
+    private void initChildTimeCount()
+    {
+        // Play time is counted only for players verified as under age.
+        if (TheGameUtils.PBM.RealNameStatus.Value != (int) VerifyResult.UnderAge)
+        {
+            return;
+        }
+
+        if (TheGameUtils.JumpDay(TheGameUtils.PBS))
+        {
+            TheGameUtils.PBM.ChildGameTime.Value=0;
+        }
+
+        // The count rises once per perSecFun tick, so the limit is in seconds.
+        PerSecCall += childTimeCount;
+    }
+
+    private void childTimeCount()
+    {
+        TheGameUtils.PBM.ChildGameTime.Value++;
+        if (TheGameUtils.PBM.ChildGameTime.Value>=TheGameUtils.CHILD_GAME_TIME_LIMIT)
+        {
+            
+            // Unsubscribing first means the quit prompt shows only once.
+            PerSecCall -= childTimeCount;
+            MonoSingleton<WindowManager>.Instance.ShowTips(TheGameUtils.TIP_WIN_NAME, "根据国家规定，当前游戏时间超过规定时间，您今天无法登入游戏。点击“确定”即可退出游戏",
+                () => { Application.Quit(); });
+        }
+    }
+
+    private IEnumerator perSecFun()
+    {
+        while (true)
+        {
+            // WaitForSeconds uses scaled time, so a timeScale of 0 stops the count.
+            yield return new WaitForSeconds(1);
+            PerSecCall?.Invoke();
+        }
+    }
+
+    void Update()
+    {
+    }
+
+    public IPlayerBaseModel PBM => this.GetModel<IPlayerBaseModel>();
+
+    public IArchitecture GetArchitecture()
+    {
+        return FindingLoveGame.FindingLoveGame.Interface;
+    }
+
+   
+    public  void WaitOneFrame( CallBackFun callBack)
+    {
+        currBack = callBack;
+        StartCoroutine(nameof(waitFun));
+    }
+
+    private IEnumerator waitFun()
+    {
+        // The callback runs after the current frame has rendered.
+        yield return new WaitForEndOfFrame();
+        currBack?.Invoke();
+        currBack = null;
+    }
+
+    public void WaitSecFun(Action call,float time)
+    {
+        waitTime = time;
+        currWaitCall = call;
+        StartCoroutine(nameof(waitFunIEnu));
+    }
+
+    private IEnumerator waitFunIEnu()
+    {
+        // The delay is read when the coroutine starts, so it uses the latest waitTime.
+        yield return new WaitForSeconds(waitTime);
+        currWaitCall?.Invoke();
+        currWaitCall = null;
+    }
+    
+}

@@ -1,0 +1,31 @@
+using System;
+using QFramework;
+using PlayerDataModel;
+using UnityEngine;
+using Game.View;
+
+namespace FindingLoveGame
+{
+    /// <summary>
+    /// Packs the target position, callback and level event into FurnitureUpdateAnimEvent. Listeners
+    /// run the animation.
+    /// </summary>
+    public class FurnitureUpdateAnimCommand : AbstractCommand
+    {
+        private Vector3 mAimPos;
+        System.Action mCb;
+        NormalFurnitureLevelEvent MObj;
+        public FurnitureUpdateAnimCommand(Vector3 aimPos, Action cb, NormalFurnitureLevelEvent obj)
+        {
+            mAimPos = aimPos;
+            mCb = cb;
+            MObj = obj;
+        }
+
+        protected override void OnExecute()
+        {
+            Debug.Log("敲打升级动画命令");
+            this.SendEvent(new FurnitureUpdateAnimEvent(){ AimPos = mAimPos,Cb = mCb,obj = MObj });
+        }
+    }
+}

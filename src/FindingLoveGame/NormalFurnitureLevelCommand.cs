@@ -1,0 +1,37 @@
+using QFramework;
+using PlayerDataModel;
+using UnityEngine;
+
+namespace FindingLoveGame
+{
+    /// <summary>
+    /// Wraps its arguments into NormalFurnitureLevelEvent. Listeners perform the upgrade.
+    /// </summary>
+    public class NormalFurnitureLevelCommand : AbstractCommand
+    {
+
+        private string mFurniture;
+        private int mId;
+        private bool mIsPlayerParticle;
+        private bool mNeedCarryAnim;
+
+        /// <summary>
+        /// Particles default to on and the carry animation to off.
+        /// </summary>
+        public NormalFurnitureLevelCommand(string furniture, int id, bool isPlayerParticle = true, bool needCarryAnim = false)
+        {
+            mFurniture = furniture;
+            mId = id;
+            mIsPlayerParticle = isPlayerParticle;
+            mNeedCarryAnim = needCarryAnim;
+        }
+
+        protected override void OnExecute()
+        {
+            this.SendEvent(new NormalFurnitureLevelEvent
+            {
+                Furniture = mFurniture, Id = mId, IsPlayParticle = mIsPlayerParticle, NeedCarryAnim = mNeedCarryAnim
+            });
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using FindingLoveGame;
+using Hall;
+using Google.Protobuf.Collections;
+using QFramework;
+using UnityEngine;
+
+namespace FindingLoveGame
+{
+    public class SingleNormalFurniture
+    { 
+        public int Id; 
+        public int Level;
+        public int Status;
+        public int TotalLv;
+    }
+    
+    public class NormalFurnitureModel : AbstractModel,INormalFurnitureModel
+    {
+        protected override void OnInit()
+        {
+            // NormalFurnitureDict has no initialiser, so the fallback passed here is null.
+            NormalFurnitureDict = GetUtility<IStorage>().Load<Dictionary<string, SingleNormalFurniture>>("NormalFurnitureDict",NormalFurnitureDict);
+        }
+        
+        public Dictionary<string, SingleNormalFurniture> NormalFurnitureDict { get; set; }
+ 
+    
+        
+        public BindableProperty<string> WhoLevel { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+using QFramework;
+using UnityEngine;
+
+namespace FindingLoveGame
+{
+}

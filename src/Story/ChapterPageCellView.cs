@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using Common;
+using DG.Tweening;
+using FindingLoveGame;
+using Hall;
+using QFramework;
+using Story;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Story
+{
+    public class ChapterPageCellView : ChapterBaseCellView, IController
+    {
+        public Transform title;
+        public GameObject lockBox;
+        public Text effort;
+        public Image descImage;
+        public Image halfbodyicon;
+        public GameObject effortBg;
+        public GameObject redPoint;
+        private List<GroupConfig> _list;
+        private readonly ResLoader mResLoader = ResLoader.Allocate();
+
+        private string _titleName;
+
+        private SingleChapterData _sin;
+        public ChapterConfig Info;
+        public int SumNum;
+
+
+        public override void SetData(ChapterConfig info, List<GroupConfig> list)
+        {
+            Info = info;
+            _list = list;
+            _titleName = info.Title;
+            // Progress data for this chapter is looked up by id as a string key.
+            _sin = this.GetModel<IStoryModel>().GetOneChapterDict(info.Id.ToString());
+            transform.Find("BgImg").GetComponent<Image>()
+                .sprite = mResLoader.LoadSync<Texture2D>("ChapterBg", Info.BgIcon).CreateSprite();
+            title.GetChild(0).GetComponent<Text>().text = info.Title;
+            halfbodyicon.sprite =
+                mResLoader.LoadSync<Texture2D>("halfbodyicon", info.ModelIcon).CreateSprite();
+
+            var lv = this.GetSystem<IPlayerBaseSystem>().GetLevel();
+            // The lock is only ever cleared here, never re-shown for normal chapters, so a
+            // recycled cell can keep a previous state.
+            if (info.SceneValue <= lv)
+                lockBox.SetActive(false);
+            var isOne = false;
+            foreach (var item in MonoSingleton<LoadingGameConf>.Instance.GetNpcConfigDict())
+                if (item.Value.FbId == info.Id)
+                    descImage.transform.Find("Viewport/Content/Text").GetComponent<Text>().text = item.Value.Desc;
+            // Normal chapters score stars per part: result 1 gives 1, 3 or 4 give 2, and any other
+            // gives 3, out of 3 per group. For example results 1, 4 and 2 over 3 groups show
+            // "6/9".
+            if (info.Plot_Fb == 1)
+            {
+                var m = 0;
+                foreach (var item in _sin.PassPart.Values)
+                    if (item == 1)
+                        m++;
+                    else if (item == 3 || item == 4)
+                        m += 2;
+                    else
+                        m += 3;
+
+                effort.text = $"{m}/{list.Count * 3}";
+                SumNum = m;
+            }
+            else
+            {
+                // Special chapters show a description instead of stars, and unlock by id in
+                // UnlockFbIds.
+                isOne = true;
+                var boss = this.GetModel<IStoryModel>().UnlockFbIds;
+                if (boss != null && boss.Contains(info.Id))
+                    lockBox.SetActive(false);
+                else
+                    lockBox.SetActive(true);
+                var redList = this.GetModel<IStoryModel>().GetOneRedListData(4);
+                if (redList != null && redList.Count > 0 && redList.Contains(info.Id))
+                    redPoint.SetActive(true);
+                else
+                    redPoint.SetActive(false);
+            }
+
+            // Stars show only for normal chapters; the description shows only for special ones.
+            effortBg.SetActive(!isOne);
+            descImage.gameObject.SetActive(isOne);
+        }
+
+        public void OpenLevelPage()
+        {
+            if (CellStartGameBtnClickedDelegate != null)
+                CellStartGameBtnClickedDelegate(_list, _titleName, _sin);
+        }
+
+        public IArchitecture GetArchitecture()
+        {
+            return FindingLoveGame.FindingLoveGame.Interface;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using EnhancedUI;
+using EnhancedUI.EnhancedScroller;
+
+namespace Story
+{
+    public class ChapterPageItemMarking : ChapterBaseCellView
+    {
+    }
+}

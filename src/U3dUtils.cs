@@ -1,0 +1,15 @@
+using System;
+using System.Security.Cryptography;
+using DG.Tweening;
+using protocol;
+using UnityEngine;
+using UnityEngine.UI;
+using Random = UnityEngine.Random;
+
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+public class U3dUtils
+{
+}
