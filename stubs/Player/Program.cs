@@ -14,7 +14,7 @@ static class Program
         var scene = args.FirstOrDefault(a => !a.StartsWith("--")) ?? "Start";
         int dataArg = Array.IndexOf(args, "--data");
         if (dataArg >= 0) Host.DataPath = args[dataArg + 1];
-        _ = typeof(Loading).Assembly;
+        _ = typeof(SceneData).Assembly;
         Host.SceneBuilder = BuildScene;
         Host.StartScene(scene);
         Host.Frame();
