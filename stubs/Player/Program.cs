@@ -1,7 +1,6 @@
-// The console stand-in for the Unity player: builds each scene's objects from scenes/<Scene>.txt (the view
-// format of UnityEngine.Views), runs frames and reads typed commands from standard input.
+// The console stand-in for the Unity player: starts a scene (built by the Host from scenes/<Scene>.txt, in the
+// view format of UnityEngine.Views), runs frames and reads typed commands from standard input.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -15,7 +14,6 @@ static class Program
         int dataArg = Array.IndexOf(args, "--data");
         if (dataArg >= 0) Host.DataPath = args[dataArg + 1];
         _ = typeof(SceneData).Assembly;
-        Host.SceneBuilder = BuildScene;
         Host.StartScene(scene);
         Host.Frame();
         string line;
@@ -29,13 +27,6 @@ static class Program
         }
         Host.SendApplicationQuit();
         return 0;
-    }
-
-    static System.Collections.Generic.List<GameObject> BuildScene(string name)
-    {
-        var file = Path.Combine(AppContext.BaseDirectory, "scenes", name + ".txt");
-        if (!File.Exists(file)) { Debug.LogError($"Scene '{name}' couldn't be loaded: it is not in the build."); return new(); }
-        return Views.Parse(File.ReadAllText(file), file);
     }
 
     static void Command(string line)

@@ -15,7 +15,7 @@ namespace UnityEngine
     {
         /// <summary>Seconds of game time each frame advances.</summary>
         public const float FrameStep = 1f / 30;
-        /// <summary>Builds the named scene's root objects (the player reads them from its scene files).</summary>
+        /// <summary>Builds the named scene's root objects; by default from scenes/&lt;name&gt;.txt beside the program.</summary>
         public static Func<string, List<GameObject>> SceneBuilder;
         /// <summary>Runs once a frame after the Updates and coroutines (tweens tick here).</summary>
         public static event Action Tick;
@@ -527,10 +527,18 @@ namespace UnityEngine
             sceneToLoad = null;
             foreach (var root in Roots().ToArray()) if (!root.keepOnLoad) DestroyNow(root);
             activeScene = name;
-            var roots = SceneBuilder?.Invoke(name) ?? new List<GameObject>();
+            var roots = (SceneBuilder ?? SceneFile)(name);
             Log($"[scene] {name} ({roots.Count} root objects)");
             foreach (var r in roots) MakeLive(r);
             foreach (var r in roots) if (r.activeInHierarchy) Walk(r, true);
+        }
+
+        static List<GameObject> SceneFile(string name)
+        {
+            var file = Path.Combine(AppContext.BaseDirectory, "scenes", name + ".txt");
+            if (File.Exists(file)) return Views.Parse(File.ReadAllText(file), file);
+            Debug.LogError($"Scene '{name}' couldn't be loaded because it has not been added to the build settings");
+            return new List<GameObject>();
         }
 
         /// <summary>Loads a scene at once (the player's start and tests).</summary>
