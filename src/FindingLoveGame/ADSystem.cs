@@ -4,20 +4,6 @@ using UnityEngine;
 namespace FindingLoveGame
 {
 
-    public interface IADSystem: ISystem
-    {
-        void ShowFeedAdForVisibility(bool isVisibility, Action cb = null);
-        void LoadFullVideoAd();
-        void ShowFullVideoAd(Action cb = null);
-        void LoadRewardVideoAd();
-        void ShowRewardVideoAd(Action cb = null);
-        void ShowInterstitialAd(Action cb = null);
-        void ShowBannerAdForVisibility(bool isVisibility);
-        void ShowInfeedAdForVisibility(bool isVisibility, Action cb = null);
-        void OnEvent(string eventId);
-        string GetChannelId();
-        void ShowSplash();
-    }
     public class ADSystem : AbstractSystem, IADSystem
     {
         

@@ -1,19 +1,10 @@
 using System;
 using Google.Protobuf.Collections;
-using model;
 using QFramework;
 using UnityEngine;
 
 namespace FindingLoveGame
 {
-    public interface IBagSystem : ISystem
-    {
-        void AddGoods(int id, int count);
-
-        bool ReduceGoods(int id, int count);
-
-        int GetGoodsCount(int id);
-    }
     public class BagSystem : AbstractSystem, IBagSystem
     {
         IStorage mStorage;

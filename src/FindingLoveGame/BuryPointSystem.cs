@@ -1,23 +1,9 @@
 using UnityEngine;
 using QFramework;
-using Gley.Common;
 using Common;
-using App;
 
 namespace FindingLoveGame
 {
-    public interface IBuryPointSystem: ISystem
-    {
-        public void UpLoadData(string eventId, bool isRep = true);
-
-        public string InfoId(int infoId);
-
-        public string FirstBelongPart(int belong, int part);
-
-        public string BelongPart(int belong, int part);
-
-    }
-
     public class BuryPointSystem : AbstractSystem,IBuryPointSystem
     {
         protected override void OnInit(){}

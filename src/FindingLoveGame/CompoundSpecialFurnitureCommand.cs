@@ -1,5 +1,4 @@
 using System;
-using PlayerDataModel;
 using QFramework;
 using UnityEngine;
 
@@ -31,7 +30,7 @@ namespace FindingLoveGame
                 // mInitData runs right after UnLuck, so the caller sees the unlocked state before
                 // the buff, command and window below.
                 mInitData(mKey);
-                this.GetModel<IBuffModel>().CreateOrUpdateBuff(cfg.BuffId, cfg.BuffValue, unlock: true);
+                this.GetModel<IBuffModel>().CreateOrUpdateBuff(cfg.BuffId, cfg.BuffValue, isAdd: true);
                 this.SendCommand(new UnlockSpecialFurnitureCommand(mKey));
                 var ui = MonoSingleton<WindowManager>.Instance;
                 var window =

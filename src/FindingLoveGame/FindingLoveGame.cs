@@ -1,6 +1,4 @@
-using PlayerDataModel.QFrameworkExtension.FileStorage;
 using QFramework;
-using QFramework.ADSystem;
 using ShootingEditor2D;
 
 namespace FindingLoveGame

@@ -1,6 +1,5 @@
 using System;
 using QFramework;
-using PlayerDataModel;
 using UnityEngine;
 using Game.View;
 

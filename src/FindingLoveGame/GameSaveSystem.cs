@@ -4,23 +4,6 @@ using UnityEngine;
 
 namespace FindingLoveGame
 {
-    public interface IGameSaveSystem : ISystem
-    {
-        /// <summary>
-        /// 上传云存档数据时调用该函数 储存指定字符串
-        /// </summary>
-        /// <param name="data"></param>
-        /// <param name="encryptKey"></param>
-        string SaveUpload(object data, string encryptKey = "123456");
-
-        T ParseDownLoad <T>(string str, string encryptKey = "123456") where T : class;
-
-        void Save(object data, string fileName, string encryptKey = "123456");
-
-        T Read<T>(string fileName, string encryptKey = "123456") where T : class;
-
-        void DeleteFile(string fileName);
-    }
     public class GameSaveSystem: AbstractSystem, IGameSaveSystem
     {
         protected override void OnInit() { }

@@ -1,7 +1,6 @@
 using QFramework;
 using UnityEngine;
 using LitJson;
-using BestHTTP;
 
 namespace FindingLoveGame
 {

@@ -1,5 +1,4 @@
 using QFramework;
-using PlayerDataModel;
 using DG.Tweening;
 
 namespace FindingLoveGame

@@ -4,7 +4,6 @@ using Flove;
 using Google.Protobuf;
 using LitJson;
 using Network;
-using PlayerDataModel;
 using QFramework;
 using UnityEngine;
 

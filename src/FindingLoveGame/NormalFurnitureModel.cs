@@ -27,6 +27,6 @@ namespace FindingLoveGame
  
     
         
-        public BindableProperty<string> WhoLevel { get; set; }
+        public BindableProperty<string> WhoLevel { get; set; } = new BindableProperty<string>();
     }
 }

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using App;
 using Common;
 using Google.Protobuf.Collections;
-using model;
 using QFramework;
 using UnityEngine;
-using UnityEngine.Android;
 
 namespace FindingLoveGame
 {

@@ -5,9 +5,7 @@ using System.Text;
 using Config;
 using LitJson;
 using Network;
-using PlayerDataModel;
 using QFramework;
-using QFramework.ADSystem;
 using UnityEngine;
 using UnityEngine.Networking;
 

@@ -1,9 +1,7 @@
 using System;
 using JEngine.Core;
 using QFramework;
-using QFramework.ADSystem;
 using Utils.TimeUtils;
-using PlayerDataModel;
 using ShootingEditor2D;
 using UnityEngine;
 namespace FindingLoveGame

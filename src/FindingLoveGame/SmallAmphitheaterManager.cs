@@ -2,7 +2,6 @@ using System;
 using DG.Tweening;
 using PathologicalGames;
 using QFramework;
-using SA.Utility;
 using Spine.Unity;
 using UnityEngine;
 

@@ -4,11 +4,6 @@ using QFramework;
 
 namespace FindingLoveGame
 {
-    public interface ISpecialFurnitureModel : IModel
-    {
-        Dictionary<string, SingleSpecialFurniture> SpecialFurnitureDict { get; set; }
-    }
-
     public class SpecialFurnitureModel : AbstractModel, ISpecialFurnitureModel
     {
         protected override void OnInit()

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using QFramework;
-using FindingLoveGame.Common;
 using UnityEngine;
 namespace FindingLoveGame
 {

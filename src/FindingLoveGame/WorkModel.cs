@@ -3,22 +3,6 @@ using UnityEngine;
 using QFramework;
 namespace FindingLoveGame
 {
-    public interface IWorkModel: IModel
-    {
-        // 记录当前的BOSSID
-        public BindableProperty<int> NowWorkID { get; set; }
-
-        public Dictionary<string, int> JobExpDic { get; set; }
-        public List<int> JobEvtShowed { get; set; }
-        public BindableProperty<int> DailyJobEvtTimes { get; set; }
-        public List<int> UniqueEvtIds { get; set; }
-
-        //保存
-        void SaveJobExpDic();
-        void SaveJobEvtShowed();
-        void SaveUniqueEvtIds();
-    }
-
     public class WorkModel : AbstractModel,IWorkModel
     {
         // 记录当前的BOSSID

@@ -1,5 +1,4 @@
 using System;
-using PlayerDataModel;
 using QFramework;
 using Spine.Unity;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FindingLoveGame.Config;
 
 namespace Story
 {

@@ -1,6 +1,0 @@
-using QFramework;
-using UnityEngine;
-
-namespace FindingLoveGame
-{
-}
