@@ -19,11 +19,11 @@ namespace FindingLoveGame
     {
         protected override void OnInit()
         {
-            // NormalFurnitureDict has no initialiser, so the fallback passed here is null.
+            // With no saved data a new player gets the furniture of res NormalFurnitureDict.
             NormalFurnitureDict = GetUtility<IStorage>().Load<Dictionary<string, SingleNormalFurniture>>("NormalFurnitureDict",NormalFurnitureDict);
         }
         
-        public Dictionary<string, SingleNormalFurniture> NormalFurnitureDict { get; set; }
+        public Dictionary<string, SingleNormalFurniture> NormalFurnitureDict { get; set; } = LitJson.JsonMapper.ToObject<Dictionary<string, SingleNormalFurniture>>(Resources.Load<TextAsset>("NormalFurnitureDict").text);
  
     
         

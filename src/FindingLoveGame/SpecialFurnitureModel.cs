@@ -8,12 +8,12 @@ namespace FindingLoveGame
     {
         protected override void OnInit()
         {
-            // Storage Load gets the current property value as its fallback, which is still null at
-            // this point, so with no saved data the dictionary stays null.
+            // Storage Load gets the current property value as its fallback: with no saved data a new
+            // player gets the furniture of res SpecialFurnitureDict.
             SpecialFurnitureDict = this.GetUtility<IStorage>().Load<Dictionary<string, SingleSpecialFurniture>>("SpecialFurnitureDict", SpecialFurnitureDict);
         
         }
 
-        public Dictionary<string, SingleSpecialFurniture> SpecialFurnitureDict { get; set; }
+        public Dictionary<string, SingleSpecialFurniture> SpecialFurnitureDict { get; set; } = LitJson.JsonMapper.ToObject<Dictionary<string, SingleSpecialFurniture>>(Resources.Load<TextAsset>("SpecialFurnitureDict").text);
     }
 }
