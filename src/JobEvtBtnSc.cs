@@ -10,7 +10,6 @@ using QFramework;
 using FindingLoveGame;
 using YUtils;
 using Common;
-using Common.Constant;
 using Common.EventManager;
 using Game.View;
 using Base;

@@ -11,7 +11,7 @@ using QFramework;
 using FindingLoveGame;
 using YUtils;
 using Common;
-using Common.Constant;
+using static Common.Constant;
 using Common.EventManager;
 using Game.View;
 using Base;

@@ -10,7 +10,6 @@ using static SomeUtils;
 using static Utils.TimeUtils.TimeHelper;
 using static TheGameUtils;
 using DG.Tweening;
-using Common.Constant;
 using Common.EventManager;
 // 素质不够的 灰色占位图
 public class JobUnlockCellSc : MonoBehaviour

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using static Utils.TimeUtils.TimeHelper;
 using Common.EventManager;
-using Common.Constant;
 using System.Threading;
 using System.Threading.Tasks;
 

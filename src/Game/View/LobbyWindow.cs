@@ -1,6 +1,6 @@
 using Base;
 using Common;
-using Common.Constant;
+using static Common.Constant;
 using Common.EventManager;
 using DG.Tweening;
 using FindingLoveGame;

@@ -1,6 +1,5 @@
 using FindingLoveGame;
 using Common.EventManager;
-using Common.Constant;
 using UnityEngine;
 using System;
 using DG.Tweening;

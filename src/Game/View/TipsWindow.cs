@@ -6,7 +6,6 @@ using DG.Tweening.Core;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Common.Constant;
 
 namespace Game.View
 {

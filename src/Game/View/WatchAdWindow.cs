@@ -1,7 +1,7 @@
 using UnityEngine;
 using Common;
 using Common.EventManager;
-using Common.Constant;
+using static Common.Constant;
 using FindingLoveGame;
 using QFramework;
 using UnityEngine.SceneManagement;
