@@ -19,7 +19,7 @@ public class LoginUIWin : BaseWindow
 
     public LoginUIWin()
     {
-        selfType = WindowType.JobWindow;
+        selfType = WindowType.LoginUIWin;
         scenesType = ScenesType.Lobby;
         resident = false;
         resName = "LoginUI";

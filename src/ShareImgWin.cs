@@ -6,7 +6,7 @@ public class ShareImgWin : BaseWindow
 {
     public ShareImgWin()
     {
-        this.selfType = WindowType.TipsWindow;
+        this.selfType = WindowType.ShareImgWin;
         this.scenesType = ScenesType.Lobby;
         this.resident = true;
         this.resName = "ShareImgWin";

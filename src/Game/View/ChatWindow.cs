@@ -23,7 +23,7 @@ namespace Game.View
         protected override void RegisterUIEvent()
         {
             base.RegisterUIEvent();
-            for (int i = 0; i < buttonList.Count; ++i)
+            for (int i = 0; i < buttonList.Length; ++i)
             {
                 var item = buttonList[i];
 

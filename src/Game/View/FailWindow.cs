@@ -16,9 +16,7 @@ namespace Game.View
 
         public FailWindow()
         {
-            // Registers under LevelWindow rather than a fail type. Windows that look up or close
-            // LevelWindow will therefore act on this window.
-            selfType = WindowType.LevelWindow;
+            selfType = WindowType.FailWindow;
             scenesType = ScenesType.Lobby;
             resident = false;
             resName = "FailWindow";
@@ -44,7 +42,7 @@ namespace Game.View
         {
             base.RegisterUIEvent();
 
-            for (int i = 0; i < buttonList.Count; ++i)
+            for (int i = 0; i < buttonList.Length; ++i)
             {
                 var item = buttonList[i];
 

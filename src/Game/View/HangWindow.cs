@@ -55,7 +55,7 @@ namespace Game.View
         {
             base.RegisterUIEvent();
 
-            for (int i = 0; i < buttonList.Count; ++i)
+            for (int i = 0; i < buttonList.Length; ++i)
             {
                 var item = buttonList[i];
 

@@ -13,7 +13,7 @@ namespace Game.View
         private int money;
         public JobOffLineWindow()
         {
-            selfType = WindowType.JobEvtWindow;
+            selfType = WindowType.JobOffLineWindow;
             scenesType = ScenesType.Lobby;
             resident = false;
             resName = "OffLineWin";

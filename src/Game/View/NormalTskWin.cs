@@ -28,7 +28,7 @@ namespace Game.View
         private Transform RewardBtn;
         public NormalTskWin()
         {
-            this.selfType = WindowType.JobEvtWindow;
+            this.selfType = WindowType.NormalTskWindow;
             scenesType = ScenesType.Lobby;
             resident = false;
             resName = "NormalTaskWin";

@@ -29,7 +29,7 @@ namespace Game.View
         private NpcConfig _info;
         public NpcDetailWindow()
         {
-            selfType = WindowType.LobbyWindow;
+            selfType = WindowType.NpcDetailWindow;
             scenesType = ScenesType.Lobby;
             resident = false;
             resName = "NpcDetailWindow";

@@ -1,6 +1,5 @@
 using Common;
 using Common.EventManager;
-using Sirenix.Utilities;
 using DG.Tweening;
 using DG.Tweening.Core;
 using UnityEngine;
