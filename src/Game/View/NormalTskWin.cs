@@ -1,7 +1,6 @@
 using System.Linq;
 using Common;
 using FindingLoveGame;
-using FindingLoveGame.Script.CommonScript.Mgr;
 using Google.Protobuf.Collections;
 using QFramework;
 using UnityEngine;

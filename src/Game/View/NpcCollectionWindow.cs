@@ -1,7 +1,6 @@
 using FindingLoveGame;
 using System;
 using Common;
-using FindingLoveGame.Script.CommonScript.Mgr;
 using Game.Ctrl.Cell;
 using Hall;
 using QFramework;

@@ -1,7 +1,6 @@
 using Common;
 using DG.Tweening;
 using FindingLoveGame;
-using FindingLoveGame.Script.CommonScript.Mgr;
 using QFramework;
 using System;
 using UnityEngine;

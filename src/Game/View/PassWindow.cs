@@ -6,7 +6,6 @@ using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using FindingLoveGame;
-using FindingLoveGame.Script.CommonScript.Mgr;
 using Story;
 using UnityEngine;
 using UnityEngine.UI;

@@ -5,7 +5,6 @@ using Game.Ctrl.Cell;
 using Hall;
 using Common;
 using System.Linq;
-using Sirenix.Utilities;
 using UnityEngine;
 using QFramework;
 using UnityEngine.UI;

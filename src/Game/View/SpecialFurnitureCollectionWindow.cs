@@ -2,7 +2,6 @@ using FindingLoveGame;
 using Game.Ctrl.Cell;
 using Hall;
 using Common;
-using Sirenix.Utilities;
 using QFramework;
 using UnityEngine;
 using UnityEngine.UI;

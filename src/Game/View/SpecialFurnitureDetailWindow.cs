@@ -3,8 +3,6 @@ using FindingLoveGame;
 using Game.Ctrl.Cell;
 using Hall;
 using Common;
-using Common.Util;
-using Sirenix.Utilities;
 using DG.Tweening;
 using QFramework;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using Common;
 using QFramework;
 using UnityEngine;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 namespace Game.Ctrl.Cell
