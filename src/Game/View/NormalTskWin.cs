@@ -1,7 +1,6 @@
 using System.Linq;
 using Common;
 using FindingLoveGame;
-using FindingLoveGame.Script.CommonScript.Mgr;
 using Google.Protobuf.Collections;
 using QFramework;
 using UnityEngine;
@@ -28,7 +27,7 @@ namespace Game.View
         private Transform RewardBtn;
         public NormalTskWin()
         {
-            this.selfType = WindowType.JobEvtWindow;
+            this.selfType = WindowType.NormalTskWindow;
             scenesType = ScenesType.Lobby;
             resident = false;
             resName = "NormalTaskWin";
