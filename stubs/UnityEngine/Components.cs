@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public static Camera main => Object.FindObjectOfType<Camera>();
+        public static Camera main => System.Array.Find(Object.FindObjectsOfType<Camera>(), c => c.CompareTag("MainCamera")) ?? Object.FindObjectOfType<Camera>();
         public float orthographicSize = 5;
         public bool orthographic = true;
         public float depth;
@@ -48,5 +48,12 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => parameters[StringToHash(name)] = value;
         public void Play(string stateName, int layer = -1, float normalizedTime = 0) => currentState = stateName;
         public void Update(float deltaTime) { }
+        // The controller, as plain data (run by AnimatorStates.cs): state 0 is the entry; state i is entered from it
+        // when the bool (or trigger) enterOn[i] is set, goes back to it after lengths[i] seconds, and runs the
+        // StateMachineBehaviour named behaviours[i].
+        public string[] states = new string[0], enterOn = new string[0], behaviours = new string[0];
+        public float[] lengths = new float[0];
+        [System.NonSerialized] internal AnimatorStates run;
+        public Animator() => run = new AnimatorStates(this);
     }
 }

@@ -94,7 +94,7 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
-    public class Material : Object { }
+    public partial class Material : Object { }
     public class Font : Object { }
     public class AudioClip : Object { public float length => 1; }
 }

@@ -228,6 +228,7 @@ namespace UnityEngine
             if (type == typeof(Vector3)) return new Vector3(N(0), N(1), N(2));
             if (type == typeof(Color)) return new Color(N(0), N(1), N(2), nums.Length > 3 ? N(3) : 1);
             if (type.IsPrimitive || type == typeof(decimal)) return System.Convert.ChangeType(value, type, inv);
+            if (type.GetMethod("op_Implicit", new[] { typeof(int) }) is MethodInfo fromInt) return fromInt.Invoke(null, new object[] { int.Parse(value, inv) });
             if (typeof(Events.UnityEventBase).IsAssignableFrom(type))
             {
                 var ev = (Events.UnityEventBase)Activator.CreateInstance(type);
