@@ -227,6 +227,7 @@ namespace UnityEngine
             if (type == typeof(Vector2)) return new Vector2(N(0), N(1));
             if (type == typeof(Vector3)) return new Vector3(N(0), N(1), N(2));
             if (type == typeof(Color)) return new Color(N(0), N(1), N(2), nums.Length > 3 ? N(3) : 1);
+            if (type == typeof(RectOffset)) return new RectOffset((int)N(0), (int)N(1), (int)N(2), (int)N(3));
             if (type.IsPrimitive || type == typeof(decimal)) return System.Convert.ChangeType(value, type, inv);
             if (typeof(Events.UnityEventBase).IsAssignableFrom(type))
             {
