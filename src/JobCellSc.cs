@@ -1,10 +1,6 @@
 using Common;
 using Common.EventManager;
-using Event;
 using FindingLoveGame;
-using FindingLoveGame.View;
-using FindingLoveGame.Model;
-using FindingLoveGame.Sdk;
 using Game.View;
 using QFramework;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -15,7 +14,6 @@ using Game.View;
 using Base;
 using static SomeUtils;
 using static Utils.TimeUtils.TimeHelper;
-using Model.ConfigurationEx;
 using Spine.Unity;
 using DG.Tweening;
 

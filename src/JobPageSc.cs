@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.Concurrent;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

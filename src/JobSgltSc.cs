@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -18,7 +17,6 @@ using Base;
 using Hall;
 using static SomeUtils;
 using static Utils.TimeUtils.TimeHelper;
-using Model.ConfigurationEx;
 
 public class JobSgltSc : MonoSingleton<JobSgltSc>, IController
 {

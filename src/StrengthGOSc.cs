@@ -3,8 +3,6 @@ using System.Collections;
 using Common;
 using Common.EventManager;
 using FindingLoveGame;
-using FindingLoveGame.Model;
-using FindingLoveGame.View;
 using QFramework;
 using Utils.TimeUtils;
 

@@ -4,8 +4,6 @@ using Common;
 using Common.EventManager;
 using DG.Tweening;
 using FindingLoveGame;
-using FindingLoveGame.Model;
-using FindingLoveGame.View;
 using Game.View;
 using QFramework;
 using UnityEngine;

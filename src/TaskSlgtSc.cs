@@ -2,24 +2,15 @@ using System.Collections.Generic;
 using UnityEngine;
 using FindingLoveGame;
 using QFramework;
-using Story.View;
 using System.Linq;
 using Game.View;
-using Lean.Transition.Method;
 using Hall;
 using Common;
-using strange.extensions.command.api;
 using Game;
 using DG.Tweening;
-using Coffee.UIParticleExtensions;
-using SynotixPlayer;
 using UnityEngine.UI;
-using Framework.Kit;
-using Framework.DataModel;
 using YUtils;
 using System;
-using Game.View.AD;
-using Framework.Kit.Workflow;
 
 /// <summary>
 /// 任务sgltsc
