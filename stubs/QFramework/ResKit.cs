@@ -1,4 +1,4 @@
-// Stand-in for QFramework's ResKit (ResLoader) and its small extensions (Log, CreateSprite, DestroySelf):
+// Stand-in for QFramework's ResKit (ResLoader) and its small extensions (Log, CreateSprite, DestroySelf, ToInt):
 // assets come from res/ through UnityEngine.Views (tables and views are files there, art is a placeholder).
 using UnityEngine;
 
@@ -26,6 +26,13 @@ namespace QFramework
     public static class ObjectExtension
     {
         public static void DestroySelf(this GameObject self) => Object.Destroy(self);
+    }
+
+    public static class StringExtension
+    {
+        /// <summary>The number in the text, or the default when there is none (null too).</summary>
+        public static int ToInt(this string selfStr, int defaultValue = 0) =>
+            int.TryParse(selfStr, out var v) ? v : defaultValue;
     }
 
     public static class Log
