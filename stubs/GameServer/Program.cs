@@ -55,7 +55,7 @@ class Account
 class GameServer(string salt1, string salt2, string iosAV)
 {
     readonly Dictionary<long, Account> accounts = new();
-    readonly Dictionary<string, long> wxAccounts = new();            // WeChat code -> UID
+    readonly Dictionary<string, long> wxAccounts = new();            // WeChat user -> UID
     readonly Dictionary<string, JsonObject> adControls = new();      // channel -> control id -> values
     readonly Dictionary<string, int> sookies = new();                // sookie uid -> visits
 
@@ -136,9 +136,11 @@ class GameServer(string salt1, string salt2, string iosAV)
     (IMessage, string) WxLogin(WXLogin req)
     {
         if (req.Code == "") return (null, "empty code");
-        bool known = wxAccounts.TryGetValue(req.Code, out long uid);
+        // WeChat resolves an authorization code to its user: the phone stand-in's codes are "<user>-<n>".
+        string user = req.Code.Contains('-') ? req.Code[..req.Code.LastIndexOf('-')] : req.Code;
+        bool known = wxAccounts.TryGetValue(user, out long uid);
         var a = known ? accounts[uid] : NewAccount();
-        if (!known) { wxAccounts[req.Code] = a.Uid; a.Name = "微信用户" + a.Uid % 10000; }
+        if (!known) { wxAccounts[user] = a.Uid; a.Name = "微信用户" + a.Uid % 10000; }
         return (new RWXLogin { UID = a.Uid, UT = a.Ut, PWD = Sealed(a), Name = a.Name },
             $"{(known ? "known" : "new")} WeChat account {a.Uid} {a.Name}");
     }
