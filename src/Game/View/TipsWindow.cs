@@ -1,12 +1,10 @@
 using Common;
 using Common.EventManager;
-using Sirenix.Utilities;
 using DG.Tweening;
 using DG.Tweening.Core;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Common.Constant;
 
 namespace Game.View
 {
