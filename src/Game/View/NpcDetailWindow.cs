@@ -1,7 +1,6 @@
 using Common;
 using DG.Tweening;
 using FindingLoveGame;
-using FindingLoveGame.Script.CommonScript.Mgr;
 using QFramework;
 using System;
 using UnityEngine;
@@ -29,7 +28,7 @@ namespace Game.View
         private NpcConfig _info;
         public NpcDetailWindow()
         {
-            selfType = WindowType.LobbyWindow;
+            selfType = WindowType.NpcDetailWindow;
             scenesType = ScenesType.Lobby;
             resident = false;
             resName = "NpcDetailWindow";
