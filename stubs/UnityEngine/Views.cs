@@ -201,7 +201,7 @@ namespace UnityEngine
                     if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
                     return;
                 }
-            throw new FormatException($"{where}: no component of {go.name} has a field {field}");
+            Debug.LogWarning($"{where}: no component of {go.name} has a field {field}");
         }
 
         static object Convert(string value, Type type, GameObject self, List<GameObject> roots)
