@@ -1,6 +1,5 @@
 using Base;
 using FindingLoveGame;
-using Net;
 using QFramework;
 using UnityEngine;
 using UnityEngine.SceneManagement;
