@@ -2,8 +2,6 @@ using Flove;
 using FindingLoveGame;
 using Game.View;
 using Google.Protobuf;
-using ProtoBuf;
-using UIKit;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using FindingLoveGame;
 using Game.View;
 using QFramework;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using Game.View;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,5 @@
 using System;
 using FindingLoveGame;
-using ProtoBuf;
-using UIKit;
 using UnityEngine;
 using UnityEngine.UI;
 
