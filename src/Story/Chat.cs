@@ -355,7 +355,7 @@ namespace Story
                    }
                    
                    
-                    if (LoadingChapterConf.Instance.ChapterConfigDictById.Keys.ToList().Contains(belong)
+                    if (LoadingChapterConf.Instance.ChapterConfigDictById.Keys.ToList().Contains(int_Temp1)
                         && LoadingChapterConf.Instance.ChapterConfigDictById[int_Temp1].SceneValue <=
                         this.GetSystem<IPlayerBaseSystem>().GetLevel())
                     {
@@ -426,7 +426,7 @@ namespace Story
                                 break;
                             }
                         }
-                        if (LoadingChapterConf.Instance.ChapterConfigDictById.Keys.ToList().Contains(belong)
+                        if (LoadingChapterConf.Instance.ChapterConfigDictById.Keys.ToList().Contains(int_Temp1)
                             && LoadingChapterConf.Instance.ChapterConfigDictById[int_Temp1].SceneValue <=
                             this.GetSystem<IPlayerBaseSystem>().GetLevel())
                         {
