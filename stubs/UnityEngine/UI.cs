@@ -187,7 +187,7 @@ namespace UnityEngine.UI
             if (m_IsOn == value) return;
             m_IsOn = value;
             if (value && group != null)
-                foreach (var other in group.Toggles().Where(t => t != this && t.isOn)) other.isOn = false;
+                foreach (var other in group.Toggles().Where(t => t != this && t.isOn).ToList()) other.isOn = false;
             if (notify) onValueChanged.Invoke(value);
         }
         public override void OnPointerClick(PointerEventData eventData)
