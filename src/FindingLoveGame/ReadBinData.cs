@@ -165,8 +165,7 @@ namespace FindingLoveGame
             var jumpTo = 1;
             if (chapterDataDict.Keys.Count != 0)
             {
-                // Throws if chapter data exists but has no entry for the current chapter index.
-                jumpTo = chapterDataDict[chapterIndex.ToString()].JumpTo;
+                jumpTo = this.GetModel<IStoryModel>().GetOneChapterDict(chapterIndex.ToString()).JumpTo;
             }
 
             // JumpTo is 1-based, so jump 3 reads element 2 of the group list for this chapter.
