@@ -11,7 +11,7 @@ namespace UnityEngine
         public float depth;
         public Color backgroundColor;
         public Texture targetTexture;
-        public void Render() { }
+        public void Render() => (targetTexture as RenderTexture)?.Clear(backgroundColor);
         /// <summary>Screen pixels to world units for an orthographic camera looking along +z.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {

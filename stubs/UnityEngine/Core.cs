@@ -132,7 +132,8 @@ namespace UnityEngine
         public static int width => 1080;
         public static int height => 1920;
         public static float dpi => 320;
-        public static Rect safeArea => new Rect(0, 0, width, height);
+        /// <summary>The device's safe area (set by a test for a screen with a cutout).</summary>
+        public static Rect safeArea { get; set; } = new Rect(0, 0, width, height);
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
         public static int sleepTimeout { get; set; }
     }

@@ -88,7 +88,7 @@ namespace UnityEngine
         public virtual int height { get; set; } = 2;
     }
 
-    public class Texture2D : Texture
+    public partial class Texture2D : Texture
     {
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
