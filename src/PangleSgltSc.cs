@@ -1,6 +1,3 @@
-using AnyThinkBridge;
-using AnyThinkATSDKAPI;
-using DevLocker.Utils;
 using UnityEngine;
 
 public class PangleSgltSc : MonoSingleton<PangleSgltSc>

@@ -1,12 +1,12 @@
 using FindingLoveGame;
 using Game.View;
-using UnityEngine;using UIKit;using UnityEngine.UI;
+using UnityEngine;using UnityEngine.UI;
 
 public class ShareImgWin : BaseWindow
 {
     public ShareImgWin()
     {
-        this.selfType = WindowType.TipsWindow;
+        this.selfType = WindowType.ShareImgWin;
         this.scenesType = ScenesType.Lobby;
         this.resident = true;
         this.resName = "ShareImgWin";

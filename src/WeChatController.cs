@@ -1,4 +1,3 @@
-using AUnit.Audio.Kits;
 using Base;
 using UnityEngine;
 using UnityEngine.UI;

@@ -52,7 +52,7 @@ namespace FindingLoveGame
             };
             var messageJson = JsonMapper.ToJson(messageBO);
             Log.I("sooooo111" + messageJson);
-            var url = "https://gamectrl.example/api/bctrl";
+            var url = NetworkSglt.ServerUrl + "ad-control";
             StartCoroutine(PostRequest(url, messageJson));
         }
         /// <summary>
