@@ -1,6 +1,6 @@
 using FindingLoveGame;
 using Game.View;
-using UnityEngine;using UIKit;using UnityEngine.UI;
+using UnityEngine;using UnityEngine.UI;
 
 public class ShareImgWin : BaseWindow
 {
