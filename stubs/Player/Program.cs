@@ -10,9 +10,9 @@ static class Program
 {
     static int Main(string[] args)
     {
-        var scene = args.FirstOrDefault(a => !a.StartsWith("--")) ?? "Start";
         int dataArg = Array.IndexOf(args, "--data");
         if (dataArg >= 0) Host.DataPath = args[dataArg + 1];
+        var scene = args.Where((a, i) => !a.StartsWith("--") && i != dataArg + 1).FirstOrDefault() ?? "Start";
         _ = typeof(SceneData).Assembly;
         Host.StartScene(scene);
         Host.Frame();
