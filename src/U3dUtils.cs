@@ -1,7 +1,6 @@
 using System;
 using System.Security.Cryptography;
 using DG.Tweening;
-using protocol;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
