@@ -1,10 +1,10 @@
-// Stand-in for Unity's AudioSource: nothing is heard; it keeps the state the game sets (clip, loop, volume,
-// playing) and prints what starts and stops playing. A clip (a placeholder, see Views) lasts clip.length seconds.
+// Stand-in for Unity's AudioSource: nothing is heard; it keeps the state the game sets (clip, loop, volume)
+// and prints what starts and stops playing and each change of volume. Clips are placeholders (see Views).
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
     {
-        float volumeValue = 1, startedAt;
+        float volumeValue = 1;
         bool playing;
 
         public AudioClip clip;
@@ -15,17 +15,14 @@ namespace UnityEngine
             set
             {
                 value = Mathf.Clamp01(value);
-                if (value != volumeValue) Host.Log($"[Audio] {name}: volume {value}");
+                if (value != volumeValue) Host.Log($"[Audio] {name}{(clip != null ? " (" + clip.name + ")" : "")}: volume {value}");
                 volumeValue = value;
             }
         }
-        /// <summary>A looping clip plays until stopped, any other until its length has passed.</summary>
-        public bool isPlaying => playing && clip != null && (loop || Time.time < startedAt + clip.length);
 
         public void Play()
         {
             playing = true;
-            startedAt = Time.time;
             Host.Log($"[Audio] {name}: play {clip?.name ?? "(no clip)"}{(loop ? " (loop)" : "")}, volume {volume}");
         }
 
