@@ -88,13 +88,13 @@ namespace UnityEngine
         public virtual int height { get; set; } = 2;
     }
 
-    public class Texture2D : Texture
+    public partial class Texture2D : Texture
     {
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
-    public class Material : Object { }
+    public partial class Material : Object { }
     public class Font : Object { }
     public class AudioClip : Object { public float length => 1; }
 }
@@ -187,7 +187,7 @@ namespace UnityEngine.UI
             if (m_IsOn == value) return;
             m_IsOn = value;
             if (value && group != null)
-                foreach (var other in group.Toggles().Where(t => t != this && t.isOn)) other.isOn = false;
+                foreach (var other in group.Toggles().Where(t => t != this && t.isOn).ToList()) other.isOn = false;
             if (notify) onValueChanged.Invoke(value);
         }
         public override void OnPointerClick(PointerEventData eventData)
