@@ -71,7 +71,6 @@ public class RealNameWin : BaseWindow
         }
         else
         {
-            NetworkFun.GetIns.RealNameCheck(tempIdCard, idRec);
             Network.HTTPController.SendHttpReq("cid-check", tempIdCard, new System.Action<byte[]>(realNameCallBack));
         }
     }
