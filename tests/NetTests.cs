@@ -1,8 +1,10 @@
 // The account jobs through the game's own Net code (NetworkFun, HTTPController) against the server stand-in.
+using System.Text;
 using Flove;
 using Google.Protobuf;
 using Network;
 using UnityEngine;
+using XsJiaSu;
 
 public class NetTests : IDisposable
 {
@@ -36,6 +38,19 @@ public class NetTests : IDisposable
         Assert.Same(ral, net.CurrRAL);
         var saved = net.StrToR(PlayerPrefs.GetString(NetworkFun.GUEST_SAVE_LABEL));
         Assert.Equal(ral, saved);
+    }
+
+    [Fact]
+    public void ThePasswordOpensOnlyUnderTheKeyOfItsUT()
+    {
+        RAuthLogin raw = null;
+        HTTPController.SendHttpReq("visitor-reg", net.getData(), b => raw = NetUtilsEx.Deserialize<RAuthLogin>(b));
+        World.Until(() => raw != null);
+        byte[] Key(long ut) => Encoding.UTF8.GetBytes(NetUtilsEx.Md5Sum(NetworkSglt.loginSalt2 + NetUtilsEx.Md5Sum(NetworkSglt.loginSalt1 + ut)));
+        var pwd = Convert.FromBase64String(raw.PWD);
+        Assert.Matches("^[a-z2-9]{12}$", Encoding.UTF8.GetString(XXTEA.Decrypt(pwd, Key(raw.UT))));
+        Assert.Null(XXTEA.Decrypt(pwd, Key(raw.UT + 1)));
+        Assert.Equal("d41d8cd98f00b204e9800998ecf8427e", NetUtilsEx.Md5Sum(""));
     }
 
     [Fact]
