@@ -75,9 +75,8 @@ namespace Game.View
         }
 
         /// <summary>
-        /// With an action set, Confirm runs it once and does not close the dialog; the listener is
-        /// removed as well, so later taps do nothing until RegisterUIEvent binds it again. With no
-        /// action, Confirm only closes.
+        /// With an action set, Confirm runs it once and does not close the dialog; a later tap
+        /// closes it. With no action, Confirm only closes.
         /// </summary>
         private void EnterBtnOnClick()
         {
@@ -85,7 +84,6 @@ namespace Game.View
             {
                 EnterBtnAction();
                 EnterBtnAction = null;
-                btn.onClick.RemoveListener(EnterBtnOnClick);
             }
             else
             {
