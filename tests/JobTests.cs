@@ -26,10 +26,11 @@ public class JobTests : IDisposable
         Start();
     }
 
-    /// <summary>A new start of the app on the data folder as it is: no architecture, player or listeners yet.</summary>
+    /// <summary>A new start of the app on the data folder as it is: no architecture, player, tween or listener yet.</summary>
     static void Start()
     {
         const BindingFlags any = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        DG.Tweening.DOTween.KillAll();
         typeof(FindingLoveGame.FindingLoveGame).BaseType.GetField("mArchitecture", any).SetValue(null, null);
         TheGameUtils.PBM = null;
         TheGameUtils.PBS = null;

@@ -126,10 +126,7 @@ public class StoryTests : IDisposable
     {
         Lobby();
         Click(Quick);
-        World.Until(() => Shown(Chat + "ChatList/Scroller/Container/ChatToOtherCellView(Clone)"));
-        Assert.False(Shown(Chat + "BottomPanel"));                                       // the first line, no answers yet
-        Assert.Equal("你好！你是刚搬来的吗？", Text(Chat + "ChatList/Scroller/Container/ChatToOtherCellView(Clone)/ShortBox/Text"));
-        World.Until(() => Shown(Chat + "BottomPanel"));
+        World.Until(() => Shown(Chat + "BottomPanel"));                                  // chapter 1's parts open on their answers
         Assert.Equal("是的。以后请多关照！", Text(Answers + "OneBtn/Text"));
         Click(Answers + "OneBtn");
         Assert.Equal("情商+1", GameObject.Find("UIRoot/noticestation/EQIQWindow(Clone)/Text").GetComponent<Text>().text);

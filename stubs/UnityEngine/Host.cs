@@ -72,6 +72,8 @@ namespace UnityEngine
         public static void Reset(string data)
         {
             foreach (var go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+            // What the teardown made (a script's OnDisable asking for a singleton) goes too.
+            foreach (var go in objects.ToArray()) if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear(); invokes.Clear(); pending.Clear();
             sceneToLoad = null; sceneLoadOperation = null; activeScene = ""; ErrorCount = 0; QuitRequested = false;
             Time.Reset();
