@@ -148,16 +148,6 @@ public class NetworkFun
         return true;
     }
 
-    //实名认证: 通过返回 RCode, 否则 null
-    public void RealNameCheck(IdCard idCard, OnCallBack callBack)
-    {
-        HTTPController.SendHttpReq("cid-check", idCard, msg =>
-        {
-            RCode res = NetUtilsEx.Deserialize<RCode>(msg);
-            callBack?.Invoke(res.Code == 1 ? res : null);
-        });
-    }
-
     //上传存档
     public void SaveData(string json)
     {
