@@ -19,20 +19,7 @@ public class NetworkFun
 
     public delegate void OnCallBack(IMessage msg);
 
-    private static NetworkFun ins;
-
-    public static NetworkFun GetIns
-    {
-        get
-        {
-            if (ins == null)
-            {
-                ins = new NetworkFun();
-            }
-
-            return ins;
-        }
-    }
+    public static NetworkFun GetIns => Singleton<NetworkFun>.Instance;
 
     //当前账号 (null: 没有账号)
     public RAuthLogin CurrRAL { get; set; }

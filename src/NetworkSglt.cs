@@ -8,20 +8,7 @@ using UnityEngine;
 /// </summary>
 public class NetworkSglt
 {
-    private static NetworkSglt ins;
-
-    public static NetworkSglt GetIns
-    {
-        get
-        {
-            if (ins == null)
-            {
-                ins = new NetworkSglt();
-            }
-
-            return ins;
-        }
-    }
+    public static NetworkSglt GetIns => Singleton<NetworkSglt>.Instance;
 
     public static string ServerUrl;
     public static string loginSalt1;
