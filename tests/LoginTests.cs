@@ -16,14 +16,10 @@ public class LoginTests : IDisposable
     public LoginTests() => World.Fresh();
     public void Dispose() => server.Dispose();
 
-    /// <summary>The game's static state as a new start of the app has it, with the tutorial off.</summary>
+    /// <summary>A new start of the app, with the tutorial off.</summary>
     static void NewProcess()
     {
-        const BindingFlags any = BindingFlags.Static | BindingFlags.NonPublic;
-        typeof(FindingLoveGame.FindingLoveGame).BaseType.GetField("mArchitecture", any).SetValue(null, null);
-        (TheGameUtils.PBM, TheGameUtils.PBS) = (null, null);
-        ((IDictionary)typeof(Common.EventManager.EventManager).GetField("listeners", any).GetValue(null)).Clear();
-        (NetworkFun.GetIns.CurrRAL, NetworkFun.GetIns.CurRWX) = (null, null);
+        World.NewProcess();
         PlayerPrefs.SetInt("closeGuide", 1);
     }
 

@@ -20,23 +20,10 @@ public class StoryTests : IDisposable
     static void Lobby(string save = "")
     {
         World.Fresh();
-        NewProcess();
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "SaveData.es3"), "{" + save + "}");
         PlayerPrefs.SetInt("closeGuide", 1);
         Host.StartScene("Lobby");
         World.Until(() => Shown("LobbyWindow"));
-    }
-
-    /// <summary>The game's static state as a new start of the app has it: no architecture yet (models, systems,
-    /// type events), no player logged in, no listeners on the message hub.</summary>
-    static void NewProcess()
-    {
-        const BindingFlags any = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-        var game = AppDomain.CurrentDomain.GetAssemblies().First(a => a.GetName().Name == "FindingLoveGame");
-        game.GetType("FindingLoveGame.FindingLoveGame").BaseType.GetField("mArchitecture", any).SetValue(null, null);
-        game.GetType("TheGameUtils").GetField("PBM", any).SetValue(null, null);
-        game.GetType("TheGameUtils").GetField("PBS", any).SetValue(null, null);
-        ((IDictionary)game.GetType("Common.EventManager.EventManager").GetField("listeners", any).GetValue(null)).Clear();
     }
 
     /// <summary>A chapter's saved progress: the flower values of its first parts, the next part to play.</summary>

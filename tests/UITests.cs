@@ -24,22 +24,10 @@ public class UITests : IDisposable
     static IArchitecture Game => FindingLoveGame.FindingLoveGame.Interface;
     static WindowManager Windows => WindowManager.Instance;
 
-    /// <summary>A new start of the app: a fresh world, no architecture, no tween, no listener on the message hub.</summary>
-    static void Fresh()
-    {
-        World.Fresh();
-        DOTween.KillAll();
-        const BindingFlags any = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-        typeof(FindingLoveGame.FindingLoveGame).BaseType.GetField("mArchitecture", any).SetValue(null, null);
-        TheGameUtils.PBM = null;
-        TheGameUtils.PBS = null;
-        ((IDictionary)typeof(EventManager).GetField("listeners", any).GetValue(null)).Clear();
-    }
-
     void Lobby(string save)
     {
         server = new ServerProcess();
-        Fresh();
+        World.Fresh();
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "SaveData.es3"), "{" + save + "}");
         PlayerPrefs.SetInt("closeGuide", 1);
         Host.StartScene("Lobby");
@@ -49,7 +37,7 @@ public class UITests : IDisposable
     /// <summary>The architecture with a new save and no scene.</summary>
     static void NewSave()
     {
-        Fresh();
+        World.Fresh();
         FindingLoveGame.FindingLoveGame.InitData();
     }
 

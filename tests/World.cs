@@ -1,5 +1,7 @@
-// A fresh engine world in a temporary data folder (its log kept in Log), and frames run until something
-// has happened.
+// A fresh engine world in a temporary data folder (its log kept in Log) with the game's static state as a new
+// start of the app has it, and frames run until something has happened.
+using System.Collections;
+using System.Reflection;
 using UnityEngine;
 
 public static class World
@@ -12,7 +14,20 @@ public static class World
         Host.Reset(dir);
         Log.Clear();
         Host.Output = Log.Add;
+        NewProcess();
         return dir;
+    }
+
+    /// <summary>The game's statics as a new process has them: no architecture (models, systems, type events), no
+    /// player data or account, no listener on the message hub, no tween.</summary>
+    public static void NewProcess()
+    {
+        const BindingFlags any = BindingFlags.Static | BindingFlags.NonPublic;
+        typeof(FindingLoveGame.FindingLoveGame).BaseType.GetField("mArchitecture", any).SetValue(null, null);
+        (TheGameUtils.PBM, TheGameUtils.PBS) = (null, null);
+        ((IDictionary)typeof(Common.EventManager.EventManager).GetField("listeners", any).GetValue(null)).Clear();
+        (NetworkFun.GetIns.CurrRAL, NetworkFun.GetIns.CurRWX) = (null, null);
+        DG.Tweening.DOTween.KillAll();
     }
 
     /// <summary>Runs frames until the condition holds (at most 10 s of game time).</summary>
