@@ -18,16 +18,49 @@ public static class World
         return dir;
     }
 
-    /// <summary>The game's statics as a new process has them: no architecture (models, systems, type events), no
-    /// player data or account, no listener on the message hub, no tween.</summary>
+    static List<(FieldInfo field, object value, object[] items)> statics;
+
+    /// <summary>The statics of the game and of the libraries' stand-ins as a new process has them: every static
+    /// field back to its value after its type's static constructor, every static collection to its first
+    /// contents (taken once, before any test ran the game).</summary>
     public static void NewProcess()
     {
-        const BindingFlags any = BindingFlags.Static | BindingFlags.NonPublic;
-        typeof(FindingLoveGame.FindingLoveGame).BaseType.GetField("mArchitecture", any).SetValue(null, null);
-        (TheGameUtils.PBM, TheGameUtils.PBS) = (null, null);
-        ((IDictionary)typeof(Common.EventManager.EventManager).GetField("listeners", any).GetValue(null)).Clear();
-        (NetworkFun.GetIns.CurrRAL, NetworkFun.GetIns.CurRWX) = (null, null);
-        DG.Tweening.DOTween.KillAll();
+        statics ??= Snapshot();
+        var server = NetworkSglt.ServerUrl;
+        foreach (var (field, value, items) in statics)
+        {
+            if (!field.IsInitOnly) field.SetValue(null, value);
+            if (items == null) continue;
+            if (value is Array array) items.CopyTo(array, 0);
+            else if (value is IDictionary map) { map.Clear(); foreach (DictionaryEntry e in items) map.Add(e.Key, e.Value); }
+            else { ((IList)value).Clear(); foreach (var item in items) ((IList)value).Add(item); }
+        }
+        NetworkSglt.ServerUrl = server; // the server stand-in this test started
+    }
+
+    static List<(FieldInfo, object, object[])> Snapshot()
+    {
+        const BindingFlags any = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        var types = new[] { typeof(TheGameUtils).Assembly, typeof(QFramework.ResLoader).Assembly }
+            .SelectMany(a => a.GetTypes()).Where(t => t.Namespace?.StartsWith("UnityEngine") != true).ToList();
+        var closed = types.Where(t => !t.ContainsGenericParameters).ToList();
+        foreach (var generic in types.Where(t => t.IsGenericTypeDefinition && t.GetGenericArguments().Length == 1 && t.GetFields(any).Length > 0))
+            foreach (var arg in types.Where(t => !t.ContainsGenericParameters))
+                try { closed.Add(generic.MakeGenericType(arg)); } catch (ArgumentException) { }
+        var list = new List<(FieldInfo, object, object[])>();
+        foreach (var type in closed)
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+            foreach (var f in type.GetFields(any).Where(f => !f.IsLiteral))
+            {
+                var v = f.GetValue(null);
+                object[] items = v is Array a ? a.Cast<object>().ToArray()
+                    : v is IDictionary d ? d.Keys.Cast<object>().Select(k => (object)new DictionaryEntry(k, d[k])).ToArray()
+                    : v is IList l ? l.Cast<object>().ToArray() : null;
+                list.Add((f, v, items));
+            }
+        }
+        return list;
     }
 
     /// <summary>Runs frames until the condition holds (at most 10 s of game time).</summary>
