@@ -6,7 +6,6 @@ using FindingLoveGame;
 using DG.Tweening;
 using System.Linq;
 using Sirenix.OdinInspector;
-using Sirenix.Serialization;
 
 namespace Hall
 {
