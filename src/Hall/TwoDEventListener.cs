@@ -236,7 +236,7 @@ namespace Hall
         public void FurnitureUpParticle(Transform sameFurnitureArr, Transform child)
         {
             var aimTrans = sameFurnitureArr.Find("Effect_ShenJi");
-            if (!aimTrans.GetComponentsInChildren<ParticleOver>()[0].IsFinish)
+            if (!aimTrans.GetComponentsInChildren<ParticleOver>(true)[0].IsFinish)
             {
                 return;
             }
@@ -244,7 +244,7 @@ namespace Hall
             aimTrans.gameObject.SetActive(true);
             aimTrans.GetChild(0).GetComponent<ParticleSystem>().Play(); //闪光点
             aimTrans.GetChild(1).GetComponent<ParticleSystem>().Play(); //闪光面
-            aimTrans.GetComponentsInChildren<ParticleOver>()[0].FinishEvent = () =>
+            aimTrans.GetComponentsInChildren<ParticleOver>(true)[0].FinishEvent = () =>
             {
                 aimTrans.gameObject.SetActive(false);
                 var aimPos = MonoSingleton<WindowManager>.Instance.GetWindow<Game.View.LobbyWindow>(WindowType.LobbyWindow).GetRoot()

@@ -105,6 +105,7 @@ static class Program
         Slider slider => $"[slider {slider.value:0.##}]",
         Button button => button.interactable ? "[button]" : "[button, greyed]",
         Image image when image.sprite != null => $"[{image.sprite.name}]",
+        SpriteRenderer sprite when sprite.sprite != null => $"[{sprite.sprite.name}]",
         _ => null
     };
 }

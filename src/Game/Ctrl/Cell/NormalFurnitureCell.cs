@@ -432,7 +432,7 @@ namespace Game.Ctrl.Cell
                     if (_info.NextId == 0)
                     {
                         mNormalFurnitureSystem.AddSuiteLevel(_curSuite, num);
-                        this.SendCommand(new NormalFurnitureLevelCommand(_curSuite, _info.NextId, true, false)); //通知点后端数据
+                        this.SendCommand(new NormalFurnitureLevelCommand(_curSuite, _info.Id, true, false)); //通知点后端数据
                     }
                     else
                     {
