@@ -349,9 +349,9 @@ namespace Game.Ctrl.Cell
 
         void Buy(string key,NormalSuite info)
         {
-            // Buying costs the first level price. The money check and deduction happen together,
-            // and state changes only if that succeeds.
-            if (mPlayerBaseSystem.ReduceMoney(int.Parse(_levelArr[0])))
+            // Buying costs the shown (discounted) first level price. The money check and deduction
+            // happen together, and state changes only if that succeeds.
+            if (mPlayerBaseSystem.ReduceMoney(needGold))
             {
                 
                 this.SendCommand(new NormalFurnitureLevelCommand(key, info.Id, true, true)); //通知点后端数据
@@ -395,10 +395,10 @@ namespace Game.Ctrl.Cell
                 return;
             }
             int num = valueTuple.Level;
-            // The buff value and the price both come from the current level index, before it is
-            // incremented.
+            // The buff value comes from the current level index, before it is incremented; the price
+            // is the one shown for that level, after the discount.
             int num2 = int.Parse(_buffArr[num]);
-            int num3 = Convert.ToInt32(_levelArr[num]);
+            int num3 = needGold;
             if (!mPlayerBaseSystem.ReduceMoney(num3))
             {
                 CommonUI.Instance.ShowBannerTips("金币不足，无法购买");
