@@ -1,10 +1,6 @@
 // Issue 6: furniture, the 2D room and its street performers, through the lobby's cells and windows, the TwoD and
 // Amphitheater objects of the Lobby scene (a guest logged in against the server stand-in, tutorial off); then
 // the rules: the discounted price, the last levels, the spawn weights and the performers allowed at once.
-using System.Collections;
-using System.Reflection;
-using Common.EventManager;
-using DG.Tweening;
 using FindingLoveGame;
 using QFramework;
 using UnityEngine;
@@ -28,21 +24,10 @@ public class RoomTests : IDisposable
     static void Click(string path) => Assert.True(EventSystem.Click(Find(path.TrimEnd('/'))), path);
     static List<Transform> Shown(string path) => Find(path).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToList();
 
-    /// <summary>A new start of the app: no architecture, no tween, no listener on the message hub.</summary>
-    static void Fresh()
-    {
-        World.Fresh();
-        DOTween.KillAll();
-        const BindingFlags any = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-        typeof(FindingLoveGame.FindingLoveGame).BaseType.GetField("mArchitecture", any).SetValue(null, null);
-        (TheGameUtils.PBM, TheGameUtils.PBS) = (null, null);
-        ((IDictionary)typeof(EventManager).GetField("listeners", any).GetValue(null)).Clear();
-    }
-
     void Lobby(string save)
     {
         server = new ServerProcess();
-        Fresh();
+        World.Fresh();
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "SaveData.es3"), "{" + save + "}");
         PlayerPrefs.SetInt("closeGuide", 1);
         Host.StartScene("Lobby");
@@ -256,7 +241,7 @@ public class RoomTests : IDisposable
     /// <summary>The theatre system alone on a new save, every Update due (a negative interval).</summary>
     static (ISmallAmphitheaterSystem theatre, List<int> spawned) Theatre()
     {
-        Fresh();
+        World.Fresh();
         MonoSingleton<Hall.LoadingGameConf>.Instance.LoadingCsv();
         FindingLoveGame.FindingLoveGame.InitData();
         var spawned = new List<int>();
