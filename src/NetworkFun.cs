@@ -19,20 +19,7 @@ public class NetworkFun
 
     public delegate void OnCallBack(IMessage msg);
 
-    private static NetworkFun ins;
-
-    public static NetworkFun GetIns
-    {
-        get
-        {
-            if (ins == null)
-            {
-                ins = new NetworkFun();
-            }
-
-            return ins;
-        }
-    }
+    public static NetworkFun GetIns => Singleton<NetworkFun>.Instance;
 
     //当前账号 (null: 没有账号)
     public RAuthLogin CurrRAL { get; set; }
@@ -146,16 +133,6 @@ public class NetworkFun
         CurRWX = JsonParser.Default.Parse<RWXLogin>(save);
         CurrRAL = new RAuthLogin { UID = CurRWX.UID, UT = CurRWX.UT, PWD = CurRWX.PWD };
         return true;
-    }
-
-    //实名认证: 通过返回 RCode, 否则 null
-    public void RealNameCheck(IdCard idCard, OnCallBack callBack)
-    {
-        HTTPController.SendHttpReq("cid-check", idCard, msg =>
-        {
-            RCode res = NetUtilsEx.Deserialize<RCode>(msg);
-            callBack?.Invoke(res.Code == 1 ? res : null);
-        });
     }
 
     //上传存档
