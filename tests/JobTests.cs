@@ -20,24 +20,15 @@ public class JobTests : IDisposable
 
     static void Lobby(string save, bool guide = false)
     {
-        World.Fresh();
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "SaveData.es3"), "{" + save + "}");
-        if (!guide) PlayerPrefs.SetInt("closeGuide", 1);
+        World.Save(save, guide);
         Start();
     }
 
-    /// <summary>A new start of the app on the data folder as it is: no architecture, player, tween or listener yet.</summary>
+    /// <summary>A new start of the app on the data folder as it is.</summary>
     static void Start()
     {
-        const BindingFlags any = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-        DG.Tweening.DOTween.KillAll();
-        typeof(FindingLoveGame.FindingLoveGame).BaseType.GetField("mArchitecture", any).SetValue(null, null);
-        TheGameUtils.PBM = null;
-        TheGameUtils.PBS = null;
-        ((IDictionary)typeof(Common.EventManager.EventManager).GetField("listeners", any).GetValue(null)).Clear();
         UnityEngine.Random.InitState(8);
-        Host.StartScene("Lobby");
-        World.Until(() => Find("LobbyWindow") != null);
+        World.Restart();
         Host.Run(0.2f);                                                       // what start-up puts off a frame
     }
 

@@ -27,11 +27,7 @@ public class RoomTests : IDisposable
     void Lobby(string save)
     {
         server = new ServerProcess();
-        World.Fresh();
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "SaveData.es3"), "{" + save + "}");
-        PlayerPrefs.SetInt("closeGuide", 1);
-        Host.StartScene("Lobby");
-        World.Until(() => Find(W + "LobbyWindow") != null);
+        World.Lobby(save);
         Host.Frame();   // the cells and the room start
     }
 

@@ -17,14 +17,7 @@ public class StoryTests : IDisposable
 
     public void Dispose() => server.Dispose();
 
-    static void Lobby(string save = "")
-    {
-        World.Fresh();
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "SaveData.es3"), "{" + save + "}");
-        PlayerPrefs.SetInt("closeGuide", 1);
-        Host.StartScene("Lobby");
-        World.Until(() => Shown("LobbyWindow"));
-    }
+    static void Lobby(string save = "") => World.Lobby(save);
 
     /// <summary>A chapter's saved progress: the flower values of its first parts, the next part to play.</summary>
     static string Passed(int chapter, params int[] values) =>

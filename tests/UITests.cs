@@ -27,11 +27,7 @@ public class UITests : IDisposable
     void Lobby(string save)
     {
         server = new ServerProcess();
-        World.Fresh();
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "SaveData.es3"), "{" + save + "}");
-        PlayerPrefs.SetInt("closeGuide", 1);
-        Host.StartScene("Lobby");
-        World.Until(() => Shown("LobbyWindow"));
+        World.Lobby(save);
     }
 
     /// <summary>The architecture with a new save and no scene.</summary>

@@ -63,6 +63,28 @@ public static class World
         return list;
     }
 
+    /// <summary>A fresh world whose save holds the given keys, the tutorial off unless asked for.</summary>
+    public static void Save(string keys, bool guide = false)
+    {
+        Fresh();
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "SaveData.es3"), "{" + keys + "}");
+        if (!guide) PlayerPrefs.SetInt("closeGuide", 1);
+    }
+
+    /// <summary>A new start of the app on the data folder as it is, up to the lobby after the login.</summary>
+    public static void Restart()
+    {
+        NewProcess();
+        Host.StartScene("Lobby");
+        Until(() => GameObject.Find("UIRoot/workstation/LobbyWindow") != null);
+    }
+
+    public static void Lobby(string keys)
+    {
+        Save(keys);
+        Restart();
+    }
+
     /// <summary>Runs frames until the condition holds (at most 10 s of game time).</summary>
     public static void Until(Func<bool> done)
     {
