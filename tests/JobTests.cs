@@ -1,7 +1,6 @@
 // Issue 8 through the game's own code: job income and level-up, the job page, job events, offline pay, the chain
 // task, stamina, the idle reward and the tutorial. Each test logs a guest in against the server stand-in on a save
 // that starts from the given keys (tables: job 10001000 pays 86400 a day, 3 s ticks, Work_Rate 3).
-using System.Collections;
 using System.Reflection;
 using FindingLoveGame;
 using QFramework;

@@ -1,8 +1,6 @@
 // The login jobs through the game's own scenes and windows against the server stand-in (the Start scene, the
 // lobby login, the login windows, the cloud save, the minors' limit), then the rules: the newer of cloud and
 // local save by UT, a child's days and hours.
-using System.Collections;
-using System.Reflection;
 using FindingLoveGame;
 using LitJson;
 using UnityEngine;

@@ -1,8 +1,6 @@
 // The story jobs from the lobby, through the game's own windows and scripts: chapters, levels, the chat with its
 // pass and fail windows, the quick game, NPCs and the chapter star rewards. Each test logs a guest in against the
 // server stand-in on a save that starts from the given keys, with the tutorial off.
-using System.Collections;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -2,8 +2,6 @@
 // and their windows, settings, the tips dialog, the redeem code; then WindowManager's rules. The lobby tests log a
 // guest in against the server stand-in, tutorial off; the others run the architecture alone on a new save, the
 // windows opening under the UI root view.
-using System.Collections;
-using System.Reflection;
 using Common.EventManager;
 using DG.Tweening;
 using FindingLoveGame;

@@ -15,8 +15,6 @@ namespace UnityEngine
     {
         /// <summary>Seconds of game time each frame advances.</summary>
         public const float FrameStep = 1f / 30;
-        /// <summary>Builds the named scene's root objects; by default from scenes/&lt;name&gt;.txt beside the program.</summary>
-        public static Func<string, List<GameObject>> SceneBuilder;
         /// <summary>Runs once a frame after the Updates and coroutines (tweens tick here).</summary>
         public static event Action Tick;
         public static Action<string> Output = Console.WriteLine;
@@ -529,12 +527,13 @@ namespace UnityEngine
             sceneToLoad = null;
             foreach (var root in Roots().ToArray()) if (!root.keepOnLoad) DestroyNow(root);
             activeScene = name;
-            var roots = (SceneBuilder ?? SceneFile)(name);
+            var roots = SceneFile(name);
             Log($"[scene] {name} ({roots.Count} root objects)");
             foreach (var r in roots) MakeLive(r);
             foreach (var r in roots) if (r.activeInHierarchy) Walk(r, true);
         }
 
+        /// <summary>A scene's root objects, built from scenes/&lt;name&gt;.txt beside the program.</summary>
         static List<GameObject> SceneFile(string name)
         {
             var file = Path.Combine(AppContext.BaseDirectory, "scenes", name + ".txt");
