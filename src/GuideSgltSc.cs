@@ -128,7 +128,7 @@ public class GuideSgltSc : MonoSingleton<GuideSgltSc>, IController
 		// of the setup is skipped.
 		if (currGuideCfg.Id == 8)
 		{
-			Instantiate(getPreById(), guideLayerSc.transform);
+			currPre = Instantiate(getPreById(), guideLayerSc.transform).transform;
 			return;
 		}
 		showGameObj(currClkBtn);

@@ -191,8 +191,7 @@ public class mADSystem : AbstractSystem, IADSystem2
         Log.I($"{type}/" + FindingLoveGame.ECAdType.FullVideo);
         if (type == ECAdType.FullVideo)
         {
-            float _now = now;
-            var deltaTime = _now - FullADLastTime;
+            var deltaTime = now - FullADLastTime;
             Log.I("deltaTime {0}, {1}, {2}", deltaTime, FullADLastTime, q01);
             if (deltaTime >= q01)
             {
@@ -204,8 +203,7 @@ public class mADSystem : AbstractSystem, IADSystem2
         }
         else if (type == ECAdType.Interstitial)
         {
-            float _now = now;
-            var deltaTime = _now - InterstitialADLastTime;
+            var deltaTime = now - InterstitialADLastTime;
             Log.I("deltaTime {0}, {1}, {2}", deltaTime, InterstitialADLastTime, c02);
             if (deltaTime >= c02)
             {

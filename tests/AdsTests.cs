@@ -91,6 +91,17 @@ public class AdsTests
     }
 
     [Fact]
+    public void AnInterstitialIsThrottledForExactlyItsC02Seconds()
+    {
+        var ads = new mADSystem { c02 = 30 };
+        var last = typeof(mADSystem).GetField("InterstitialADLastTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        last.SetValue(ads, TimeUtil.GetTimeStamp(true) - 28);                 // the last one 28 s ago
+        Assert.False(ads.checkFullAdTime(mADSystem.ECAdType.Interstitial));
+        last.SetValue(ads, TimeUtil.GetTimeStamp(true) - 31);
+        Assert.True(ads.checkFullAdTime(mADSystem.ECAdType.Interstitial));
+    }
+
+    [Fact]
     public void AdCallsCallBackAtOnceEvenThrottledOrAfterTheirDelay()
     {
         World.Fresh();

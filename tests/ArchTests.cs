@@ -17,7 +17,7 @@ public class ArchTests
     /// <summary>Starts the game's data as the login does: tables, then the offline save (a restart when dir is given).</summary>
     static string Boot(string dir = null)
     {
-        if (dir == null) dir = World.Fresh(); else Host.Reset(dir);
+        if (dir == null) dir = World.Fresh(); else { Host.Reset(dir); World.NewProcess(); }
         MonoSingleton<Hall.LoadingGameConf>.Instance.LoadingCsv();
         Arch.SendCommand(new LoadingCloudDataCommand(NetStatus.Offline, null));
         return dir;
@@ -196,6 +196,17 @@ public class ArchTests
         Assert.Equal((3, 1, 2), (chapter.PassPart["1"], chapter.PassPart["2"], chapter.Index));
         Assert.Equal((3, 2), (story.CollectHeart.Value, story.RandomPass.Value));
         Assert.Equal((1, 0), (Sys<IPlayerBaseSystem>().GetEq(), Sys<IPlayerBaseSystem>().GetIq()));
+    }
+
+    [Fact]
+    public void APassOnAChapterLastPartIsInTheSaveAtOnce()
+    {
+        var dir = Boot();
+        Arch.SendCommand(new SetFlowerCommand("11", "3", 1));  // skipped: no other part follows to save the chapter
+        Arch.SendCommand(new SetFlowerCommand("11", "3", 4));  // won later
+        Arch.SendCommand(new SaveDataCommand(NetStatus.Offline)); // as the game does when it quits
+        Boot(dir);
+        Assert.Equal(4, Model<IStoryModel>().GetOneChapterDict("11").PassPart["3"]);
     }
 
     [Fact]

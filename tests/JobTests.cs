@@ -257,4 +257,15 @@ public class JobTests : IDisposable
         Host.Run(3);
         Assert.Equal(0, GameObject.Find("UIRoot/noticestation").transform.childCount);
     }
+
+    [Fact]
+    public void TheIntroLeavesTheGuideLayerWhenItEndsByItself()
+    {
+        Lobby("\"GuideId\": 8", guide: true);
+        const string intro = "UIRoot/noticestation/GuideLayer(Clone)/GuidePre_8(Clone)";
+        Assert.NotNull(GameObject.Find(intro));
+        Host.Run(12);                                                         // its ten clips, no tap
+        Assert.Equal(9, TheGameUtils.PBM.GuideId.Value);
+        Assert.Null(GameObject.Find(intro));
+    }
 }

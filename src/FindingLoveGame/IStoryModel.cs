@@ -28,6 +28,7 @@ namespace FindingLoveGame
         /// </summary>
         bool IsOnePass(string belong, string part);
         void SetOneChapterIndex(string belong, string part);
+        void SaveChapter();
         /// <summary>
         /// 设置当前所在章节，同一期数值相等
         /// </summary>

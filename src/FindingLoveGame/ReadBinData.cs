@@ -293,6 +293,7 @@ namespace FindingLoveGame
                 {
                     storyModel.CollectHeart.Value += 2;
                 }
+                storyModel.SaveChapter();
                 return;
             }
 
@@ -311,6 +312,7 @@ namespace FindingLoveGame
                 PassChatAddEqOrIq(mValue);
                 storyModel.CollectHeart.Value += 1;
             }
+            storyModel.SaveChapter();
         }
 
         /// <summary>

@@ -57,7 +57,7 @@ namespace FindingLoveGame
         {
             mStorage.Save<List<int>>("UnlockFbIds", UnlockFbIds);
         }
-        void SaveChapter()
+        public void SaveChapter()
         {
             mStorage.Save("Chapter", Chapter);
         }
