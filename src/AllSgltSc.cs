@@ -12,9 +12,6 @@ public class AllSgltSc : MonoSingleton<AllSgltSc>, IController
     public delegate void CallBackFun();
     public delegate void PerSecDele();
     public PerSecDele PerSecCall;
-    private CallBackFun currBack;
-    private float waitTime;
-    private Action currWaitCall;
     
     void Awake()
     {
@@ -105,31 +102,26 @@ public class AllSgltSc : MonoSingleton<AllSgltSc>, IController
    
     public  void WaitOneFrame( CallBackFun callBack)
     {
-        currBack = callBack;
-        StartCoroutine(nameof(waitFun));
+        StartCoroutine(waitFun(callBack));
     }
 
-    private IEnumerator waitFun()
+    private IEnumerator waitFun(CallBackFun currBack)
     {
         // The callback runs after the current frame has rendered.
         yield return new WaitForEndOfFrame();
         currBack?.Invoke();
-        currBack = null;
     }
 
     public void WaitSecFun(Action call,float time)
     {
-        waitTime = time;
-        currWaitCall = call;
-        StartCoroutine(nameof(waitFunIEnu));
+        StartCoroutine(waitFunIEnu(call, time));
     }
 
-    private IEnumerator waitFunIEnu()
+    private IEnumerator waitFunIEnu(Action currWaitCall, float waitTime)
     {
-        // The delay is read when the coroutine starts, so it uses the latest waitTime.
+        // Each call waits its own time and runs its own callback.
         yield return new WaitForSeconds(waitTime);
         currWaitCall?.Invoke();
-        currWaitCall = null;
     }
     
 }

@@ -200,8 +200,8 @@ public class LoginUIWin : BaseWindow
                     //分割时间
                     System.DayOfWeek week = System.DateTime.Now.DayOfWeek;
                     // 未成年人只可在每周五 / 周六 / 周日，以及法定节假日每天20--21点 登入游戏
-                    if (week == System.DayOfWeek.Friday || week == System.DayOfWeek.Saturday ||
-                        week == System.DayOfWeek.Sunday || System.DateTime.Now.Hour == 20)
+                    if ((week == System.DayOfWeek.Friday || week == System.DayOfWeek.Saturday ||
+                         week == System.DayOfWeek.Sunday) && System.DateTime.Now.Hour == 20)
                     {
                         realEnter();
                     }

@@ -97,7 +97,9 @@ public class RealNameWin : BaseWindow
             {
                 TheGameUtils.PBS = this.GetSystem<IPlayerBaseSystem>();
                 TheGameUtils.PBM = this.GetModel<IPlayerBaseModel>();
+                realNameCallBack(msg);
             }));
+            return;
         }
         else
         {
@@ -119,6 +121,11 @@ public class RealNameWin : BaseWindow
             int userBirthday = int.Parse(tempIdCard.Id.Substring(6, 4));
             int nowDate = System.DateTime.Now.Year;
             int result = nowDate - userBirthday;
+            if (TheGameUtils.PBM == null)
+            {
+                LoginUIWin.Ins.gm.LoadSaveData(() => idRec(msg));
+                return;
+            }
             TheGameUtils.PBM.RealNameStatus.Value = result > 18 ? 1 : 2;
             LoginUIWin.Ins.EnterGame();
             Close(false);

@@ -12,10 +12,12 @@ public class ShareImgWin : BaseWindow
         this.resName = "ShareImgWin";
         this.animType = AnimType.Scale;
     }
+    private Sprite cloneSpirit;
     protected override void OnEnable()
     {
         base.OnEnable();
-        Sprite cloneSpirit = Sprite.Create(CommonIns<ScreenshotSc>.Ins.CurrTexture2D,
+        if (cloneSpirit) Object.Destroy(cloneSpirit);
+        cloneSpirit = Sprite.Create(CommonIns<ScreenshotSc>.Ins.CurrTexture2D,
             new Rect(0, 0, CommonIns<ScreenshotSc>.Ins.CurrTexture2D.width, CommonIns<ScreenshotSc>.Ins.CurrTexture2D.height),
             Vector2.zero);
         transform.Find("Panel/Img").GetComponent<Image>().sprite = cloneSpirit;

@@ -123,7 +123,7 @@ public class SomeUtils
 
     /// <summary>
     /// Despite the name this waits 0.06s of tween time, not one rendered frame, and any exception
-    /// thrown by the callback is swallowed.
+    /// thrown by the callback is logged, not passed on.
     /// </summary>
     public static void WaitOneFrame(SomeCallBack call)
     {
@@ -136,13 +136,14 @@ public class SomeUtils
             }
             catch (Exception e)
             {
+                Debug.LogException(e);
             }
         });
     }
 
     /// <summary>
     /// Runs the callback after sec seconds via a dummy tween; exceptions from the callback are
-    /// swallowed.
+    /// logged, not passed on.
     /// </summary>
     public static void WaitSecFun(SomeCallBack call, float sec)
     {
@@ -155,6 +156,7 @@ public class SomeUtils
             }
             catch (Exception e)
             {
+                Debug.LogException(e);
             }
         });
     }
@@ -173,6 +175,7 @@ public class SomeUtils
             }
             catch (Exception e)
             {
+                Debug.LogException(e);
             }
         });
     }

@@ -270,6 +270,24 @@ public class AdsTests
     }
 
     [Fact]
+    public void EachWaitOfAllSgltScRunsItsOwnCallbackAfterItsOwnTime()
+    {
+        World.Fresh();
+        Arch.SendCommand(new LoadingCloudDataCommand(NetStatus.Offline, () => { }));
+        (TheGameUtils.PBS, TheGameUtils.PBM) = (Arch.GetSystem<IPlayerBaseSystem>(), Arch.GetModel<IPlayerBaseModel>());
+        var ran = new List<string>();
+        AllSgltSc.Instance.WaitOneFrame(() => ran.Add("frame 1"));
+        AllSgltSc.Instance.WaitOneFrame(() => ran.Add("frame 2"));
+        AllSgltSc.Instance.WaitSecFun(() => ran.Add("first"), 1);
+        Host.Run(0.5f);
+        AllSgltSc.Instance.WaitSecFun(() => ran.Add("second"), 1);
+        Host.Run(0.6f);
+        Assert.Equal(new[] { "frame 1", "frame 2", "first" }, ran);
+        Host.Run(0.5f);
+        Assert.Equal(new[] { "frame 1", "frame 2", "first", "second" }, ran);
+    }
+
+    [Fact]
     public void ExamplesOpenTheirPanelAndPlayTheirSounds()
     {
         World.Fresh();

@@ -129,6 +129,17 @@ public class LoginTests : IDisposable
     }
 
     [Fact]
+    public void ARealNameCheckBeforeTheSaveIsLoadedLoadsItSetsTheStatusAndEnters()
+    {
+        Start("Lobby", loginType: (int)LoginAcType.WeiXin);
+        World.Until(() => Find(W + "EnterGameWin") != null);                  // logged in, the save not loaded yet
+        WindowManager.Instance.OpenWindow(WindowType.RealNameWin);
+        Submit(World.IdNumber(new DateTime(1990, 5, 17)));
+        World.Until(() => InLobby);
+        Assert.Equal((int)RealNameType.Adult, TheGameUtils.PBM.RealNameStatus.Value);
+    }
+
+    [Fact]
     public void JoinUsAcceptOpensTheLoginWaysAndItsLinksOpenThePages()
     {
         Start("Lobby");
@@ -192,17 +203,31 @@ public class LoginTests : IDisposable
         Assert.Equal(experience, TheGameUtils.PBM.Experience.Value);
     }
 
-    [Fact]
-    public void AChildEntersOnlyFridayToSundayOrFrom20To21()
+    [Theory]
+    [InlineData(19)]   // the hour before: never
+    [InlineData(20)]   // from 20 to 21: on Friday to Sunday only
+    public void AChildEntersOnlyFridayToSundayFrom20To21(int hour)
     {
-        Start("Lobby", "\"RealNameStatus\": 2", (int)LoginAcType.WeiXin);
-        World.Until(() => Find(W + "EnterGameWin") != null);
-        Click(Enter + "StartBtn");
-        World.Until(() => InLobby || Tips);
-        var now = DateTime.Now;
-        Assert.Equal(now.DayOfWeek is DayOfWeek.Friday or DayOfWeek.Saturday or DayOfWeek.Sunday || now.Hour == 20, InLobby);
-        if (InLobby) return;
-        Click("UIRoot/noticestation/TipsWindow/Panel/Confirm");
-        Assert.NotNull(Find(W + "EnterGameWin"));
+        var tz = Environment.GetEnvironmentVariable("TZ");
+        int ahead = ((19 - DateTime.UtcNow.Hour) % 24 + 36) % 24 - 12 + hour - 19; // hours ahead of UTC where it is that hour now
+        Environment.SetEnvironmentVariable("TZ", ahead >= 0 ? $"Etc/GMT-{ahead}" : $"Etc/GMT+{-ahead}");
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            Start("Lobby", "\"RealNameStatus\": 2", (int)LoginAcType.WeiXin);
+            World.Until(() => Find(W + "EnterGameWin") != null);
+            Click(Enter + "StartBtn");
+            World.Until(() => InLobby || Tips);
+            var now = DateTime.Now;
+            Assert.Equal(now.DayOfWeek is DayOfWeek.Friday or DayOfWeek.Saturday or DayOfWeek.Sunday && now.Hour == 20, InLobby);
+            if (InLobby) return;
+            Click("UIRoot/noticestation/TipsWindow/Panel/Confirm");
+            Assert.NotNull(Find(W + "EnterGameWin"));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", tz);
+            TimeZoneInfo.ClearCachedData();
+        }
     }
 }
