@@ -108,6 +108,24 @@ public class RoomTests : IDisposable
     }
 
     [Fact]
+    public void TheDetailCountsThePiecesHeldEvenNoneAndTheUpgradeItemOnceUnlocked()
+    {
+        Lobby("\"Level\": 2, \"BagDict\": {\"30001\": {\"Count\": 4}}, \"SpecialFurnitureDict\": {\"Fridge\": {\"Id\": 1101, \"UnClock\": 1}, \"Computer\": {\"Id\": 1201, \"UnClock\": 0}}");
+        MonoSingleton<Hall.LoadingGameConf>.Instance.SpecialSuiteDictById[1101].UpLevelItem = 30002;   // upgraded with other pieces
+        Click(W + "LobbyWindow/SafeArea/Book/SpecialFurnitureBtn");
+        Host.Run(1);
+        var cells = Shown(Book);
+        Click(Book + "/SpecialFurnitureCell(Clone)/ClickBtn");
+        Host.Run(0.5f);
+        Assert.Equal("0/2", Text(Detail + "Progress/ProgressText"));
+        Click(Detail + "BackBtn");
+        Host.Frame();
+        EventSystem.Click(cells[1].Find("ClickBtn").gameObject);
+        Host.Run(0.5f);
+        Assert.Equal("0/3", Text(Detail + "Progress/ProgressText"));
+    }
+
+    [Fact]
     public void SmallFurnitureBookListsTheOwnedOnesAndShowsTheirBuff()
     {
         Lobby("\"Level\": 2, \"Buffs\": {\"3001\": 1000, \"3003\": 1000}, \"SmallFurnitureList\": [40001, 40003], \"RedDict\": {\"3\": [40001]}");
@@ -232,6 +250,21 @@ public class RoomTests : IDisposable
         Host.Frame();
         Assert.Equal(gold - 800, Money);
         Assert.Equal("该家具已满级", Text("UIRoot/noticestation/TipsWindow/Panel/Msg"));
+    }
+
+    [Fact]
+    public void ASuiteOfOneLevelShowsAndChargesItsSinglePrice()
+    {
+        Lobby("\"Level\": 2, \"Money\": 1000, \"NormalFurnitureDict\": {\"Dask\": {\"Id\": 301, \"Status\": 1}, \"Bed\": {\"Id\": 602, \"Status\": 1}}");
+        var bed = MonoSingleton<Hall.LoadingGameConf>.Instance.NormalSuiteDictById[602];
+        bed.UpLevel = "800";   // one price, no separator
+        bed.BuffValue = "400";
+        Game.SendCommand(new UnlockNormalFurnitureCommand("Bed"));
+        var cell = Shown(W + "LobbyWindow/Bottom/NormalFurniture/Viewport/Content")[1].Find("UnLock");
+        Assert.Equal("800", cell.Find("PriceText").GetComponent<Text>().text);
+        EventSystem.Click(cell.gameObject);
+        Assert.Equal(200, Money);
+        Assert.Equal("满级", cell.Find("ProgressBg/Text").GetComponent<Text>().text);
     }
 
     /// <summary>The theatre system alone on a new save, every Update due (a negative interval).</summary>

@@ -161,6 +161,22 @@ public class StoryTests : IDisposable
     }
 
     [Fact]
+    public void AnNpcUnlockedInTheSaveOpensItsDetailOncePerClick()
+    {
+        Lobby("\"NpcDict\": {\"1\": 1}");
+        Click("LobbyWindow/SafeArea/Book/NpcBtn");
+        const string Npc = "NpcCollectionWindow/SafeArea/Scroll View/Viewport/Content/1";
+        Assert.False(Shown(Npc + "/Lock"));
+        var cell = Find(Npc).GetComponent<Game.Ctrl.Cell.NpcCell>();
+        int opened = 0;
+        var open = cell.SpawnNpcDetail;
+        cell.SpawnNpcDetail = (info, progress) => { opened++; open(info, progress); };
+        Click(Npc + "/DetailBtn");
+        Assert.Equal(1, opened);
+        Assert.Equal("林小雅", Text("NpcDetailWindow/Panel/NpcNameBg/NpcName"));
+    }
+
+    [Fact]
     public void AStarRewardIsClaimedOnceAndItsRedPointsClear()
     {
         Lobby(Passed(2, 3));

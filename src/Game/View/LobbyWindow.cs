@@ -204,8 +204,6 @@ namespace Game.View
                 MonoSingleton<CommonUI>.Instance.CurrencyCollect(collectFrom, _goldCount.transform, 10, 0.5f);
             }).UnRegisterWhenGameObjectDestroyed(transform.gameObject);
             EventManager.AddListener(EventName.GetBookTrans, handlerGetBookTrans);
-            // OnFullScrUIClose is not removed in OnRemoveListener, unlike the other EventManager
-            // listener.
             EventManager.AddListener(EventName.OnFullScrUIClose, onFullScrClose);
 
         }
@@ -221,6 +219,7 @@ namespace Game.View
             this.UnRegisterEvent<UpdateBookRedPointEvent>(HandleBookRedStatus);
             this.UnRegisterEvent<UpdateProfessionPhotoEvent>(HandleUpdateProfessionIcon);
             EventManager.RemoveListener(EventName.GetBookTrans, handlerGetBookTrans);
+            EventManager.RemoveListener(EventName.OnFullScrUIClose, onFullScrClose);
         }
 
         /// <summary>
@@ -242,8 +241,12 @@ namespace Game.View
             // Null means no red event is removed; the red points are only recomputed.
             HandleBookRedStatus(null);
 
-            // A new cell is instantiated for every suite each time the window is enabled; existing
-            // cells under the content are not cleared here.
+            // A new cell is instantiated for every suite each time the window is enabled; the cells of
+            // an earlier enable are destroyed first (the template stays, it is inactive).
+            foreach (Transform old in _normalFurnitureContent)
+            {
+                if (old.gameObject.activeSelf) UnityEngine.Object.Destroy(old.gameObject);
+            }
             Dictionary<string, SingleNormalFurniture> singleInfoDict =
                 this.GetSystem<INormalFurnitureSystem>().GetNorSuiteDict();
             foreach (var _item in singleInfoDict)

@@ -85,6 +85,9 @@ namespace Game.View
         {
             base.OnDisable();
             tw.Kill();
+            // The window is not resident: it is destroyed after this, so its loader goes back too.
+            mResLoader.Recycle2Cache();
+            mResLoader = null;
         }
 
         private void NextGate()

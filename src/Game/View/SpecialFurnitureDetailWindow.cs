@@ -102,10 +102,9 @@ namespace Game.View
             var singleData = this.GetSystem<ISpecialFurnitureSystem>().GetSingleSpecialFurnitureData(key);
             var requestData = MonoSingleton<LoadingGameConf>.Instance.SpecialSuiteDictById[singleData.Id];
             
-            // Counts the unlock item first and falls back to the upgrade item only when none are
-            // held.
+            // Counts the unlock item while locked and the upgrade item once unlocked.
             int hasNum = mBagSystem.GetGoodsCount(requestData.CallreqItem);
-            if (hasNum==0)
+            if (singleData.UnClock != 0)
             {
                 hasNum = mBagSystem.GetGoodsCount(requestData.UpLevelItem);
             }
@@ -144,13 +143,13 @@ namespace Game.View
             float t = (float)Convert.ToDouble(tmpStr);
             if (!float.IsNaN(t))
             {
-                // The bar animates only when the rounded ratio differs from the current value, so
-                // the count text is updated only then.
+                // The bar animates only when the rounded ratio differs from the current value; the
+                // count text is set every time.
                 if (Math.Abs(_slider.value - t) > 0)
                 {
                     _slider.DOValue((float)Convert.ToDouble(tmpStr), 0.12f);
-                    _chipNumText.text = $"{hasNum}/{requireNum}";
                 }
+                _chipNumText.text = $"{hasNum}/{requireNum}";
             }
             else
             {

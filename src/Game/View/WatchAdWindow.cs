@@ -31,10 +31,15 @@ namespace Game.View
             this.GetSystem<IBuryPointSystem>().UpLoadData("xqgame_76",true);
             transform.Find("Panel/Box/TextAdd").GetComponent<Text>().text = 
                 $"+{TheGameUtils.ADD_STREN_NUM}体力";
-            // The discount badge is hidden once the daily bonus uses are spent.
+            // The discount badge is hidden once the daily bonus uses are spent, and shown again
+            // while uses remain (after the daily reset).
             if (TheGameUtils.PBM.DailyBuyStrenTimes.Value >= TheGameUtils.MAX_BUY_STREN_TIME)
             {
                 transform.Find("Panel/Box/TextAdd/Discount").MyHide();
+            }
+            else
+            {
+                transform.Find("Panel/Box/TextAdd/Discount").MyShow();
             }
         }
 

@@ -68,9 +68,9 @@ namespace Game.Ctrl.Cell
             _info = LoadingGameConf.Instance.NormalSuiteDictById[_suiteSingleInfo.Id];
             string text = "";
             string text2 = "";
-            // Only a value containing '|' is treated as a level list. A single price with no
-            // separator leaves the array null, which later reads as "no levels".
-            if (_info.UpLevel.Contains("|"))
+            // A single price with no separator is a list of one level. Only an empty value leaves
+            // the array null, which later reads as "no levels".
+            if (_info.UpLevel != "")
             {
                 // The quotes are stripped on the shared config object itself, so repeated calls
                 // see the value already trimmed.
@@ -83,7 +83,7 @@ namespace Game.Ctrl.Cell
                 _levelArr = null;
             }
 
-            if (_info.BuffValue.Contains("|"))
+            if (_info.BuffValue != "")
             {
                 _info.BuffValue = _info.BuffValue.TrimStart('\"');
                 _info.BuffValue = _info.BuffValue.TrimEnd('\"');
@@ -150,6 +150,7 @@ namespace Game.Ctrl.Cell
                         _levelProgressImage.GetComponent<RectTransform>().sizeDelta = new Vector2(136, 16);
                         _levelText.text = "满级";
                         _priceText.text = "0";
+                        needGold = 0;
                         _isMax = true;
                     }
 
@@ -158,6 +159,7 @@ namespace Game.Ctrl.Cell
                         _levelProgressImage.GetComponent<RectTransform>().sizeDelta = new Vector2(136, 16);
                         _levelText.text = "满级";
                         _priceText.text = "0";
+                        needGold = 0;
                         _isMax = true;
                     }
                 }

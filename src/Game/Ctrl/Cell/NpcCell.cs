@@ -43,12 +43,11 @@ namespace Game.Ctrl.Cell
             mBagSystem = this.GetSystem<IBagSystem>();
 
             int currGoodsAmount = mBagSystem.GetGoodsCount(info.CallreqItem);
-            // Status 1 means already unlocked. In that case the lock UI is hidden and the button
-            // opens details.
+            // Status 1 means already unlocked. In that case UnlockEvent hides the lock UI and makes
+            // the button open details.
             if (this.GetModel<INpcModel>().GetNpcStatus(""+info.Id) == 1)
             {
                 UnlockEvent();
-                _detailBtn.onClick.AddListener(SpawnNpcDetailPanel);
                 _textProgress.text = TheGameUtils.MAX_TXT;
             }
             else
