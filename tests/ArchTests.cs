@@ -223,4 +223,15 @@ public class ArchTests
         Assert.Equal((6, 3, 5), (story.GetOneChapterDict("1").PassPart["1"], story.CollectHeart.Value, story.RandomPass.Value));
         Assert.Equal((1, 1), (Sys<IPlayerBaseSystem>().GetEq(), Sys<IPlayerBaseSystem>().GetIq()));
     }
+
+    [Theory]
+    [InlineData("2024-03-05 00:30:15")]
+    [InlineData("2024-03-05 12:00:00")]
+    [InlineData("2024-03-05 23:10:00")]
+    public void ADayRunsFromMidnightTo235959(string time)
+    {
+        var t = DateTime.Parse(time, System.Globalization.CultureInfo.InvariantCulture);
+        Assert.Equal(new DateTime(2024, 3, 5), Utils.TimeUtils.TimeHelper.GetStartDateTime(t));
+        Assert.Equal(new DateTime(2024, 3, 5, 23, 59, 59), Utils.TimeUtils.TimeHelper.GetEndDateTime(t));
+    }
 }

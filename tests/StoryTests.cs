@@ -137,6 +137,18 @@ public class StoryTests : IDisposable
     }
 
     [Fact]
+    public void ARetryPlaysThePartAgainInTheChapterPlayedNotTheSavedOne()
+    {
+        Lobby(Level2 + Passed(2, 3));
+        var level = Level(1);
+        FindingLoveGame.FindingLoveGame.Interface.GetModel<FindingLoveGame.IStoryModel>().SetChapterIndex(1);  // saved progress is in chapter 1
+        Click(level, "StartGameBtn");
+        Answer(2);
+        Click("FailWindow/ResetBtn");
+        Assert.Equal("目标：约到下一次见面", Target());
+    }
+
+    [Fact]
     public void UnlockingAnNpcSpendsItsPiecesAndOpensItsStory()
     {
         Lobby("\"BagDict\": {\"20001\": {\"Count\": 3}}");

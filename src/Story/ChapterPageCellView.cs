@@ -21,6 +21,7 @@ namespace Story
         public GameObject redPoint;
         private List<GroupConfig> _list;
         private readonly ResLoader mResLoader = ResLoader.Allocate();
+        private Sprite _bgSprite, _halfBodySprite;
 
         private string _titleName;
 
@@ -36,17 +37,21 @@ namespace Story
             _titleName = info.Title;
             // Progress data for this chapter is looked up by id as a string key.
             _sin = this.GetModel<IStoryModel>().GetOneChapterDict(info.Id.ToString());
+            if (_bgSprite) Destroy(_bgSprite);
+            if (_halfBodySprite) Destroy(_halfBodySprite);
             transform.Find("BgImg").GetComponent<Image>()
-                .sprite = mResLoader.LoadSync<Texture2D>("ChapterBg", Info.BgIcon).CreateSprite();
+                .sprite = _bgSprite = mResLoader.LoadSync<Texture2D>("ChapterBg", Info.BgIcon).CreateSprite();
             title.GetChild(0).GetComponent<Text>().text = info.Title;
-            halfbodyicon.sprite =
+            halfbodyicon.sprite = _halfBodySprite =
                 mResLoader.LoadSync<Texture2D>("halfbodyicon", info.ModelIcon).CreateSprite();
 
             var lv = this.GetSystem<IPlayerBaseSystem>().GetLevel();
-            // The lock is only ever cleared here, never re-shown for normal chapters, so a
-            // recycled cell can keep a previous state.
+            // Set both ways, so a recycled cell does not keep the lock state of its previous
+            // chapter.
             if (info.SceneValue <= lv)
                 lockBox.SetActive(false);
+            else
+                lockBox.SetActive(true);
             var isOne = false;
             foreach (var item in MonoSingleton<LoadingGameConf>.Instance.GetNpcConfigDict())
                 if (item.Value.FbId == info.Id)
@@ -94,6 +99,11 @@ namespace Story
         {
             if (CellStartGameBtnClickedDelegate != null)
                 CellStartGameBtnClickedDelegate(_list, _titleName, _sin);
+        }
+
+        private void OnDestroy()
+        {
+            mResLoader.Recycle2Cache();
         }
 
         public IArchitecture GetArchitecture()

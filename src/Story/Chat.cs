@@ -49,6 +49,7 @@ namespace Story
         /// through it should outlive the window.
         /// </summary>
         ResLoader mResLoader = ResLoader.Allocate();
+        Sprite mGirlSprite;
 
         /// <summary>
         /// Sets up a fresh episode and also refreshes the NPC and background images. The story id
@@ -118,7 +119,8 @@ namespace Story
         {
             var storyDict = LoadingChapterConf.Instance.StoryConfigDictById[_chatIndex];
 
-            girlIcon.sprite = mResLoader.LoadSync<Texture2D>("headicon", storyDict.NpcIcon).CreateSprite();
+            if (mGirlSprite) Destroy(mGirlSprite);
+            girlIcon.sprite = mGirlSprite = mResLoader.LoadSync<Texture2D>("headicon", storyDict.NpcIcon).CreateSprite();
 
             bgIcon.sprite = mResLoader.LoadSync<Texture2D>("bg", _extendData.BgIcon).CreateSprite();
         }
@@ -147,7 +149,8 @@ namespace Story
                     var normalData = CombineData(_chatIndex, storyDict);
                     if (normalData.CellType == ChatCellData.CellTypes.OtherText)
                     {
-                        girlIcon.sprite = mResLoader.LoadSync<Texture2D>("headicon", normalData.Icon).CreateSprite();
+                        if (mGirlSprite) Destroy(mGirlSprite);
+                        girlIcon.sprite = mGirlSprite = mResLoader.LoadSync<Texture2D>("headicon", normalData.Icon).CreateSprite();
                     }
                     chatScrollerController.AddNewRow(normalData);
                     // To1 links to the next line; an invalid id makes the next run throw on the
@@ -307,7 +310,7 @@ namespace Story
             
             
                     GroupConfig info;
-                    info = LoadingChapterConf.Instance.GroupConfigDictById[chapterIndex][part-1];
+                    info = LoadingChapterConf.Instance.GroupConfigDictById[belong][part-1];
             
                     RefreshData(info);
         }

@@ -18,6 +18,7 @@ namespace Story
     public RectOffset textBuffer;
 
     ResLoader mResLoader = ResLoader.Allocate();
+    Sprite mIconSprite;
     /// <summary>
     /// Set the data for this cell view. Called by the scroller
     /// </summary>
@@ -25,13 +26,14 @@ namespace Story
     public void SetData(ChatCellData data, bool calculateLayout)
     {
         //determine icon
+        if (mIconSprite) Destroy(mIconSprite);
         if (cellIdentifier == "my")
         {
-            icon.sprite = mResLoader.LoadSync<Texture2D>("ChatToSelfIcon", data.Icon).CreateSprite();
+            icon.sprite = mIconSprite = mResLoader.LoadSync<Texture2D>("ChatToSelfIcon", data.Icon).CreateSprite();
         }
         else
         {
-            icon.sprite = mResLoader.LoadSync<Texture2D>("headicon", data.Icon).CreateSprite();
+            icon.sprite = mIconSprite = mResLoader.LoadSync<Texture2D>("headicon", data.Icon).CreateSprite();
         }
 
         // Disable boxes
@@ -106,6 +108,12 @@ namespace Story
         }
 
             
+    }
+
+    private void OnDestroy()
+    {
+        mResLoader.Recycle2Cache();
+        mResLoader = null;
     }
   }
 }

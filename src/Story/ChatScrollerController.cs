@@ -120,6 +120,7 @@ namespace Story
             Vector2 size = transform.sizeDelta;
 
             // Set the flag for calculating the layout and resize it to get the cell size
+            transform.sizeDelta = new Vector2(size.x, float.MaxValue);
             _calculateLayout = true;
             scroller.ReloadData();
 

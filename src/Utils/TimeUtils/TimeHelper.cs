@@ -33,8 +33,8 @@ namespace Utils.TimeUtils
         /// </summary>
         public static DateTime GetStartDateTime(DateTime d)
         {
-            // A value already in hour 0 is returned unchanged, including its minutes and seconds.
-            if (d.Hour != 0)
+            // A value already at midnight is returned unchanged.
+            if (d.TimeOfDay != TimeSpan.Zero)
             {
                 var yyyy = d.Year;
                 var mm = d.Month;
@@ -49,11 +49,11 @@ namespace Utils.TimeUtils
         }
 
         /// <summary>
-        /// 23:59:59 of the same day; a value already in hour 23 is returned unchanged.
+        /// 23:59:59 of the same day; a value already at 23:59:59 is returned unchanged.
         /// </summary>
         public static DateTime GetEndDateTime(DateTime d)
         {
-            if (d.Hour != 23)
+            if (d.TimeOfDay != new TimeSpan(23, 59, 59))
             {
                 var yyyy = d.Year;
                 var mm = d.Month;
