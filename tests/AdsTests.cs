@@ -136,14 +136,41 @@ public class AdsTests
         Host.Frame(); // on the main thread
         go.SendMessage("OnReceiveAdReward", "0");
         go.SendMessage("OnReceiveAdDidClose", "1");
-        Assert.Equal(new[] { "reward", "reward" }, got);
+        Assert.Equal(new[] { "reward" }, got);
         Assert.True(Arch.GetSystem<IADSystem2>().canSplash);
         RewardListener.CloseCallBack = () => got.Add("close");
         RewardListener.ErrorCallBack = () => got.Add("error");
         go.SendMessage("OnReceiveAdDidClose", "1");
         go.SendMessage("OnReceiveAdDidFailWithError", "8");
         go.SendMessage("OnReceiveAdDidClose", "8");
-        Assert.Equal(new[] { "reward", "reward", "close", "error" }, got);
+        Assert.Equal(new[] { "reward", "close", "error" }, got);
+    }
+
+    [Fact]
+    public void ARewardComesOnlyFromTheRewardCallbackAndEachFailedVideoEndsTheWait()
+    {
+        World.Fresh();
+        FreshAds();
+        var go = new GameObject("RewardListener");
+        go.AddComponent<RewardListener>();
+        var got = new List<string>();
+        RewardListener.RewardEvent = () => got.Add("reward");
+        RewardListener.WillShowEvent = () => got.Add("shown");
+        go.SendMessage("OnReceiveAdWillShow", "0");
+        go.SendMessage("OnReceiveAdWillShow", "0");                   // back from the background while it plays
+        Host.Frame();
+        go.SendMessage("OnReceiveAdReward", "0");
+        Assert.Equal(new[] { "shown", "reward" }, got);
+        for (int i = 0; i < 2; i++)                                   // the full-screen video fails twice
+        {
+            RewardListener.ErrorCallBack = () => got.Add("error");
+            go.SendMessage("OnReceiveAdDidFailWithError", "8");
+            Host.Frame();
+        }
+        RewardListener.RewardEvent = () => got.Add("reward");
+        go.SendMessage("OnReceiveAdDidFailWithError", "0");           // a reward video fails to load
+        Host.Frame();
+        Assert.Equal(new[] { "shown", "reward", "error", "error" }, got);
     }
 
     [Fact]

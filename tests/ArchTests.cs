@@ -87,6 +87,20 @@ public class ArchTests
     }
 
     [Fact]
+    public void TheLastLevelAndASetLevelAreKeptAfterARestart()
+    {
+        var dir = Boot();
+        Sys<IPlayerBaseSystem>().AddExperience(700);  // 20 + 60 + 120 + 200 + 300: level 6 has no row
+        Arch.SendCommand(new SaveDataCommand(NetStatus.Offline));
+        Boot(dir);
+        Assert.Equal((6, 0, "bg_gdf3"), (Sys<IPlayerBaseSystem>().GetLevel(), Sys<IPlayerBaseSystem>().GetExperience(), Sys<IPlayerBaseSystem>().GetSkin()));
+        Sys<IPlayerBaseSystem>().SetLevel(2);
+        Arch.SendCommand(new SaveDataCommand(NetStatus.Offline));
+        Boot(dir);
+        Assert.Equal(2, Sys<IPlayerBaseSystem>().GetLevel());
+    }
+
+    [Fact]
     public void LevelUpHappensExactlyAtTheThreshold()
     {
         Boot();
@@ -222,5 +236,18 @@ public class ArchTests
         Arch.SendCommand(new SetFlowerCommand("1", "1", 4));   // after 6: nothing
         Assert.Equal((6, 3, 5), (story.GetOneChapterDict("1").PassPart["1"], story.CollectHeart.Value, story.RandomPass.Value));
         Assert.Equal((1, 1), (Sys<IPlayerBaseSystem>().GetEq(), Sys<IPlayerBaseSystem>().GetIq()));
+    }
+
+    [Fact]
+    public void ASkipAgainGivesNoHeart()
+    {
+        Boot();
+        var story = Model<IStoryModel>();
+        Arch.SendCommand(new SetFlowerCommand("1", "1", 1));
+        Arch.SendCommand(new SetFlowerCommand("1", "1", 1));   // skipped again: nothing
+        Arch.SendCommand(new SetFlowerCommand("1", "1", 1));
+        Assert.Equal((1, 1), (story.GetOneChapterDict("1").PassPart["1"], story.CollectHeart.Value));
+        Arch.SendCommand(new SetFlowerCommand("1", "1", 3));   // still upgraded by a win
+        Assert.Equal((3, 2), (story.GetOneChapterDict("1").PassPart["1"], story.CollectHeart.Value));
     }
 }

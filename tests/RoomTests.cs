@@ -250,6 +250,18 @@ public class RoomTests : IDisposable
     }
 
     [Fact]
+    public void AReloadedLobbyPlaysAnUpgradeAnimationOnce()
+    {
+        Lobby("");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
+        Host.Run(2);
+        int done = 0;
+        Game.SendCommand(new FurnitureUpdateAnimCommand(Vector3.zero, () => done++, null));
+        Host.Run(2.5f);
+        Assert.Equal(1, done);
+    }
+
+    [Fact]
     public void PerformersComeByTheirWeights()
     {
         var (theatre, spawned) = Theatre();

@@ -53,8 +53,8 @@ namespace FindingLoveGame
         private void GetArchiveCallBack(byte[] msg)
         {
             var rsp = NetUtilsEx.Deserialize<Flove.Archive>(msg);
-            Log.I("服务端版本号{0}", rsp.Version);
-            Log.I("GetArchiveCallBack:{0}", rsp.Code);
+            Log.I("服务端版本号{0}", rsp?.Version);
+            Log.I("GetArchiveCallBack:{0}", rsp?.Code);
             // Code 1 means the server returned an archive. Anything else falls back to the local
             // file.
             if (rsp != null && rsp.Code == 1)

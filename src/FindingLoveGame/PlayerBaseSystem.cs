@@ -114,6 +114,7 @@ namespace FindingLoveGame
 		public void SetLevel(int level)
 		{
 			mPlayerBaseModel.Level.Value = level;
+			mStorage.Save("Level", mPlayerBaseModel.Level.Value);
 		}
 		
 		public void AddExperience(int experience)
@@ -137,11 +138,12 @@ namespace FindingLoveGame
 			{
 				 return;
 			}
-			// A level with no entry ends the recursion, and Level and Skin are not saved on this
-			// path.
+			// A level with no entry ends the recursion; Level and Skin are saved here too.
 			if (!sceneExpDict.ContainsKey(mPlayerBaseModel.Level.Value))
 			{
 				Debug.Log("等级已达上线");
+				mStorage.Save("Level", mPlayerBaseModel.Level.Value);
+				mStorage.Save("Skin", mPlayerBaseModel.Skin.Value);
 				return;
 			}
 			SceneExp data = sceneExpDict[mPlayerBaseModel.Level.Value];

@@ -298,9 +298,9 @@ namespace FindingLoveGame
             }
 
             var oldValue = chapterData.PassPart[mPart];
-            // A part first passed with value 1 can be upgraded once; this gives 1 heart and the
-            // new value's stat bonus.
-            if (oldValue == 1)
+            // A part first passed with value 1 can be upgraded once to another value; this gives
+            // 1 heart and the new value's stat bonus.
+            if (oldValue == 1 && mValue != 1)
             {
                 chapterData.PassPart[mPart] = mValue;
                 PassChatAddEqOrIq(mValue);

@@ -59,7 +59,7 @@ namespace FindingLoveGame
         /// </summary>
         IEnumerator PostRequest(string url, string json)
         {
-            var uwr = new UnityWebRequest(url, "POST");
+            using var uwr = new UnityWebRequest(url, "POST");
             byte[] jsonToSend = new UTF8Encoding().GetBytes(json);
             uwr.uploadHandler = (UploadHandler)new UploadHandlerRaw(jsonToSend);
             uwr.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();

@@ -64,7 +64,7 @@ namespace FindingLoveGame
         {
             Log.I(string.Format("广告加载失败回调: {0}", GetAdType(tips)));
 
-            // Callbacks may arrive off the main thread, so RewardEvent is raised through Loom on
+            // Callbacks may arrive off the main thread, so ErrorCallBack is raised through Loom on
             // the main thread.
             Loom.QueueOnMainThread(obj =>{
                 errMsg(obj);
@@ -135,7 +135,8 @@ namespace FindingLoveGame
         // eg: p.s..N..指具体次数，和播放过程中切换次数有关，最少切1次，最多切N次
         public void OnReceiveAdWillShow(string tips)
         {
-            // Can be called several times per ad, as noted above. RewardEvent is not cleared here.
+            // Can be called several times per ad, as noted above; WillShowEvent fires once and is
+            // cleared.
             Debug.Log(string.Format("广告展示回调，banner可能会多次回调: {0}", GetAdType(tips)));
             Loom.QueueOnMainThread(obj =>{
                 Msg(obj);
@@ -143,11 +144,13 @@ namespace FindingLoveGame
         }
         public void Msg(object arg)
 		{
-			RewardEvent?.Invoke();
+			WillShowEvent?.Invoke();
+			WillShowEvent = null;
 		}
         public void errMsg(object arg)
 		{
-			RewardEvent?.Invoke();
+			ErrorCallBack?.Invoke();
+			ErrorCallBack = null;
 		}
         /// <summary>
         /// 点击了广告

@@ -67,7 +67,7 @@ namespace FindingLoveGame
                     var len = ((v3.x - tmpTrans.position.x)) / 3;
                     
                     var s = DOTween.Sequence();
-                    s.Append(Walk.transform.DOMoveX(tmpTrans.position.x, len)).SetEase(Ease.Linear);
+                    s.Append(Walk.transform.DOMoveX(tmpTrans.position.x, len).SetEase(Ease.Linear));
                     s.AppendCallback((() =>
                     {
                         tmpTrans.gameObject.SetActive(true);
@@ -75,7 +75,7 @@ namespace FindingLoveGame
                         Walk.SetActive(false);
                     }));
                 }
-            });
+            }).UnRegisterWhenGameObjectDestroyed(gameObject);
 
             this.RegisterEvent<SmallAmphitheaterLeaveEvent>(e =>
             {
@@ -94,7 +94,7 @@ namespace FindingLoveGame
                     var len = (Math.Abs(v3.x - e.StartPoint.x)) / 3;
                 
                     var s = DOTween.Sequence();
-                    s.Append(Walk.transform.DOMoveX(walkStartPos.x, len)).SetEase(Ease.Linear);
+                    s.Append(Walk.transform.DOMoveX(walkStartPos.x, len).SetEase(Ease.Linear));
                     s.AppendCallback((() =>
                     {
                         Walk.SetActive(false);
@@ -104,7 +104,7 @@ namespace FindingLoveGame
                     
                 }
                 
-            });
+            }).UnRegisterWhenGameObjectDestroyed(gameObject);
 
             this.RegisterEvent<SpawnCarryAnimEvent>(e =>
             {
@@ -125,7 +125,7 @@ namespace FindingLoveGame
                 var len = (Math.Abs(e.AimPos.x - v3.x)) / 3;
                                 
                 var s = DOTween.Sequence();
-                s.Append(move.transform.DOMoveX(e.AimPos.x, len)).SetEase(Ease.Linear);
+                s.Append(move.transform.DOMoveX(e.AimPos.x, len).SetEase(Ease.Linear));
                 s.AppendCallback((() =>
                 {
                     Transform tmp = PoolManager.Pools["MyPool"].Spawn("SmokeExplosionWhite", transform.parent);
@@ -138,7 +138,7 @@ namespace FindingLoveGame
                     // smoke plays.
                     e.Cb?.Invoke(e.obj);
                 }));
-            });
+            }).UnRegisterWhenGameObjectDestroyed(gameObject);
 
             this.RegisterEvent<FurnitureUpdateAnimEvent>((e) =>
             {
@@ -156,7 +156,7 @@ namespace FindingLoveGame
                     move.SetActive(false);
                     e.Cb?.Invoke();
                 }));
-            });
+            }).UnRegisterWhenGameObjectDestroyed(gameObject);
         }
 
         private void Update()

@@ -35,7 +35,7 @@ namespace FindingLoveGame
             // shows the icon.
             var check = UnityEngine.Random.Range(0, 100);
             Log.I("iconShowRate :" + iconShowRate + "checkNum : " + check);
-            icon.gameObject.SetActive(iconShowRate >= check);
+            icon.gameObject.SetActive(iconShowRate > check);
         }
         void Start()
         {
