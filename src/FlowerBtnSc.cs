@@ -17,9 +17,6 @@ public class FlowerBtnSc : AbstractFindLoveGameController,IPointerClickHandler
         SpecialRedPoint = transform.Find("SpecialRedPoint");
         cpc = transform.parent.GetComponent<ChapterPageCellView>();
         updateRed();
-        // MainTskPageSc invokes onTaskMainPageClose in its OnDisable, so the dot refreshes after
-        // the task page closes.
-        TaskSlgtSc.Instance.onTaskMainPageClose += updateRed;
     }
 
 
@@ -36,6 +33,13 @@ public class FlowerBtnSc : AbstractFindLoveGameController,IPointerClickHandler
             }
         }
         RedPointSc.Instance.HideRedPoint(transform);
+    }
+
+    // MainTskPageSc invokes onTaskMainPageClose in its OnDisable, so the dot refreshes after the
+    // task page closes; a cell the scroller recycles listens again when it is enabled again.
+    private void OnEnable()
+    {
+        TaskSlgtSc.Instance.onTaskMainPageClose += updateRed;
     }
 
     private void OnDisable()

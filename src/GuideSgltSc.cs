@@ -391,6 +391,8 @@ public class GuideSgltSc : MonoSingleton<GuideSgltSc>, IController
 	void onGuideBtnClk()
 	{
 		currClkBtn.GetComponent<Button>().onClick.RemoveListener(onGuideBtnClk);
+		// The step ends here, so Update no longer waits for a window to end it again.
+		waitType = WaitType.None;
 		if ((SpecialGuideId)currGuideCfg.Id == SpecialGuideId.Ninth)
 		{
 			currClkBtn.gameObject.layer = tempLayer;

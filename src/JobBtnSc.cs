@@ -13,6 +13,13 @@ public class JobBtnSc : MonoBehaviour,IPointerClickHandler,IController
     private ResLoader mResLoader = ResLoader.Allocate();
 
     private GameObject jobPagePref;
+
+    private void OnDestroy()
+    {
+        mResLoader.Recycle2Cache();
+        mResLoader = null;
+    }
+
     /// <summary>
     /// The prefab is loaded once and reused. Every click spawns a new page, adds 100 to Eq and sets
     /// the current work id to a fixed value.

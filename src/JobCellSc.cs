@@ -20,6 +20,7 @@ public class JobCellSc : AbstractFindLoveGameController,IPointerClickHandler
     private Text salary;
     private Text level;
     private Image IconImg;
+    private Sprite iconSprite;
 
 // Use this for initialization
     private void Start()
@@ -90,6 +91,9 @@ public class JobCellSc : AbstractFindLoveGameController,IPointerClickHandler
         // plus Job_Desc.
         var sp1 = mResLoader.LoadSync<Texture2D>("jobbigicon", "工作图标"+jobConfig.Job_Desc). CreateSprite();
         IconImg.sprite = sp1;
+        // The sprite made on the previous call goes, so redraws do not pile them up.
+        if (iconSprite) Destroy(iconSprite);
+        iconSprite = sp1;
         jobName.text = jobConfig.Job_Desc;
         salary.text = $"{jobConfig.Job_Salary}/天";
         level.text = $"Lv.{jobConfig.Job_LV}";

@@ -83,6 +83,12 @@ public class JobEvtBtnSc : AbstractFindLoveGameController, IPointerClickHandler
         });
     }
     ResLoader mResLoader = ResLoader.Allocate();
+    private void OnDestroy()
+    {
+        mResLoader.Recycle2Cache();
+        mResLoader = null;
+    }
+
     private void Update()
     {
 

@@ -145,6 +145,12 @@ public class JobLobbyBtnSc : CommonIns<JobLobbyBtnSc>, IController
         s.Append(t2);
     }
     ResLoader mResLoader = ResLoader.Allocate();
+    private void OnDestroy()
+    {
+        mResLoader.Recycle2Cache();
+        mResLoader = null;
+    }
+
     private void Update()
     {
 

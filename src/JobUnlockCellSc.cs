@@ -22,6 +22,12 @@ public class JobUnlockCellSc : MonoBehaviour
     Transform EQTrans;
     Text JobName;
     ResLoader mResLoader = ResLoader.Allocate();
+    private void OnDestroy()
+    {
+        mResLoader.Recycle2Cache();
+        mResLoader = null;
+    }
+
     private void Start()
     {
         IQTrans = transform.Find("IQ");

@@ -41,6 +41,7 @@ public class MainTskCellSc : CommonUISc
     private Text reText;
     private Transform RewardList;
     private Transform RewardItem;
+    private ResLoader mResLoader = ResLoader.Allocate();
 
     // Start is called before the first frame update
     private void Start()
@@ -87,7 +88,7 @@ public class MainTskCellSc : CommonUISc
                 RewardBtn.GetComponent<Button>().onClick.AddListener(rewardFun);
                 imgUrl = "common_button8";
                 strTxt = "可领取";
-                reImg.sprite = ResLoader.Allocate().LoadSync<Texture2D>("common", imgUrl).CreateSprite();
+                reImg.sprite = mResLoader.LoadSync<Texture2D>("common", imgUrl).CreateSprite();
                 reText.text = strTxt;
                 RewardBtn.MyShow();
                 break;
@@ -97,7 +98,7 @@ public class MainTskCellSc : CommonUISc
             case RewardStatus.UnRewardAble:
                 imgUrl = "common_button13";
                 strTxt = "未完成";
-                reImg.sprite = ResLoader.Allocate().LoadSync<Texture2D>("common", imgUrl).CreateSprite();
+                reImg.sprite = mResLoader.LoadSync<Texture2D>("common", imgUrl).CreateSprite();
                 reText.text = strTxt;
                 RewardBtn.MyShow();
                 break;
@@ -119,6 +120,12 @@ public class MainTskCellSc : CommonUISc
         this.GetModel<ITaskModel>().SaveMainTskRewardedIds();
         currStatus = RewardStatus.Rewarded;
         UpdateView();
+    }
+
+    private void OnDestroy()
+    {
+        mResLoader.Recycle2Cache();
+        mResLoader = null;
     }
 
     // Update is called once per frame

@@ -12,6 +12,12 @@ public class MainTskPageSc : MonoBehaviour
     private GameObject cell;
 
     private ResLoader mResLoader = ResLoader.Allocate();
+    private void OnDestroy()
+    {
+        mResLoader.Recycle2Cache();
+        mResLoader = null;
+    }
+
     // Start is called before the first frame update
     private void Start()
     {

@@ -113,8 +113,10 @@ public class StrengthGOSc : MonoSingleton<StrengthGOSc>, IController
             // as with the offline gap at start.
             lastPauseTime = int.Parse(TimeHelper.ConvertDateTime(DateTime.Now));
         }
-        else
+        else if (haveInited && lastPauseTime != 0)
         {
+            // Only a resume after a pause has paused time to make up; the engine also sends one at
+            // start-up, before any pause.
             var nowTime = int.Parse(TimeHelper.ConvertDateTime(DateTime.Now));
             var timeGap = nowTime - lastPauseTime;
             initTimeByGap(timeGap);

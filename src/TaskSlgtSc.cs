@@ -190,9 +190,9 @@ public class TaskSlgtSc : MonoSingleton<TaskSlgtSc>, IController
 
     void onPassLvlAdd(int v)
     {
-        // Any pass completes the task in one step; this value is not saved to disk until another
-        // save call runs.
+        // Any pass completes the task in one step.
         mTaskModel.NormalTskDic.SaveSet(CurrNormalCfg.Id, 1);
+        mTaskModel.SaveNormalTskDic();
         UpdateView();
     }
 
@@ -407,7 +407,8 @@ public class CsvController
         parseFileLines.Clear();
         Dictionary<string, Dictionary<string, string>> temp = new Dictionary<string, Dictionary<string, string>>();
 
-        UnityEngine.TextAsset textAsset = QFramework.ResLoader.Allocate().LoadSync<UnityEngine.TextAsset>("textasset", path);
+        var loader = QFramework.ResLoader.Allocate();
+        UnityEngine.TextAsset textAsset = loader.LoadSync<UnityEngine.TextAsset>("textasset", path);
         if (textAsset == null)
         {
             UnityEngine.Debug.Log("Localization模块无效，因为没有获取到表格文件");
@@ -435,6 +436,7 @@ public class CsvController
 
         }
         fileStream.Close();
+        loader.Recycle2Cache();
         //读取对应行数据的Id与变量名
         int startRow = 1;
 
@@ -511,7 +513,10 @@ public class CsvController
                     switch (property.PropertyType.Name)
                     {
                         case "Int32":
-                            // Empty integer cells become -999 so the conversion below does not
+                        case "Int64":
+                        case "Single":
+                        case "Double":
+                            // Empty number cells become -999 so the conversion below does not
                             // fail on an empty string.
                             item[property.Name] = "-999";
                             break;

@@ -213,6 +213,14 @@ public class JobTests : IDisposable
     }
 
     [Fact]
+    public void AResumeWithNoPauseBeforeItAddsNoStamina()
+    {
+        Lobby("\"Strength\": 5, \"StrenCountTime\": 100, " + Ago(0));
+        Host.SendApplicationPause(false);                                     // as the engine sends at start-up
+        Assert.Equal(5, StrengthGOSc.Instance.CurrStrenNum);
+    }
+
+    [Fact]
     public void IdleRewardPaysFourHoursAndANewDayRestoresTheCount()
     {
         Lobby("\"HangNumber\": 1, " + Ago(0));
@@ -256,6 +264,21 @@ public class JobTests : IDisposable
         Start();
         Host.Run(3);
         Assert.Equal(0, GameObject.Find("UIRoot/noticestation").transform.childCount);
+    }
+
+    [Fact]
+    public void ANonForcedStepEndsOnceWhenItsButtonOpensAWindow()
+    {
+        Lobby("\"GuideId\": 11", guide: true);
+        for (int i = 0; i < 3; i++)                                           // each line typed, then a tap for the next
+        {
+            Host.Run(3);
+            EventSystem.Click(GameObject.Find("UIRoot/noticestation/GuideLayer(Clone)"));
+        }
+        Click(L + "JobLobbyBtn");
+        Host.Run(1);
+        Assert.Equal(-1, TheGameUtils.PBM.GuideId.Value);
+        Assert.Single(World.Log, line => line.Contains("引导结束"));          // ended, and saved, once
     }
 
     [Fact]
