@@ -39,34 +39,34 @@ public class ChooseLvlBtnSc : AbstractFindLoveGameController
         
     }
 
-    private int getTotalNum(int chaperNum)
+    private int getTotalNum(int chapterNum)
     {
 
-        if (!totalNum.ContainsKey(chaperNum))
+        if (!totalNum.ContainsKey(chapterNum))
         {
-            var chapterStr = chaperNum.ToString();
+            var chapterStr = chapterNum.ToString();
             SingleChapterData sData = this.GetModel<IStoryModel>().GetOneChapterDict(chapterStr);
-            int mTempSum = 0;
+            int sum = 0;
             // Score 1 counts 1, 3 or 4 count 2, any other value counts 3; e.g. scores {1, 3, 5}
             // sum to 6.
             foreach (int currScore in sData.PassPart.Values)
             {
                 if (currScore == 1)
                 {
-                    mTempSum += 1;
+                    sum += 1;
                 }
                 else if (currScore == 3 || currScore == 4)
                 {
-                    mTempSum += 2;
+                    sum += 2;
                 }
                 else
                 {
-                    mTempSum += 3;
+                    sum += 3;
                 }
             }
-            totalNum[chaperNum] = mTempSum;
+            totalNum[chapterNum] = sum;
         }
-        return totalNum[chaperNum];
+        return totalNum[chapterNum];
     }
 
     private void Update()
