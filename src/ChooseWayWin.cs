@@ -78,11 +78,11 @@ public class ChooseWayWin : BaseWindow
         else
         {
             AuthLogin keyData = NetworkFun.GetIns.getData();
-            Network.HTTPController.SendHttpReq("visitor-reg", keyData, new System.Action<byte[]>(VistorRegCallBack));
+            Network.HTTPController.SendHttpReq("visitor-reg", keyData, new System.Action<byte[]>(VisitorRegCallBack));
         }
     }
 
-    private void VistorRegCallBack(byte[] msg)
+    private void VisitorRegCallBack(byte[] msg)
     {
         if (!entered)
         {

@@ -102,7 +102,7 @@ public class LoginUIWin : BaseWindow
                 EnterGameWin.CurLoginAcType = LoginAcType.Guest;
                 AuthLogin keyData = NetworkFun.GetIns.getData();
                 
-                Network.HTTPController.SendHttpReq("visitor-reg", keyData, new System.Action<byte[]>(VistorRegCallBack));
+                Network.HTTPController.SendHttpReq("visitor-reg", keyData, new System.Action<byte[]>(VisitorRegCallBack));
                 break;
             case LoginAcType.WeiXin:
                 Debug.Log("打开微信");
@@ -118,7 +118,7 @@ public class LoginUIWin : BaseWindow
     }
 
   
-    private void VistorRegCallBack(byte[] msg)
+    private void VisitorRegCallBack(byte[] msg)
     {
         RAuthLogin recvRALMsg = NetUtilsEx.Deserialize<RAuthLogin>(msg);
         string key = NetUtilsEx.Md5Sum(NetworkSglt.loginSalt2 + NetUtilsEx.Md5Sum(NetworkSglt.loginSalt1 + recvRALMsg.UT));
