@@ -48,7 +48,7 @@ public class GuideEighthSc : UnityEngine.MonoBehaviour, IPointerClickHandler, IC
 
         var animation = count.ToString("00");
 
-        sg.AnimationState.SetAnimation(0, "01/piantou" + animation, false);
+        sg.AnimationState.SetAnimation(0, URL + animation, false);
     }
 
     private void spineComplete()
