@@ -50,7 +50,7 @@ public class GuideSgltSc : MonoSingleton<GuideSgltSc>, IController
 	{
 		var PBM = MonoSingleton<AllSgltSc>.Instance.PBM;
 		var guideId = (SpecialGuideId)PBM.GuideId.Value;
-		switch ((SpecialGuideId)PBM.GuideId.Value)
+		switch (guideId)
 		{
 			case SpecialGuideId.Zero:
 			case SpecialGuideId.Second:
@@ -92,9 +92,9 @@ public class GuideSgltSc : MonoSingleton<GuideSgltSc>, IController
 		guideLayerSc.transform.MyHide();
 		// Add throws on a duplicate Id, so this assumes OnEnable runs once per instance while the
 		// dictionary still holds nothing.
-		foreach (var VARIABLE in MonoSingleton<LoadingGameConf>.Instance.GuideCfgs)
+		foreach (var item in MonoSingleton<LoadingGameConf>.Instance.GuideCfgs)
 		{
-			GuideCfgs.Add(VARIABLE.Value.Id, VARIABLE.Value);
+			GuideCfgs.Add(item.Value.Id, item.Value);
 		}
 
 	}
@@ -126,7 +126,7 @@ public class GuideSgltSc : MonoSingleton<GuideSgltSc>, IController
 		guideLayerSc.Show();
 		// Step 8 shows a whole prefab instead of a highlighted button and typed text, so the rest
 		// of the setup is skipped.
-		if (currGuideCfg.Id == 8)
+		if ((SpecialGuideId)currGuideCfg.Id == SpecialGuideId.Eighth)
 		{
 			currPre = Instantiate(getPreById(), guideLayerSc.transform).transform;
 			return;
@@ -241,8 +241,7 @@ public class GuideSgltSc : MonoSingleton<GuideSgltSc>, IController
 
 	private GameObject getPreById()
 	{
-		var name = "GuidePre_8";
-		return mResLoader.LoadSync<GameObject>(name);
+		return mResLoader.LoadSync<GameObject>("GuidePre_8");
 	}
 
 	/// <summary>
@@ -266,7 +265,7 @@ public class GuideSgltSc : MonoSingleton<GuideSgltSc>, IController
 		}
 		else
 		{
-			MonoSingleton<AllSgltSc>.Instance.PBM.GuideId.Value = -1;
+			MonoSingleton<AllSgltSc>.Instance.PBM.GuideId.Value = (int)SpecialGuideId.Close;
 			PlayerPrefs.SetInt("closeGuide",1);
 			Log.I("引导结束！");
 			this.SendCommand(new SaveDataCommand(NetStatus.Online));
