@@ -14,7 +14,7 @@ public class JobCellSc : AbstractFindLoveGameController,IPointerClickHandler
     
     private JobConfig jobConfig;
     private Slider slider;
-    private Text progessTxt;
+    private Text progressTxt;
     private Transform chooseImg;
     private Text jobName;
     private Text salary;
@@ -49,7 +49,7 @@ public class JobCellSc : AbstractFindLoveGameController,IPointerClickHandler
                     level = child.GetComponent<Text>();
                     break;
                 case "progessTxt":
-                    progessTxt = child.GetComponent<Text>();
+                    progressTxt = child.GetComponent<Text>();
                     break;
                 case "Slider":
                     slider = child.GetComponent<Slider>();
@@ -78,22 +78,22 @@ public class JobCellSc : AbstractFindLoveGameController,IPointerClickHandler
         if (jobConfig.Next_ID != 0)
         {
             var nextJobConfig = MonoSingleton<JobSgltSc>.Instance.JobDicById[jobConfig.Next_ID];
-            progessTxt.text = $"{MonoSingleton<JobSgltSc>.Instance.GetExp(WorkId)}/{nextJobConfig.Job_Req_Exp}";
-            slider.value = (float) MonoSingleton<JobSgltSc>.Instance.GetExp(WorkId) / (float) nextJobConfig.Job_Req_Exp;
+            progressTxt.text = $"{MonoSingleton<JobSgltSc>.Instance.GetExp(WorkId)}/{nextJobConfig.Job_Req_Exp}";
+            slider.value = (float) MonoSingleton<JobSgltSc>.Instance.GetExp(WorkId) / nextJobConfig.Job_Req_Exp;
         }
         else
         {
-            progessTxt.text = $"{MonoSingleton<JobSgltSc>.Instance.GetExp(WorkId)}/{jobConfig.Job_Req_Exp}";
-            slider.value = (float) 1;
+            progressTxt.text = $"{MonoSingleton<JobSgltSc>.Instance.GetExp(WorkId)}/{jobConfig.Job_Req_Exp}";
+            slider.value = 1f;
         }
 
         // The icon texture is looked up by job description, so the asset name must match "工作图标"
         // plus Job_Desc.
-        var sp1 = mResLoader.LoadSync<Texture2D>("jobbigicon", "工作图标"+jobConfig.Job_Desc). CreateSprite();
-        IconImg.sprite = sp1;
+        var sprite = mResLoader.LoadSync<Texture2D>("jobbigicon", "工作图标"+jobConfig.Job_Desc). CreateSprite();
+        IconImg.sprite = sprite;
         // The sprite made on the previous call goes, so redraws do not pile them up.
         if (iconSprite) Destroy(iconSprite);
-        iconSprite = sp1;
+        iconSprite = sprite;
         jobName.text = jobConfig.Job_Desc;
         salary.text = $"{jobConfig.Job_Salary}/天";
         level.text = $"Lv.{jobConfig.Job_LV}";
