@@ -43,7 +43,7 @@ public class JobPageSc : AbstractFindLoveGameController
     }
     private void Start()
     {
-        initPannel();
+        initPanel();
     }
     private void OnEnable()
     {
@@ -53,7 +53,7 @@ public class JobPageSc : AbstractFindLoveGameController
 
 
     // 生成职业二级界面
-    private void initPannel()
+    private void initPanel()
     {
         foreach (var item in MonoSingleton<JobSgltSc>.Instance.JobDicById)
         {
@@ -92,10 +92,10 @@ public class JobPageSc : AbstractFindLoveGameController
             if (ind == 0)
             {
                 GameObject.Instantiate(jobCellContainerPre, content);
-                var f = jobCList[0].GetComponent<RectTransform>();
-                var v3 = f.localPosition;
-                v3.x += f.sizeDelta.x / 2f + 10;
-                f.localPosition = v3;
+                var firstRect = jobCList[0].GetComponent<RectTransform>();
+                var v3 = firstRect.localPosition;
+                v3.x += firstRect.sizeDelta.x / 2f + 10;
+                firstRect.localPosition = v3;
             }
             ind++;
         }
@@ -134,11 +134,11 @@ public class JobPageSc : AbstractFindLoveGameController
     /// </summary>
     public void UpdateView()
     {
-        var li = mWorkModel.JobExpDic.ConvertKeysToList();
+        var keys = mWorkModel.JobExpDic.ConvertKeysToList();
         int i = 0;
         foreach (var item in jobCList)
         {
-            item.WorkId = int.Parse(li[i]);
+            item.WorkId = int.Parse(keys[i]);
             item.UpdateView();
             i++;
         }
