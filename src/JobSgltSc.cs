@@ -125,14 +125,14 @@ public class JobSgltSc : MonoSingleton<JobSgltSc>, IController
     {
         randomEvt();
         // 每秒产生的金币金钱
-        int salaryPreSec = (int)(GetCurrPerSecTotalSalary * TheGameUtils.Work_Rate);
-        this.GetSystem<IPlayerBaseSystem>().AddMoney(salaryPreSec);
+        int salaryPerSec = (int)(GetCurrPerSecTotalSalary * TheGameUtils.Work_Rate);
+        this.GetSystem<IPlayerBaseSystem>().AddMoney(salaryPerSec);
         // 增加经验
         mWorkModel.JobExpDic[mWorkModel.NowWorkID.Value.ToString()]++;
         mWorkModel.SaveJobExpDic();
         checkJobLevelUp();
         JobPageSc.Ins?.UpdateView();
-        JobLobbyBtnSc.Ins.AddSalary(salaryPreSec);
+        JobLobbyBtnSc.Ins.AddSalary(salaryPerSec);
     }
     public float CurrJobSalaryPerSec
     {
@@ -211,8 +211,8 @@ public class JobSgltSc : MonoSingleton<JobSgltSc>, IController
     float getSalaryByTime(int deltaTime, int salary)
     {
         // 每秒的工作工资
-        float preSecSalary = salary / TOTAL_SEC_ONE_DAY_F;
-        return deltaTime * preSecSalary;
+        float perSecSalary = salary / TOTAL_SEC_ONE_DAY_F;
+        return deltaTime * perSecSalary;
     }
 
     private void checkJobLevelUp()
@@ -228,7 +228,7 @@ public class JobSgltSc : MonoSingleton<JobSgltSc>, IController
         }
         // 获取经验上线
         var nextData = JobDicById[nextJobId];
-        int reqExp = (int)nextData.Job_Req_Exp;
+        int reqExp = nextData.Job_Req_Exp;
         if ((GetExp(mWorkModel.NowWorkID.Value)) >= reqExp)
         {
             // Renames the current job's key to the next level's ID and keeps the experience total,
