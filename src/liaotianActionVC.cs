@@ -19,9 +19,9 @@ public class liaotianActionVC : StateMachineBehaviour,IController
                 animator.transform.parent);
         // The smoke spawns 1 unit above the bubble, but the command gets the unraised position.
         var pos = animator.transform.position;
-        var targetPosthink = pos;
-        targetPosthink.y += 1.0f;
-        explosionVFX.position = targetPosthink;
+        var smokePos = pos;
+        smokePos.y += 1.0f;
+        explosionVFX.position = smokePos;
         // The GameObject name must parse as an integer, or Convert throws.
         this.SendCommand(new FindingLoveGame.SmallAmphitheaterLeaveCommand(System.Convert.ToInt32(animator.gameObject.name),pos));
     }
