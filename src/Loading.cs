@@ -11,9 +11,9 @@ using System.Threading.Tasks;
 public class Loading : MonoBehaviour
 {
     AsyncOperation async;
-    uint nowProcess;
+    uint nowProgress;
     UnityEngine.UI.Slider slider;
-    UnityEngine.UI.Text sliderProgessTxt;
+    UnityEngine.UI.Text sliderProgressTxt;
     // Start is called before the first frame update
     void Start()
     {
@@ -22,10 +22,10 @@ public class Loading : MonoBehaviour
 
 
         slider = GetComponentInChildren<UnityEngine.UI.Slider>();
-        sliderProgessTxt = slider.transform.Find("sliderProgessTxt").GetComponent<UnityEngine.UI.Text>();
+        sliderProgressTxt = slider.transform.Find("sliderProgessTxt").GetComponent<UnityEngine.UI.Text>();
         StartCoroutine(LoadScene());
     }
-    async Task Dfff()
+    async Task ThreadSleepTest()
     {
         await Task.Run(() =>
         {
@@ -61,13 +61,13 @@ public class Loading : MonoBehaviour
         }
         // The bar moves at most one percent per frame, so loading takes at least 100 frames even
         // when it is instant.
-        if (nowProcess < limitPercent)
+        if (nowProgress < limitPercent)
         {
-            nowProcess++;
+            nowProgress++;
         }
-        slider.value = 1f * nowProcess / 100;
-        sliderProgessTxt.text = string.Format("{0} %", nowProcess);
-        if (nowProcess == 100)
+        slider.value = 1f * nowProgress / 100;
+        sliderProgressTxt.text = string.Format("{0} %", nowProgress);
+        if (nowProgress == 100)
         {
             // async is cleared after activation so this block runs only once.
             async.allowSceneActivation = true;
