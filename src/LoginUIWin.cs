@@ -39,7 +39,7 @@ public class LoginUIWin : BaseWindow
         this.GetSystem<IBuryPointSystem>().UpLoadData("xqnew_1", true);
         this.GetSystem<IBuryPointSystem>().UpLoadData("xqgame_1", true);
         Init init = new Init();
-        init.Ut = (long)NetworkFun.GetIns.getUT();
+        init.Ut = NetworkFun.GetIns.getUT();
         init.Magic = init.Ut % 877 + 397;
         Network.HTTPController.SendHttpReq("init", init, new System.Action<byte[]>(initCallBack));
     }
