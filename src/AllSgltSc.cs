@@ -105,11 +105,11 @@ public class AllSgltSc : MonoSingleton<AllSgltSc>, IController
         StartCoroutine(waitFun(callBack));
     }
 
-    private IEnumerator waitFun(CallBackFun currBack)
+    private IEnumerator waitFun(CallBackFun callBack)
     {
         // The callback runs after the current frame has rendered.
         yield return new WaitForEndOfFrame();
-        currBack?.Invoke();
+        callBack?.Invoke();
     }
 
     public void WaitSecFun(Action call,float time)
