@@ -74,9 +74,9 @@ public class mADSystem : AbstractSystem, IADSystem2
     {
         // A passing check records the show time right away, so the slot is used up even if the ad
         // then fails.
-        var b = checkFullAdTime(ECAdType.FullVideo);
-        Log.I("ShowFullVideoAd =============>{0}", b);
-        if (!b)
+        var canShow = checkFullAdTime(ECAdType.FullVideo);
+        Log.I("ShowFullVideoAd =============>{0}", canShow);
+        if (!canShow)
         {
             // When throttled, the callback still runs so the caller can carry on.
             cb?.Invoke();
@@ -86,7 +86,7 @@ public class mADSystem : AbstractSystem, IADSystem2
         canSplash = false;
         if (this.q02 > 0)
         {
-            Action task4 = () =>
+            Action task = () =>
             {
                 Log.I("delaytask ShowFullVideoAd 执行！ 延迟：{0}", this.q02);
                 this.GetSystem<IADSystem>().ShowFullVideoAd(cb);
@@ -94,7 +94,7 @@ public class mADSystem : AbstractSystem, IADSystem2
                 // callback from the call before.
                 this.setErrorCallBack(cb);
             };
-            this.GetSystem<ITimeSystem>().AddDelayTask(this.q02, task4);
+            this.GetSystem<ITimeSystem>().AddDelayTask(this.q02, task);
         }
         else
         {
@@ -138,13 +138,13 @@ public class mADSystem : AbstractSystem, IADSystem2
         if (this.c03 > 0)
         {
 
-            Action task3 = () =>
+            Action task = () =>
             {
                 Log.I("delayTask展示插屏广告  执行！！！！！延迟： {0} ", this.c03);
                 this.GetSystem<IADSystem>().ShowInterstitialAd(cb);
             };
 
-            this.GetSystem<ITimeSystem>().AddDelayTask(this.c03, task3);
+            this.GetSystem<ITimeSystem>().AddDelayTask(this.c03, task);
         }
         else
         {
