@@ -28,8 +28,8 @@ public class MainTskPageSc : MonoBehaviour
         // Rewardable cells move to the top in order, rewarded cells stay at the end, and
         // unfinished cells go just before the rewarded block. E.g. rewarded, unfinished,
         // rewardable ends as rewardable, unfinished, rewarded.
-        int starIndex = 0;
-        int notAbleIndex = 0;
+        int rewardAbleCount = 0;
+        int rewardedCount = 0;
         foreach (var item in TaskSlgtSc.Instance.MainTskCfgSons)
         {
             if (item.Value.CheckPoint == TaskSlgtSc.Instance.CurrMainTaskChaperNum)
@@ -39,16 +39,16 @@ public class MainTskPageSc : MonoBehaviour
                 newScr.TaskId = item.Value.Id;
                 if (newScr.currStatus == MainTskCellSc.RewardStatus.RewardAble)
                 {
-                    (newScr as MonoBehaviour).transform.SetSiblingIndex(starIndex);
-                    starIndex += 1;
+                    newScr.transform.SetSiblingIndex(rewardAbleCount);
+                    rewardAbleCount += 1;
                 }
                 else if (newScr.currStatus == MainTskCellSc.RewardStatus.Rewarded)
                 {
-                    notAbleIndex += 1;
+                    rewardedCount += 1;
                 }
                 else
                 {
-                    (newScr as MonoBehaviour).transform.SetSiblingIndex(content.childCount - 1 - notAbleIndex);
+                    newScr.transform.SetSiblingIndex(content.childCount - 1 - rewardedCount);
                 }
 
             }
