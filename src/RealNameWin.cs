@@ -54,13 +54,13 @@ public class RealNameWin : BaseWindow
     {
         tempIdCard = new IdCard();
         UserAuth userAuth = new UserAuth();
-        userAuth.UT = (long)NetworkFun.GetIns.getUT();
+        userAuth.UT = NetworkFun.GetIns.getUT();
         userAuth.UID = NetworkFun.GetIns.CurrRAL.UID;
-        userAuth.PWD = (NetUtilsEx.Md5Sum
+        userAuth.PWD = NetUtilsEx.Md5Sum
             (NetworkSglt.loginSalt1 +
              NetworkFun.GetIns.CurrRAL.PWD +
              userAuth.UT +
-             NetworkFun.GetIns.CurrRAL.UID));
+             NetworkFun.GetIns.CurrRAL.UID);
         tempIdCard.Auth = userAuth;
         tempIdCard.Id = transform.Find("Panel/IdInput").GetComponent<InputField>().text;
         tempIdCard.Name = transform.Find("Panel/NameInput").GetComponent<InputField>().text;
@@ -71,7 +71,7 @@ public class RealNameWin : BaseWindow
         }
         else
         {
-            Network.HTTPController.SendHttpReq("cid-check", tempIdCard, new System.Action<byte[]>(realNameCallBack));
+            Network.HTTPController.SendHttpReq("cid-check", tempIdCard, realNameCallBack);
         }
     }
     
@@ -86,9 +86,9 @@ public class RealNameWin : BaseWindow
         }
 
         //通过本地时间差计算未成年人
-        int userBirthday = int.Parse(tempIdCard.Id.Substring(6, 4));
-        int nowDate = System.DateTime.Now.Year;
-        int result = nowDate - userBirthday;
+        int birthYear = int.Parse(tempIdCard.Id.Substring(6, 4));
+        int nowYear = System.DateTime.Now.Year;
+        int age = nowYear - birthYear;
 
         //没有个人数据进行二次拉取
         if (TheGameUtils.PBM == null)
@@ -103,7 +103,7 @@ public class RealNameWin : BaseWindow
         }
         else
         {
-            TheGameUtils.PBM.RealNameStatus.Value = result > 18 ? 1 : 2;
+            TheGameUtils.PBM.RealNameStatus.Value = age > 18 ? (int)RealNameType.Adult : (int)RealNameType.Child;
         }
 
         MonoSingleton<Base.CommonUI>.Instance.ShowBannerTips("实名认证成功！");
@@ -118,15 +118,15 @@ public class RealNameWin : BaseWindow
         if (msg != null)
         {
             //通过本地时间差计算未成年人
-            int userBirthday = int.Parse(tempIdCard.Id.Substring(6, 4));
-            int nowDate = System.DateTime.Now.Year;
-            int result = nowDate - userBirthday;
+            int birthYear = int.Parse(tempIdCard.Id.Substring(6, 4));
+            int nowYear = System.DateTime.Now.Year;
+            int age = nowYear - birthYear;
             if (TheGameUtils.PBM == null)
             {
                 LoginUIWin.Ins.gm.LoadSaveData(() => idRec(msg));
                 return;
             }
-            TheGameUtils.PBM.RealNameStatus.Value = result > 18 ? 1 : 2;
+            TheGameUtils.PBM.RealNameStatus.Value = age > 18 ? (int)RealNameType.Adult : (int)RealNameType.Child;
             LoginUIWin.Ins.EnterGame();
             Close(false);
         }
