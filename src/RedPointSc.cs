@@ -38,25 +38,25 @@ public class RedPointSc : MonoSingleton<RedPointSc>
         {
             return;
         }
-        var tempTf = getOnePoint();
-        tempTf.SetParent(tf, false);
-        SomeExFun.MyShow(tempTf.transform);
+        var point = getOnePoint();
+        point.SetParent(tf, false);
+        SomeExFun.MyShow(point.transform);
         // Vector3.zero means "use the default corner", so an explicit zero position cannot be
         // requested.
         if (specialPosition == Vector3.zero)
         {
             RectTransform rect = tf.GetComponent<RectTransform>();
-            RectTransform rectRedPoint = tempTf.GetComponent<RectTransform>();
+            RectTransform rectRedPoint = point.GetComponent<RectTransform>();
             // Places the badge at the top-right corner, 5 units outward. Example: a 100x60 target
             // with a 20x20 badge gives (45, 25).
-            tempTf.transform.localPosition = new Vector3(rect.sizeDelta.x / 2 - rectRedPoint.sizeDelta.x / 2 + 5, rect.sizeDelta.y / 2 - rectRedPoint.sizeDelta.y / 2 + 5, 0);
+            point.transform.localPosition = new Vector3(rect.sizeDelta.x / 2 - rectRedPoint.sizeDelta.x / 2 + 5, rect.sizeDelta.y / 2 - rectRedPoint.sizeDelta.y / 2 + 5, 0);
         }
         else
         {
-            tempTf.transform.localPosition = specialPosition;
+            point.transform.localPosition = specialPosition;
         }
 
-        redPoints[tf] = tempTf.gameObject;
+        redPoints[tf] = point.gameObject;
     }
 
     public void HideRedPoint(Transform tf)
@@ -81,7 +81,7 @@ public class RedPointSc : MonoSingleton<RedPointSc>
     {
         if (redPointCntr.transform.childCount == 0)
         {
-            GameObject redPointGo = GameObject.Instantiate(redPointPre, redPointCntr.transform);
+            GameObject.Instantiate(redPointPre, redPointCntr.transform);
         }
         return redPointCntr.transform.GetChild(0);
     }
