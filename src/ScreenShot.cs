@@ -39,10 +39,10 @@ public class ScreenShot : AbstractFindLoveGameController
         GameObject.Destroy(rt);
         //转换为png图片进行保存
 
-        var Bytes = screenShot.EncodeToPNG();
+        var bytes = screenShot.EncodeToPNG();
         string path = Application.persistentDataPath + "/screenshot.png";
         Debug.Log(path);
-        System.IO.File.WriteAllBytes(path, Bytes);
+        System.IO.File.WriteAllBytes(path, bytes);
         Debug.Log("截屏了一张照片");
 
         return screenShot;

@@ -59,24 +59,24 @@ public class ScreenshotSc : CommonIns<ScreenshotSc>, IPointerClickHandler
         MonoSingleton<WindowManager>.Instance.OpenWindow(WindowType.ShareImgWin);
     }
 
-    IEnumerator CaptureByCamera(Camera mCamera, Rect mRect, string mFileName)
+    IEnumerator CaptureByCamera(Camera camera, Rect rect, string fileName)
     {
         // Waits until the frame has finished rendering before capturing.
         yield return new WaitForEndOfFrame();
 
-        RenderTexture renderTexture = new RenderTexture((int)mRect.width, (int)mRect.height, 16);
-        mCamera.targetTexture = renderTexture;
-        mCamera.Render();
+        RenderTexture renderTexture = new RenderTexture((int)rect.width, (int)rect.height, 16);
+        camera.targetTexture = renderTexture;
+        camera.Render();
         // ReadPixels copies from RenderTexture.active, so this must be set first.
         RenderTexture.active = renderTexture;
-        Texture2D tex = new Texture2D((int)mRect.width, (int)mRect.height, TextureFormat.RGB24, false);
-        tex.ReadPixels(mRect, 0, 0, true);
+        Texture2D tex = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
+        tex.ReadPixels(rect, 0, 0, true);
         tex.Apply();
         // The target and the active texture are cleared so the camera draws normally again.
-        mCamera.targetTexture = null;
+        camera.targetTexture = null;
         RenderTexture.active = null; GameObject.Destroy(renderTexture);
         byte[] bytes = tex.EncodeToPNG();
-        File.WriteAllBytes(mFileName, bytes);
+        File.WriteAllBytes(fileName, bytes);
         // CurrTexture2D is set only after the PNG has been written.
         CurrTexture2D = tex;
     }

@@ -12,15 +12,15 @@ public class ShareImgWin : BaseWindow
         this.resName = "ShareImgWin";
         this.animType = AnimType.Scale;
     }
-    private Sprite cloneSpirit;
+    private Sprite cloneSprite;
     protected override void OnEnable()
     {
         base.OnEnable();
-        if (cloneSpirit) Object.Destroy(cloneSpirit);
-        cloneSpirit = Sprite.Create(CommonIns<ScreenshotSc>.Ins.CurrTexture2D,
+        if (cloneSprite) Object.Destroy(cloneSprite);
+        cloneSprite = Sprite.Create(CommonIns<ScreenshotSc>.Ins.CurrTexture2D,
             new Rect(0, 0, CommonIns<ScreenshotSc>.Ins.CurrTexture2D.width, CommonIns<ScreenshotSc>.Ins.CurrTexture2D.height),
             Vector2.zero);
-        transform.Find("Panel/Img").GetComponent<Image>().sprite = cloneSpirit;
+        transform.Find("Panel/Img").GetComponent<Image>().sprite = cloneSprite;
     }
 
     protected override void RegisterUIEvent()
