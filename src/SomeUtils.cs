@@ -44,9 +44,9 @@ public class SomeUtils
     public static string GetMd5Str1(string ConvertString)
     {
         var md = new MD5CryptoServiceProvider();
-        var palindata = Encoding.UTF8.GetBytes(ConvertString);
-        var t2 = md.ComputeHash(palindata);
-        return BitConverter.ToString(t2, 4, 8).Replace("-", "");
+        var bytes = Encoding.UTF8.GetBytes(ConvertString);
+        var hash = md.ComputeHash(bytes);
+        return BitConverter.ToString(hash, 4, 8).Replace("-", "");
     }
 
 
@@ -63,15 +63,15 @@ public class SomeUtils
         var seq = DOTween.Sequence();
         // Both targets are computed from the starting position, so the second move ends 100 above
         // where the graphic began.
-        var tweener1 = rectTransform.DOMoveY(rectTransform.position.y + 50, 0.5f);
-        var tweener2 = rectTransform.DOMoveY(rectTransform.position.y + 100, 0.5f);
-        var tweener3 = graphic.DOColor(new Color(color.r, color.g, color.b, 1), 0.5f);
-        var tweener4 = graphic.DOColor(new Color(color.r, color.g, color.b, 0), 0.5f);
-        seq.Append(tweener1);
-        seq.Join(tweener3);
+        var moveIn = rectTransform.DOMoveY(rectTransform.position.y + 50, 0.5f);
+        var moveOut = rectTransform.DOMoveY(rectTransform.position.y + 100, 0.5f);
+        var fadeIn = graphic.DOColor(new Color(color.r, color.g, color.b, 1), 0.5f);
+        var fadeOut = graphic.DOColor(new Color(color.r, color.g, color.b, 0), 0.5f);
+        seq.Append(moveIn);
+        seq.Join(fadeIn);
         seq.AppendInterval(1);
-        seq.Append(tweener2);
-        seq.Join(tweener4);
+        seq.Append(moveOut);
+        seq.Join(fadeOut);
     }
 
     /// <summary>
@@ -85,13 +85,13 @@ public class SomeUtils
         color.a = 1;
         graphic.color = color;
         var seq = DOTween.Sequence();
-        var tweener1 = rectTransform.DOMoveY(rectTransform.position.y + 100, 0.5f);
-        var tweener2 = graphic.DOColor(new Color(color.r, color.g, color.b, 0), 2f);
+        var move = rectTransform.DOMoveY(rectTransform.position.y + 100, 0.5f);
+        var fade = graphic.DOColor(new Color(color.r, color.g, color.b, 0), 2f);
 
         // A random delay of 0.06 to 0.2s staggers several graphics started in the same frame.
         seq.AppendInterval(Random.Range(0.06f, 0.2f));
-        seq.Append(tweener1);
-        seq.Join(tweener2);
+        seq.Append(move);
+        seq.Join(fade);
         seq.OnComplete(() => { callBack?.Invoke(); });
     }
 
@@ -106,11 +106,11 @@ public class SomeUtils
         color.a = 1;
         graphic.color = color;
         var seq = DOTween.Sequence();
-        var tweener1 = rectTransform.DOMoveY(rectTransform.position.y + 100, 4.5f);
-        var tweener2 = graphic.DOColor(new Color(color.r, color.g, color.b, 0.6f), 4.5f);
+        var move = rectTransform.DOMoveY(rectTransform.position.y + 100, 4.5f);
+        var fade = graphic.DOColor(new Color(color.r, color.g, color.b, 0.6f), 4.5f);
 
-        seq.Append(tweener1);
-        seq.Join(tweener2);
+        seq.Append(move);
+        seq.Join(fade);
         seq.OnComplete(() =>
         {
             var color1 = graphic.color;
