@@ -26,10 +26,10 @@ public class SoundManager : AbstractFindLoveGameController
 
     private void OnEnable()
     {
-        var tmsp = this.GetSystem<IPlayerBaseSystem>();
+        var playerBaseSystem = this.GetSystem<IPlayerBaseSystem>();
         // When TheGameUtils.JumpDay reports true, the idle-play count is reset to 2 before _limit
         // reads it below, so the first frame already shows the fresh count.
-        if (TheGameUtils.JumpDay(tmsp))
+        if (TheGameUtils.JumpDay(playerBaseSystem))
         {
             _mPlayerBaseModel.HangNumber.Value = 2;
             Debug.Log("跨天刷新次数2次");
@@ -111,14 +111,14 @@ public class SoundManager : AbstractFindLoveGameController
 
     void Start(){}
 
-    public void PlaySound(PlaySoundEvent obj)
+    public void PlaySound(PlaySoundEvent e)
     {
-        SoundType type = obj.Type;
-        AudioClip _clp = Resources.Load<AudioClip>("Audio/" + getSoundUrl(type));
+        SoundType type = e.Type;
+        AudioClip clip = Resources.Load<AudioClip>("Audio/" + getSoundUrl(type));
         // SFXSwitch also sets the effects volume, but a clip plays only when it equals exactly 1.
         if (_mGameModel.SFXSwitch.Value == 1)
         {
-            _audSFX.PlayOneShot(_clp);
+            _audSFX.PlayOneShot(clip);
         }
 
     }
