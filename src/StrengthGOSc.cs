@@ -59,7 +59,7 @@ public class StrengthGOSc : MonoSingleton<StrengthGOSc>, IController
             lastTime = "0";
         // int.Parse throws on a saved value that is not a number. A missing one counts as 0, so
         // the first launch sees a huge gap and fills stamina to max.
-        var theita = int.Parse(lastTime);
+        var last = int.Parse(lastTime);
         //取得现在的时间戳
         var now = int.Parse(TimeHelper.ConvertDateTime(DateTime.Now));
         //保存上次累计的体力恢复时间
@@ -67,7 +67,7 @@ public class StrengthGOSc : MonoSingleton<StrengthGOSc>, IController
         //把现在的体力拿出来
         CurrStrenNum = this.GetSystem<IPlayerBaseSystem>().GetStrength();
         //计算当前时间和上次退出的时间的时间差
-        var theTimeGap = now - theita;
+        var theTimeGap = now - last;
         initTimeByGap(theTimeGap);
         //每秒恢复体力
         this.StartCoroutine("PerSecFun");
@@ -85,10 +85,10 @@ public class StrengthGOSc : MonoSingleton<StrengthGOSc>, IController
         _timeGap = _timeGap < 0 ? 0 : _timeGap;
         // Example: 30 s carried over, a 100 s gap and a rate of 60 give 130 s, so 2 points are
         // added and 10 s carry over.
-        var start = StrenCountTime + _timeGap; //已走的时间，如果加上离开了的时间大于恢复一点体力的时间，赋予在线回复
-        StrenCountTime = start % AddStrenTime; //计算保存现在已走的时间
+        var elapsed = StrenCountTime + _timeGap; //已走的时间，如果加上离开了的时间大于恢复一点体力的时间，赋予在线回复
+        StrenCountTime = elapsed % AddStrenTime; //计算保存现在已走的时间
         // Integer division already rounds down, so Floor has no effect here.
-        var addNum = (int) UnityEngine.Mathf.Floor(start / AddStrenTime); //离线总共回复的值
+        var addNum = (int) UnityEngine.Mathf.Floor(elapsed / AddStrenTime); //离线总共回复的值
         //体力不满的时候才累积在线时间增加体力，不然就重置在线时间
         if (CurrStrenNum < MaxStrenNum)
         {

@@ -50,8 +50,8 @@ public class StrengthUISc : MonoBehaviour, IPointerClickHandler, IController
         var sgltSc = MonoSingleton<StrengthGOSc>.Instance;
         // Seconds left until the next point, shown as mm:ss, e.g. 125 s shows as 02:05. Hidden
         // when stamina is full.
-        var update = TheGameUtils.Vitality_Recover_Rate - sgltSc.StrenCountTime;
-        var timeStr = $"{update / 60:d2}:{update % 60:d2}";
+        var leftTime = TheGameUtils.Vitality_Recover_Rate - sgltSc.StrenCountTime;
+        var timeStr = $"{leftTime / 60:d2}:{leftTime % 60:d2}";
         if (sgltSc.CurrStrenNum == sgltSc.MaxStrenNum)
         {
             timeStr = "";
