@@ -33,12 +33,12 @@ public class TaskBtnSc : CommonUISc,IPointerClickHandler
         base.UpdateView();
         //文本设置
         int currentValue = this.GetModel<ITaskModel>().NormalTskDic.First().Value;
-        int _consumeNum2 = TaskSlgtSc.Instance.CurrNormalCfg.ConditionNum;
-        mTxt.text = $"{TaskSlgtSc.Instance.CurrNormalCfg.Desc}{currentValue}/{_consumeNum2}";
+        int conditionNum = TaskSlgtSc.Instance.CurrNormalCfg.ConditionNum;
+        mTxt.text = $"{TaskSlgtSc.Instance.CurrNormalCfg.Desc}{currentValue}/{conditionNum}";
         // The float cast avoids integer division, e.g. 3 of 5 gives 0.6 instead of 0.
-        slider.value = (float)currentValue / _consumeNum2;
+        slider.value = (float)currentValue / conditionNum;
         // The red dot shows once progress reaches ConditionNum, e.g. 5/5.
-        if (currentValue < _consumeNum2)
+        if (currentValue < conditionNum)
         {
             RedPointSc.Instance.HideRedPoint(transform);
         }
