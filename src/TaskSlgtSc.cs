@@ -206,7 +206,7 @@ public class TaskSlgtSc : MonoSingleton<TaskSlgtSc>, IController
     {
         // The event value is added to stored progress, so it is treated as a count of newly
         // collected hearts rather than a total.
-        int temp = v + mTaskModel.NormalTskDic.First().Value; ;
+        int temp = v + mTaskModel.NormalTskDic.First().Value;
         temp = temp > CurrNormalCfg.ConditionNum ? CurrNormalCfg.ConditionNum : temp;
         mTaskModel.NormalTskDic.SaveSet(CurrNormalCfg.Id, temp);
         mTaskModel.SaveNormalTskDic();
@@ -269,11 +269,11 @@ public class TaskSlgtSc : MonoSingleton<TaskSlgtSc>, IController
         RewardFun(CurrNormalCfg.Rewards);
 
         //设置新手任务
-        int i = CurrNormalCfg.NextId;
+        int nextId = CurrNormalCfg.NextId;
         // Clearing keeps the single-entry rule that CurrNormalCfg depends on; NextId must exist in
         // NormalTskCfgSons or the next read throws.
         mTaskModel.NormalTskDic.Clear();
-        mTaskModel.NormalTskDic.SaveSet(i, 0);
+        mTaskModel.NormalTskDic.SaveSet(nextId, 0);
         mTaskModel.SaveNormalTskDic();
 
         //重新刷新一下
@@ -415,15 +415,14 @@ public class CsvController
             return null;
         }
 
-        var csvFile = textAsset;
-        if (csvFile == null)
+        if (textAsset == null)
         {
             UnityEngine.Debug.Log(path + "模块无效，因为没有获取到表格文件");
             return null;
         }
 
         //按行读取表格
-        var fileStream = new System.IO.StreamReader(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(csvFile.text)), System.Text.Encoding.Default);
+        var fileStream = new System.IO.StreamReader(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(textAsset.text)), System.Text.Encoding.Default);
         string splitLineString;
         //正则表达式用于解析CSV表格
         string pattern = ",(?=(?:[^\\\"]*\\\"[^\\\"]*\\\")*[^\\\"]*$)";
@@ -487,7 +486,7 @@ public class CsvController
         Dictionary<int, T_CsvData> dict = new Dictionary<int, T_CsvData>();
         Dictionary<string, Dictionary<string, string>> rawData;
         //获取该类型(T_CsvData类型)的所有可访问属性(int,float,sting,等)
-        System.Reflection.PropertyInfo[] propertys = typeof(T_CsvData).GetProperties();
+        System.Reflection.PropertyInfo[] properties = typeof(T_CsvData).GetProperties();
         rawData = LoadCsvFile(csvFilePath, firstDesc, byId);
         if (rawData == null)
         {
@@ -505,7 +504,7 @@ public class CsvController
             T_CsvData infoObj = System.Activator.CreateInstance<T_CsvData>();
 
             //遍历所有属性
-            foreach (System.Reflection.PropertyInfo property in propertys)
+            foreach (System.Reflection.PropertyInfo property in properties)
             {
                 //根据表中的内容修改属性值
                 if (item[property.Name].Length == 0)
@@ -590,11 +589,11 @@ public static class TheGameUtils
         SCREEN_SHOT_URL = Application.persistentDataPath + "/screenshot.png";
         // Reading Instance forces each singleton to be created now, so their Start methods run and
         // register listeners early.
-        var temp1 = JobSgltSc.Instance;
-        var temp2 = TaskSlgtSc.Instance;
-        var temp3 = RedPointSc.Instance;
-        var temp4 = AllSgltSc.Instance;
-        var temp5 = PangleSgltSc.Instance;
+        _ = JobSgltSc.Instance;
+        _ = TaskSlgtSc.Instance;
+        _ = RedPointSc.Instance;
+        _ = AllSgltSc.Instance;
+        _ = PangleSgltSc.Instance;
         StrengthGOSc.Instance.initOnce();
     }
 
@@ -612,12 +611,12 @@ public static class TheGameUtils
         var timeLastDate = Utils.TimeUtils.TimeHelper.GetTime(time);
 
         //判断上次登录时间和本地时间差了1天
-        var bl1 = (DateTime.Now - timeLastDate).TotalDays >= 1;
+        var dayPassed = (DateTime.Now - timeLastDate).TotalDays >= 1;
         //判断上次登录时间 年月日中任意一个不等于当前时间的年月日
-        var bl2 = timeLastDate.Day != DateTime.Now.Day;
-        if (bl1)
+        var dayChanged = timeLastDate.Day != DateTime.Now.Day;
+        if (dayPassed)
             return true;
-        else if (bl2)
+        else if (dayChanged)
             return true;
 
         return false;
@@ -672,7 +671,7 @@ public static class TheGameUtils
         {
             return ResLoader.Allocate().LoadSync<Texture2D>("suipian", info.Icon ?? "").CreateSprite();
         }
-        else if (info.Id == 10000)
+        else if (info.Id == (int)TaskSlgtSc.RewardId.Money)
         {
             return ResLoader.Allocate().LoadSync<Texture2D>("common", "common_icon3").CreateSprite();
         }
