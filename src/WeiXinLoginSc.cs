@@ -37,9 +37,9 @@ public class WeiXinLoginSc : CommonIns<WeiXinLoginSc>
 
     private void initWxLogin()
     {
-        AndroidJavaClass jy = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); //固定写法
-        this._androidObj = jy.GetStatic<AndroidJavaObject>("currentActivity"); //固定写法
-        Debug.Log(jy);
+        AndroidJavaClass jcls = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); //固定写法
+        this._androidObj = jcls.GetStatic<AndroidJavaObject>("currentActivity"); //固定写法
+        Debug.Log(jcls);
         Debug.Log(this._androidObj);
     }
 
@@ -64,19 +64,19 @@ public class WeiXinLoginSc : CommonIns<WeiXinLoginSc>
 
         if (msg != null && msg != "" && msg.Contains(";"))
         {
-            string[] temp = msg.Split(';');
-            if (temp != null && temp.Length == 2)
+            string[] datas = msg.Split(';');
+            if (datas != null && datas.Length == 2)
             {
-                switch (temp[0])
+                switch (datas[0])
                 {
                     case "-1":
-                        Debug.Log("微信登录异常:" + temp[0] + temp[1]);
+                        Debug.Log("微信登录异常:" + datas[0] + datas[1]);
                         break;
                     case "-2":
-                        Debug.Log("微信登录异常:" + temp[0] + temp[1]);
+                        Debug.Log("微信登录异常:" + datas[0] + datas[1]);
                         break;
                     case "0":
-                        NetworkFun.GetIns.LoginWX(temp[1]
+                        NetworkFun.GetIns.LoginWX(datas[1]
                             , new NetworkFun.OnCallBack(
                                 _msg =>
                                 {
