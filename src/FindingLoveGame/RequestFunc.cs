@@ -24,26 +24,26 @@ namespace FindingLoveGame
         public string[] stagesID = new string[] { "xqnxsr_tjjl", "xqnxsr_fc", "xqnxsr_zysj", "xqnxsr_ksgj", "xqnxsr_lxsy", "xqnxsr_jssb", "xqnxsr_AD" };
         private void Awake()
         {
-            var kk = this.GetSystem<IADSystem>().GetChannelId();
+            var channelId = this.GetSystem<IADSystem>().GetChannelId();
             // An empty channel id is replaced with "douyinh5" before sending.
-            if(kk == ""){
-                kk = "douyinh5";
+            if(channelId == ""){
+                channelId = "douyinh5";
             }
-            Debug.Log("ChannelId : " + kk);
-            var soookie = PlayerPrefs.GetString("sookie");
-            Log.I("soookiiiiieeeee" + soookie);
+            Debug.Log("ChannelId : " + channelId);
+            var storedSookie = PlayerPrefs.GetString("sookie");
+            Log.I("soookiiiiieeeee" + storedSookie);
             var sookieData = new object();
             // Only a stored value longer than one character is parsed. Otherwise a bare object is
             // sent as sookie.
-            if (soookie.Length > 1)
+            if (storedSookie.Length > 1)
 			{
-                sookieData = JsonMapper.ToObject<sookie>(soookie);
+                sookieData = JsonMapper.ToObject<sookie>(storedSookie);
             }
             Log.I(sookieData);
             var messageBO = new NetData()
             {
                 version = "1.0.0",
-                channelId = kk,
+                channelId = channelId,
                 controlIds = stagesID,
                 userId = "1234567891234567",
                 sookie = sookieData
@@ -61,8 +61,8 @@ namespace FindingLoveGame
         {
             using var uwr = new UnityWebRequest(url, "POST");
             byte[] jsonToSend = new UTF8Encoding().GetBytes(json);
-            uwr.uploadHandler = (UploadHandler)new UploadHandlerRaw(jsonToSend);
-            uwr.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+            uwr.uploadHandler = new UploadHandlerRaw(jsonToSend);
+            uwr.downloadHandler = new DownloadHandlerBuffer();
             uwr.SetRequestHeader("Content-Type", "application/json");
             uwr.SetRequestHeader("ec", "false");
             uwr.SetRequestHeader("appid", "YOUR_APP_ID");
@@ -81,41 +81,41 @@ namespace FindingLoveGame
                 //if request successed
                 Log.I("Received: " + uwr.downloadHandler.text);
                 var jsonObj = JsonMapper.ToObject(uwr.downloadHandler.text);
-                var Jdata = jsonObj["data"];
-                var soookie = Jdata["sookie"];
+                var data = jsonObj["data"];
+                var returnedSookie = data["sookie"];
                 // The returned sookie is stored so the next launch sends it back.
-                PlayerPrefs.SetString("sookie",soookie.ToJson());
+                PlayerPrefs.SetString("sookie",returnedSookie.ToJson());
                 PlayerPrefs.Save();
-                var config = Jdata["params"];
-                var ADdata = config["xqnxsr_AD"];
-                var res = this.GetSystem<IADSystem2>();
+                var config = data["params"];
+                var adData = config["xqnxsr_AD"];
+                var adSystem = this.GetSystem<IADSystem2>();
                 // Each value is read as text and parsed. A non-boolean or non-numeric value throws
                 // here, and every field after it stays unset.
-                res.a01 = bool.Parse(config["xqnxsr_tjjl"]["a01"].ToString());
-                res.a02 = bool.Parse(config["xqnxsr_tjjl"]["a02"].ToString());
-                res.a14 = bool.Parse(config["xqnxsr_tjjl"]["a14"].ToString());
+                adSystem.a01 = bool.Parse(config["xqnxsr_tjjl"]["a01"].ToString());
+                adSystem.a02 = bool.Parse(config["xqnxsr_tjjl"]["a02"].ToString());
+                adSystem.a14 = bool.Parse(config["xqnxsr_tjjl"]["a14"].ToString());
 
                 // float.Parse follows the device's current culture for the decimal separator.
-                res.c02 = float.Parse(ADdata["c02"].ToString());
-                res.c03 = float.Parse(ADdata["c03"].ToString());
-                res.j07 = float.Parse(ADdata["j07"].ToString());
-                res.j08 = float.Parse(ADdata["j08"].ToString());
-                res.q01 = float.Parse(ADdata["q01"].ToString());
-                res.q02 = float.Parse(ADdata["q02"].ToString());
-                res.k01 = bool.Parse(ADdata["k01"].ToString());
-                res.k03 = float.Parse(ADdata["k03"].ToString());
-                Log.I("a01 :" + config["xqnxsr_tjjl"]["a01"] +"-----"+ res.a01);
-                Log.I("a02 :" + config["xqnxsr_tjjl"]["a02"]+"-----"+ res.a02);
-                Log.I("a14 :" + config["xqnxsr_tjjl"]["a14"]+"-----"+ res.a14);
+                adSystem.c02 = float.Parse(adData["c02"].ToString());
+                adSystem.c03 = float.Parse(adData["c03"].ToString());
+                adSystem.j07 = float.Parse(adData["j07"].ToString());
+                adSystem.j08 = float.Parse(adData["j08"].ToString());
+                adSystem.q01 = float.Parse(adData["q01"].ToString());
+                adSystem.q02 = float.Parse(adData["q02"].ToString());
+                adSystem.k01 = bool.Parse(adData["k01"].ToString());
+                adSystem.k03 = float.Parse(adData["k03"].ToString());
+                Log.I("a01 :" + config["xqnxsr_tjjl"]["a01"] +"-----"+ adSystem.a01);
+                Log.I("a02 :" + config["xqnxsr_tjjl"]["a02"]+"-----"+ adSystem.a02);
+                Log.I("a14 :" + config["xqnxsr_tjjl"]["a14"]+"-----"+ adSystem.a14);
 
-                Log.I("c02 :" + ADdata["c02"] + "-----" + res.c02);
-                Log.I("c03 :" + ADdata["c03"] + "-----" + res.c03);
-                Log.I("j07 :" + ADdata["j07"] + "-----" + res.j07);
-                Log.I("j08 :" + ADdata["j08"] + "-----" + res.j08);
-                Log.I("q01 :" + ADdata["q01"] + "-----" + res.q01);
-                Log.I("q02 :" + ADdata["q02"] + "-----" + res.q02);
-                Log.I("k01 :" + ADdata["k01"] + "-----" + res.k01);
-                Log.I("k03 :" + ADdata["k03"] + "-----" + res.k03);
+                Log.I("c02 :" + adData["c02"] + "-----" + adSystem.c02);
+                Log.I("c03 :" + adData["c03"] + "-----" + adSystem.c03);
+                Log.I("j07 :" + adData["j07"] + "-----" + adSystem.j07);
+                Log.I("j08 :" + adData["j08"] + "-----" + adSystem.j08);
+                Log.I("q01 :" + adData["q01"] + "-----" + adSystem.q01);
+                Log.I("q02 :" + adData["q02"] + "-----" + adSystem.q02);
+                Log.I("k01 :" + adData["k01"] + "-----" + adSystem.k01);
+                Log.I("k03 :" + adData["k03"] + "-----" + adSystem.k03);
                 
             }
         }
