@@ -28,11 +28,9 @@ namespace FindingLoveGame
 
         protected override void OnExecute()
         {
-            var _gameSaveSystem = this.GetSystem<IGameSaveSystem>();
             if (status == NetStatus.Online)
             {
-                UserAuth uptemp = NetworkFun.GetIns.GETUserAuth();
-                HTTPController.SendHttpReq("get-archive", uptemp, GetArchiveCallBack);
+                HTTPController.SendHttpReq("get-archive", NetworkFun.GetIns.GETUserAuth(), GetArchiveCallBack);
             }
             else
             {
@@ -62,7 +60,7 @@ namespace FindingLoveGame
                 //有存档
                 Debug.Log("读档");
                 // The server archive is JSON whose "GameData" entry is the raw save text.
-                var sssja = JsonMapper.ToObject<Dictionary<string, string>>(rsp.Archive_)["GameData"];
+                var cloudData = JsonMapper.ToObject<Dictionary<string, string>>(rsp.Archive_)["GameData"];
                 string localData = "";
                 if (ES3.FileExists("SaveData.es3"))
                 {
@@ -72,7 +70,7 @@ namespace FindingLoveGame
                     // Local "UT" is read first. The cloud text is then written and cached, so the
                     // same key yields the cloud value. A missing UT counts as "0".
                     string localVersion = this.GetUtility<IStorage>().Load<string>("UT", "0");
-                    ES3.SaveRaw(sssja);
+                    ES3.SaveRaw(cloudData);
                     ES3.CacheFile("SaveData.es3");
                     ES3.LoadRawString("SaveData.es3");
                     ES3.CacheFile("SaveData.es3");
@@ -91,7 +89,7 @@ namespace FindingLoveGame
                 }
                 else
                 {
-                    ES3.SaveRaw(sssja);
+                    ES3.SaveRaw(cloudData);
                 }
             }
             else
