@@ -24,7 +24,7 @@ namespace FindingLoveGame
         
         private int mCount = 0;
 
-        private bool CanGetReword = true;
+        private bool mCanGetReward = true;
 
         /// <summary>
         /// A,Count
@@ -55,11 +55,11 @@ namespace FindingLoveGame
         public void GetReward()
         {
             // Blocks repeat taps until the 0.9 s reward sequence finishes and clears the flag.
-            if (!CanGetReword)
+            if (!mCanGetReward)
             {
                 return;
             }
-            CanGetReword = false;
+            mCanGetReward = false;
             var parent = GameObject.Find("Amphitheater").transform;
             var meshRender = GetComponent<MeshRenderer>();
             if (meshRender)
@@ -69,11 +69,11 @@ namespace FindingLoveGame
                 meshRender.enabled = false;
             }
 
-            Transform tmp = PoolManager.Pools["MyPool"].Spawn("SmokeExplosionWhite", transform.parent);
-            Vector3 v3 = this.transform.position;
+            Transform smoke = PoolManager.Pools["MyPool"].Spawn("SmokeExplosionWhite", transform.parent);
+            Vector3 smokePos = this.transform.position;
             // Smoke is placed one world unit above the performer.
-            v3.y ++;
-            tmp.position = v3;
+            smokePos.y ++;
+            smoke.position = smokePos;
             
             var s = DOTween.Sequence();
             s.AppendInterval(0.4f);
@@ -98,7 +98,7 @@ namespace FindingLoveGame
                 // Reward = salary per second × Theatre_Reward, truncated toward zero. For example,
                 // 120.7 × 10 gives 1207.
                 int count = (int)(MonoSingleton<JobSgltSc>.Instance.GetCurrPerSecTotalSalary * TheGameUtils.Theatre_Reward);
-                this.GetSystem<IPlayerBaseSystem>().AddMoney(Convert.ToInt32(count));
+                this.GetSystem<IPlayerBaseSystem>().AddMoney(count);
                 
                 MonoSingleton<Base.CommonUI>.Instance.ShowGoldTip(count);
                 
@@ -111,7 +111,7 @@ namespace FindingLoveGame
                 
                 gameObject.SetActive(false);
                 // Reset only after the object is deactivated, so a new tap needs a fresh enable.
-                CanGetReword = true;
+                mCanGetReward = true;
             });
 
             
@@ -121,9 +121,8 @@ namespace FindingLoveGame
             if (!trackEntry.Loop)
             {
                 var skeletonAnimation = this.GetComponent<SkeletonAnimation>();
-                string tName = this.name;
 
-                switch (tName)
+                switch (this.name)
                 {
                     case "3":
                     case "5":
@@ -166,17 +165,17 @@ namespace FindingLoveGame
         private void AfterExec()
         {
             Debug.Log("执行方法");
-            Transform tmp = PoolManager.Pools["MyPool"].Spawn("SmokeExplosionWhite", transform.parent);
-            Vector3 v3 = this.transform.position;
-            Vector3 v32 = v3;
-            v32.y ++;
-            tmp.position = v32;
+            Transform smoke = PoolManager.Pools["MyPool"].Spawn("SmokeExplosionWhite", transform.parent);
+            Vector3 startPoint = this.transform.position;
+            Vector3 smokePos = startPoint;
+            smokePos.y ++;
+            smoke.position = smokePos;
 
             // "shengji" leaves without a leave command; the name of every other object must be
             // numeric.
             if (this.gameObject.name != "shengji")
             {
-                this.SendCommand(new SmallAmphitheaterLeaveCommand(Convert.ToInt32(this.gameObject.name), v3));
+                this.SendCommand(new SmallAmphitheaterLeaveCommand(Convert.ToInt32(this.gameObject.name), startPoint));
             }
             gameObject.SetActive(false);
         }
