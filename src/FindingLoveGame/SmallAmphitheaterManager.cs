@@ -32,25 +32,25 @@ namespace FindingLoveGame
             this.RegisterEvent<SpawnSmallAmphitheaterEvent>(e =>
             {
                 // Children of this object are named by the performer Id.
-                var tmpTrans = mTransform.Find($"{e.Info.Id.Value}");
+                var performer = mTransform.Find($"{e.Info.Id.Value}");
                 if (e.Info.Id.Value == 1)
                 {
                     // Id 1 activates one of its first three children at random, chosen from 0–2
                     // with the upper bound exclusive.
-                    int res = UnityEngine.Random.Range(0, 3);
-                    tmpTrans.GetChild(res).gameObject.SetActive(true);
-                    tmpTrans.GetChild(res).GetComponent<SmallAmphitheater>().Info = e.Info;
+                    int index = UnityEngine.Random.Range(0, 3);
+                    performer.GetChild(index).gameObject.SetActive(true);
+                    performer.GetChild(index).GetComponent<SmallAmphitheater>().Info = e.Info;
                 }
 
                 else if (e.Info.Id.Value == 2)
                 {
-                    tmpTrans.gameObject.SetActive(true);
-                    tmpTrans.GetComponent<SmallAmphitheater>().Info = e.Info;
+                    performer.gameObject.SetActive(true);
+                    performer.GetComponent<SmallAmphitheater>().Info = e.Info;
                 }
                 else if (e.Info.Id.Value == 4)
                 {
-                    tmpTrans.gameObject.SetActive(true);
-                    tmpTrans.GetComponent<SmallAmphitheater>().Info = e.Info;
+                    performer.gameObject.SetActive(true);
+                    performer.GetComponent<SmallAmphitheater>().Info = e.Info;
                 }
                 else
                 {
@@ -59,19 +59,19 @@ namespace FindingLoveGame
                     Walk.SetActive(true);
                     Walk.transform.localScale = new Vector3(1,1,1);
                     var v3 = walkStartPos;
-                    v3.y = tmpTrans.position.y;
+                    v3.y = performer.position.y;
                     Walk.transform.position = v3;
                     
                     // Duration = distance / 3, so the walker moves at 3 units per second. For
                     // example, 9 units takes 3 s.
-                    var len = ((v3.x - tmpTrans.position.x)) / 3;
+                    var duration = ((v3.x - performer.position.x)) / 3;
                     
                     var s = DOTween.Sequence();
-                    s.Append(Walk.transform.DOMoveX(tmpTrans.position.x, len).SetEase(Ease.Linear));
+                    s.Append(Walk.transform.DOMoveX(performer.position.x, duration).SetEase(Ease.Linear));
                     s.AppendCallback((() =>
                     {
-                        tmpTrans.gameObject.SetActive(true);
-                        tmpTrans.GetComponent<SmallAmphitheater>().Info = e.Info;
+                        performer.gameObject.SetActive(true);
+                        performer.GetComponent<SmallAmphitheater>().Info = e.Info;
                         Walk.SetActive(false);
                     }));
                 }
@@ -91,10 +91,10 @@ namespace FindingLoveGame
                     
                     
                     // Same speed of 3 units per second for the exit walk.
-                    var len = (Math.Abs(v3.x - e.StartPoint.x)) / 3;
+                    var duration = (Math.Abs(v3.x - e.StartPoint.x)) / 3;
                 
                     var s = DOTween.Sequence();
-                    s.Append(Walk.transform.DOMoveX(walkStartPos.x, len).SetEase(Ease.Linear));
+                    s.Append(Walk.transform.DOMoveX(walkStartPos.x, duration).SetEase(Ease.Linear));
                     s.AppendCallback((() =>
                     {
                         Walk.SetActive(false);
@@ -122,16 +122,16 @@ namespace FindingLoveGame
                 move.transform.position = v3;
                 
                 // The distance is always 6, so each carry takes 2 s.
-                var len = (Math.Abs(e.AimPos.x - v3.x)) / 3;
+                var duration = (Math.Abs(e.AimPos.x - v3.x)) / 3;
                                 
                 var s = DOTween.Sequence();
-                s.Append(move.transform.DOMoveX(e.AimPos.x, len).SetEase(Ease.Linear));
+                s.Append(move.transform.DOMoveX(e.AimPos.x, duration).SetEase(Ease.Linear));
                 s.AppendCallback((() =>
                 {
-                    Transform tmp = PoolManager.Pools["MyPool"].Spawn("SmokeExplosionWhite", transform.parent);
-                    Vector3 vtmp = move.transform.position;
-                    vtmp.y ++;
-                    tmp.position = vtmp;
+                    Transform smoke = PoolManager.Pools["MyPool"].Spawn("SmokeExplosionWhite", transform.parent);
+                    Vector3 smokePos = move.transform.position;
+                    smokePos.y ++;
+                    smoke.position = smokePos;
                     
                     move.SetActive(false);
                     // The callback runs after the mover hides, so the furniture appears as the
