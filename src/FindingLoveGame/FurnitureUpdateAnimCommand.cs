@@ -13,18 +13,18 @@ namespace FindingLoveGame
     {
         private Vector3 mAimPos;
         System.Action mCb;
-        NormalFurnitureLevelEvent MObj;
-        public FurnitureUpdateAnimCommand(Vector3 aimPos, Action cb, NormalFurnitureLevelEvent obj)
+        NormalFurnitureLevelEvent mLevelEvent;
+        public FurnitureUpdateAnimCommand(Vector3 aimPos, Action cb, NormalFurnitureLevelEvent levelEvent)
         {
             mAimPos = aimPos;
             mCb = cb;
-            MObj = obj;
+            mLevelEvent = levelEvent;
         }
 
         protected override void OnExecute()
         {
             Debug.Log("敲打升级动画命令");
-            this.SendEvent(new FurnitureUpdateAnimEvent(){ AimPos = mAimPos,Cb = mCb,obj = MObj });
+            this.SendEvent(new FurnitureUpdateAnimEvent(){ AimPos = mAimPos,Cb = mCb,LevelEvent = mLevelEvent });
         }
     }
 }

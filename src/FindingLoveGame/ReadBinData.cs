@@ -38,14 +38,14 @@ namespace FindingLoveGame
     {
         public Vector3 AimPos;
         public Action Cb;
-        public NormalFurnitureLevelEvent obj;
+        public NormalFurnitureLevelEvent LevelEvent;
     }
 
     public class SpawnCarryAnimEvent
     {
         public Vector3 AimPos;
         public Action<NormalFurnitureLevelEvent> Cb;
-        public NormalFurnitureLevelEvent obj;
+        public NormalFurnitureLevelEvent LevelEvent;
     }
 
     public class BackChapterPageEvent
@@ -350,13 +350,13 @@ namespace FindingLoveGame
     {
         private Vector3 mAimPos;
         private Action<NormalFurnitureLevelEvent> mCb;
-        private NormalFurnitureLevelEvent MObj;
+        private NormalFurnitureLevelEvent mLevelEvent;
 
-        public SpawnCarryAnimCommand(Vector3 aimPos, Action<NormalFurnitureLevelEvent> cb, NormalFurnitureLevelEvent obj)
+        public SpawnCarryAnimCommand(Vector3 aimPos, Action<NormalFurnitureLevelEvent> cb, NormalFurnitureLevelEvent levelEvent)
         {
             mAimPos = aimPos;
             mCb = cb;
-            MObj = obj;
+            mLevelEvent = levelEvent;
         }
 
         protected override void OnExecute()
@@ -365,7 +365,7 @@ namespace FindingLoveGame
             {
                 AimPos = mAimPos,
                 Cb = mCb,
-                obj = MObj,
+                LevelEvent = mLevelEvent,
             });
         }
 

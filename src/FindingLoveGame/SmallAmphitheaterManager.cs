@@ -136,7 +136,7 @@ namespace FindingLoveGame
                     move.SetActive(false);
                     // The callback runs after the mover hides, so the furniture appears as the
                     // smoke plays.
-                    e.Cb?.Invoke(e.obj);
+                    e.Cb?.Invoke(e.LevelEvent);
                 }));
             }).UnRegisterWhenGameObjectDestroyed(gameObject);
 
