@@ -11,17 +11,17 @@ namespace FindingLoveGame
 
         private string mFurniture;
         private int mId;
-        private bool mIsPlayerParticle;
+        private bool mIsPlayParticle;
         private bool mNeedCarryAnim;
 
         /// <summary>
         /// Particles default to on and the carry animation to off.
         /// </summary>
-        public NormalFurnitureLevelCommand(string furniture, int id, bool isPlayerParticle = true, bool needCarryAnim = false)
+        public NormalFurnitureLevelCommand(string furniture, int id, bool isPlayParticle = true, bool needCarryAnim = false)
         {
             mFurniture = furniture;
             mId = id;
-            mIsPlayerParticle = isPlayerParticle;
+            mIsPlayParticle = isPlayParticle;
             mNeedCarryAnim = needCarryAnim;
         }
 
@@ -29,7 +29,7 @@ namespace FindingLoveGame
         {
             this.SendEvent(new NormalFurnitureLevelEvent
             {
-                Furniture = mFurniture, Id = mId, IsPlayParticle = mIsPlayerParticle, NeedCarryAnim = mNeedCarryAnim
+                Furniture = mFurniture, Id = mId, IsPlayParticle = mIsPlayParticle, NeedCarryAnim = mNeedCarryAnim
             });
         }
     }
