@@ -214,7 +214,7 @@ namespace FindingLoveGame
                 return;
             }
 
-            ((Game.View.ChatWindow)MonoSingleton<WindowManager>.Instance.OpenWindow(WindowType.ChatWindow)).GetRoot().GetComponent<Story.Chat>().SetData(chatData);
+            MonoSingleton<WindowManager>.Instance.OpenWindow(WindowType.ChatWindow).GetRoot().GetComponent<Story.Chat>().SetData(chatData);
         }
     }
 
@@ -462,25 +462,25 @@ namespace FindingLoveGame
 
     public class UnlockNpcCommand : AbstractCommand
     {
-        private Common.NpcConfig _tmpInfo;
+        private Common.NpcConfig mNpcConfig;
 
-        public UnlockNpcCommand(Common.NpcConfig tmpInfo)
+        public UnlockNpcCommand(Common.NpcConfig npcConfig)
         {
-            _tmpInfo = tmpInfo;
+            mNpcConfig = npcConfig;
         }
 
         protected override void OnExecute()
         {
             // The return value of ReduceGoods is not checked, so the NPC is unlocked even if the
             // items were not removed.
-            this.GetSystem<IBagSystem>().ReduceGoods(_tmpInfo.CallreqItem, _tmpInfo.CallreqItemCount);
+            this.GetSystem<IBagSystem>().ReduceGoods(mNpcConfig.CallreqItem, mNpcConfig.CallreqItemCount);
             // NpcModel.UnlockNpc uses Dictionary.Add, which throws if this NPC id was already
             // unlocked.
-            this.GetModel<INpcModel>().UnlockNpc(_tmpInfo.Id.ToString(), 1);
-            this.GetModel<IStoryModel>().AddNpcFbStory(_tmpInfo.FbId);
-            this.GetModel<IStoryModel>().AddRedEvent(4, _tmpInfo.FbId);
+            this.GetModel<INpcModel>().UnlockNpc(mNpcConfig.Id.ToString(), 1);
+            this.GetModel<IStoryModel>().AddNpcFbStory(mNpcConfig.FbId);
+            this.GetModel<IStoryModel>().AddRedEvent(4, mNpcConfig.FbId);
             this.SendCommand(new UpdateBookRedPointCommand(0));
-            (MonoSingleton<WindowManager>.Instance.OpenWindow(WindowType.NpcUnlockWindow) as Game.View.NpcUnlockWindow).SetData(_tmpInfo.Name, _tmpInfo.Desc, _tmpInfo.Icon2);
+            (MonoSingleton<WindowManager>.Instance.OpenWindow(WindowType.NpcUnlockWindow) as Game.View.NpcUnlockWindow).SetData(mNpcConfig.Name, mNpcConfig.Desc, mNpcConfig.Icon2);
         }
     }
 
@@ -509,12 +509,12 @@ namespace FindingLoveGame
     public class UpSpecialFurnitureCommand : AbstractCommand
     {
         private string _key;
-        private Action<string> InitData;
+        private Action<string> mInitData;
 
         public UpSpecialFurnitureCommand(string key, Action<string> initData)
         {
             _key = key;
-            InitData = initData;
+            mInitData = initData;
         }
 
         protected override void OnExecute()
@@ -530,7 +530,7 @@ namespace FindingLoveGame
                 if (this.GetSystem<IBagSystem>().ReduceGoods(suite.UpLevelItem, suite.UpLevelVount))
                 {
                     specialFurnitureSystem.UpdateFurniture(_key, suite.NextId);
-                    InitData.Invoke(_key);
+                    mInitData.Invoke(_key);
                     // The lookup uses furnitureData.Id, so it reads the new suite only if
                     // UpdateFurniture changes that same object's Id.
                     Common.SpecialSuite upgradedSuite = MonoSingleton<Hall.LoadingGameConf>.Instance.SpecialSuiteDictById[furnitureData.Id];
