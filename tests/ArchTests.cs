@@ -48,7 +48,7 @@ public class ArchTests
         Model<IBuffModel>().CreateOrUpdateBuff(2000, 500);
         Sys<INormalFurnitureSystem>().BuySuite("Dask");
         Sys<INormalFurnitureSystem>().AddSuiteLevel("Dask", 2);
-        Sys<ISpecialFurnitureSystem>().UnLuck("Fridge");
+        Sys<ISpecialFurnitureSystem>().Unlock("Fridge");
         Arch.SendCommand(new SetFlowerCommand("1", "1", 3));
         Model<IStoryModel>().SetOneChapterIndex("1", "2");
         Model<IStoryModel>().SetChapterIndex(2);

@@ -26,8 +26,8 @@ namespace FindingLoveGame
             // Nothing changes unless ReduceGoods returns true. A shortfall only shows a tip.
             if (this.GetSystem<IBagSystem>().ReduceGoods(cfg.CallreqItem, cfg.CallreqItemCount))
             {
-                specialSystem.UnLuck(mKey);
-                // mInitData runs right after UnLuck, so the caller sees the unlocked state before
+                specialSystem.Unlock(mKey);
+                // mInitData runs right after Unlock, so the caller sees the unlocked state before
                 // the buff, command and window below.
                 mInitData(mKey);
                 this.GetModel<IBuffModel>().CreateOrUpdateBuff(cfg.BuffId, cfg.BuffValue, isAdd: true);

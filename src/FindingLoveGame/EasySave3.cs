@@ -34,7 +34,7 @@ namespace FindingLoveGame
             return ES3.Load(key, defaultValue, settings);
         }
 
-        public void SavaUnixTime()
+        public void SaveUnixTime()
         {
             // Stores the current time under the key "UT", converted by TimeHelper.
             ES3.Save("UT",TimeHelper.ConvertDateTime(DateTime.Now), settings);

@@ -10,7 +10,7 @@ namespace FindingLoveGame
 	{
         SingleSpecialFurniture GetSingleSpecialFurnitureData(string key);
         void UpdateFurniture(string key, int suiteId);
-        void UnLuck(string key);
+        void Unlock(string key);
         Dictionary<string, SingleSpecialFurniture> GetSpeSuiteDict();
     }
 }

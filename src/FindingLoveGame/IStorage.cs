@@ -9,6 +9,6 @@ namespace FindingLoveGame
 	{
         void Save<T>(string key, T value);
         T Load<T>(string key, T defaultValue);
-        void SavaUnixTime();
+        void SaveUnixTime();
     }
 }

@@ -237,7 +237,7 @@ namespace FindingLoveGame
             // The cache is written out first so that the upload below reads the data just saved.
             ES3.StoreCachedFile();
             mGameSaveSystem = this.GetSystem<IGameSaveSystem>();
-            this.GetUtility<IStorage>().SavaUnixTime();
+            this.GetUtility<IStorage>().SaveUnixTime();
             if (NetStatus.Online == _onlineState)
             {
                 UploadData();

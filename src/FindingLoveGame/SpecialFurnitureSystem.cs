@@ -41,7 +41,7 @@ namespace FindingLoveGame
              mStorage.Save("SpecialFurnitureDict",mSpecialFurnitureModel.SpecialFurnitureDict);
         }
 
-        public void UnLuck(string key)
+        public void Unlock(string key)
         {
             if (mSpecialFurnitureModel.SpecialFurnitureDict.ContainsKey(key))
             {
