@@ -88,15 +88,14 @@ namespace FindingLoveGame
         /// </summary>
         public SingleChapterData GetOneChapterDict(string belong)
         {
-            var ChapterDict = Chapter;
-            if (!ChapterDict.ContainsKey(belong)) {
+            if (!Chapter.ContainsKey(belong)) {
                 // A new entry has PassPart set, Index 0 and JumpTo 1; Rewarded stays null.
-                ChapterDict[belong] = new SingleChapterData();
-                ChapterDict[belong].PassPart = new Dictionary<string, int>();
-                ChapterDict[belong].Index = 0;
-                ChapterDict[belong].JumpTo = 1;
+                Chapter[belong] = new SingleChapterData();
+                Chapter[belong].PassPart = new Dictionary<string, int>();
+                Chapter[belong].Index = 0;
+                Chapter[belong].JumpTo = 1;
             }
-            return ChapterDict[belong];
+            return Chapter[belong];
         }
         /// <summary>
         /// Returns true when the part has no PassPart entry yet, whatever value a stored entry
