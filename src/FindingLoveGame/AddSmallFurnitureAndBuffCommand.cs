@@ -16,11 +16,11 @@ namespace FindingLoveGame
         /// </summary>
         protected override void OnExecute()
         {
-            var globalConfig = this.GetModel<IReadOnlySmallFurnitureModel>();
+            var smallFurnitureConfig = this.GetModel<IReadOnlySmallFurnitureModel>();
             var smallFurnitureModel = this.GetModel<ISmallFurnitureModel>();
             var buffModel = this.GetModel<IBuffModel>();
             smallFurnitureModel.AddSmallFurniture(mSmallId);
-            var data = globalConfig.SmallFurnitureDictById[mSmallId];
+            var data = smallFurnitureConfig.SmallFurnitureDictById[mSmallId];
             buffModel.CreateOrUpdateBuff(data.BuffId, data.BuffValue);
             // Set after adding, so listeners see the new total.
             smallFurnitureModel.SmallFurnitureCount.Value = smallFurnitureModel.SmallFurnitureList.Count;

@@ -26,8 +26,8 @@ namespace FindingLoveGame
             }
             else
             {
-                BagGoodsInfo hasGoods = new BagGoodsInfo() { Count = count };
-                mBagModel.BagDict.Add(id.ToString(), hasGoods);
+                BagGoodsInfo newGoods = new BagGoodsInfo() { Count = count };
+                mBagModel.BagDict.Add(id.ToString(), newGoods);
             }
             mStorage.Save<System.Collections.Generic.Dictionary<string, BagGoodsInfo>>("BagDict", mBagModel.BagDict);
         }

@@ -21,8 +21,8 @@ namespace FindingLoveGame
 
             // The event id doubles as the storage key, so it must not collide with other saved
             // keys.
-            var IsUpLoad = this.GetUtility<IStorage>().Load(eventId, 0);
-            if (IsUpLoad == 0)
+            var uploaded = this.GetUtility<IStorage>().Load(eventId, 0);
+            if (uploaded == 0)
             {
                 Debug.Log("一次性触发埋点");
                 this.GetSystem<IADSystem>().OnEvent(eventId);

@@ -18,9 +18,9 @@ namespace FindingLoveGame
 		{
 			// Looping is turned off and stopAction is set to Callback so that
 			// OnParticleSystemStopped fires when the particles end.
-			var mMain = GetComponent<ParticleSystem>().main;
-			mMain.loop = false;
-			mMain.stopAction = ParticleSystemStopAction.Callback;
+			var main = GetComponent<ParticleSystem>().main;
+			main.loop = false;
+			main.stopAction = ParticleSystemStopAction.Callback;
 		}
 		
 		private void OnParticleSystemStopped()

@@ -23,8 +23,8 @@ namespace FindingLoveGame
 			string src      = Path.Combine(PathHelper.AppHotfixResPath, fileName);
 			if (File.Exists(src))
 			{
-				VersionConfig mVersionConfig = JsonMapper.ToObject<VersionConfig>(File.ReadAllText(src));
-				return mVersionConfig.Version.ToString();
+				VersionConfig versionConfig = JsonMapper.ToObject<VersionConfig>(File.ReadAllText(src));
+				return versionConfig.Version.ToString();
 			}
 			Debug.LogWarning("本地未存在版本文件...Version.txt  尝试从沙盒路径下取得资源");
 			return "100";
