@@ -72,19 +72,19 @@ namespace FindingLoveGame
             if( reloadTime > 0){
                 reloadTime -- ;
                 if(GetAdType(tips) == ECAdType.FullVideo){
-                    Action action = ()=>{
+                    Action reloadFullVideo = ()=>{
                         this.GetSystem<IADSystem>().LoadFullVideoAd();
                     };
                     // A failed full-screen video fires ErrorCallBack once and clears it, then
                     // retries loading after 3 seconds.
                     ErrorCallBack?.Invoke();
                     ErrorCallBack = null;
-                    this.GetSystem<ITimeSystem>().AddDelayTask(3, action);
+                    this.GetSystem<ITimeSystem>().AddDelayTask(3, reloadFullVideo);
                 }else if(GetAdType(tips) == ECAdType.RewardVideo){
-                    Action action1 = ()=>{
+                    Action reloadRewardVideo = ()=>{
                         this.GetSystem<IADSystem>().LoadRewardVideoAd();
                     };
-                    this.GetSystem<ITimeSystem>().AddDelayTask(3, action1);
+                    this.GetSystem<ITimeSystem>().AddDelayTask(3, reloadRewardVideo);
                 }
                 
             }
