@@ -20,7 +20,7 @@ namespace FindingLoveGame
         private float iconShowRate = 100f;
         private void Awake () {
 		    ts = this.transform;
-            spTs = this.transform.Find("GuideSpine").GetComponent<Transform>();
+            spTs = this.transform.Find("GuideSpine");
             icon = this.transform.Find("Image");
             isShowHand = this.GetSystem<IADSystem2>().a01;
             isScale = this.GetSystem<IADSystem2>().a02;
