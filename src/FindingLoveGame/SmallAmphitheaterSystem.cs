@@ -106,7 +106,7 @@ namespace FindingLoveGame
 				{
 					// At most one Type 2 (Normal) event exists at a time; an event whose id is
 					// already active is not spawned again.
-					if (config.Type != 2 || !mIsExistNormalType)
+					if (config.Type != (int)AmphitheaterType.Normal || !mIsExistNormalType)
 					{
 						mInfos.Add(mIdArr[index], new SmallAmphitheaterInfo
 						{
@@ -121,7 +121,7 @@ namespace FindingLoveGame
 						mGameStartTime = DateTime.Now;
 					}
 					
-					if (!mIsExistNormalType && config.Type == 2)
+					if (!mIsExistNormalType && config.Type == (int)AmphitheaterType.Normal)
 					{
 						mIsExistNormalType = true;
 					}
