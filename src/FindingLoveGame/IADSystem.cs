@@ -60,8 +60,7 @@ namespace FindingLoveGame
     }
 
     /// <summary>
-    /// Second ad contract that repeats the Show methods of IADSystem and adds state properties; the
-    /// short property names are kept as they stand.
+    /// Second ad contract that repeats the Show methods of IADSystem and adds state properties.
     /// </summary>
     public interface IADSystem2 : ISystem
     {
