@@ -15,5 +15,5 @@ namespace Game.View
     /// <summary>FailWindow's retry and skip, given by the chat.</summary>
     public delegate void AgainEventDelegate(bool sp);
 
-    public delegate void SkipeventDelegate();
+    public delegate void SkipEventDelegate();
 }

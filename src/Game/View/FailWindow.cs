@@ -10,7 +10,7 @@ namespace Game.View
     public class FailWindow : BaseWindow
     {
         public AgainEventDelegate AgainEvent;
-        public SkipeventDelegate SkipEvent;
+        public SkipEventDelegate SkipEvent;
 
         private GameObject _skipBtn;
 
