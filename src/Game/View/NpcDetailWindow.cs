@@ -14,9 +14,9 @@ namespace Game.View
     /// </summary>
     public class NpcDetailWindow : BaseWindow
     {
-        private Slider _slider1;
+        private Slider _slider;
         private Image _npcImage;
-        private Image _npcImageGary;
+        private Image _npcImageGray;
 
         private Text _npcName;
         private Text _textProgress;
@@ -41,9 +41,9 @@ namespace Game.View
         public void InitData(NpcConfig info, float progressValue)
         {
             _info = info;
-            int mItemCount = mBagSystem.GetGoodsCount(info.CallreqItem);
+            int itemCount = mBagSystem.GetGoodsCount(info.CallreqItem);
             _npcImage.sprite = jx.LoadSync<Texture2D>("npc", info.Icon2??"").CreateSprite();
-            _npcImageGary.sprite = jx.LoadSync<Texture2D>("npc", info.Icon2 + "_gray").CreateSprite();
+            _npcImageGray.sprite = jx.LoadSync<Texture2D>("npc", info.Icon2 + "_gray").CreateSprite();
             _npcName.text = info.Name;
             _textDesc.text = info.Desc;
             // The window can be filled again while open, so earlier confirm handlers are dropped
@@ -53,11 +53,11 @@ namespace Game.View
             // the share of the chapter not yet played.
             if (this.GetModel<INpcModel>().GetNpcStatus((info.Id).ToString()) == 1)
             {
-                _slider1.value = 1;
+                _slider.value = 1;
                 _textProgress.text = TheGameUtils.MAX_TXT;
                 _textConfirm.text = "确定";
                 // For example chapter progress 0.75 leaves a gray fill of 0.25.
-                _npcImageGary.fillAmount = 1- progressValue;
+                _npcImageGray.fillAmount = 1- progressValue;
                 _btnConfirm.onClick.AddListener(() =>
                 {
                     Close(false);
@@ -68,9 +68,9 @@ namespace Game.View
             {
                 // With enough items the button reads unlock, but no click handler is added in this
                 // branch.
-                if (mItemCount >= info.CallreqItemCount)
+                if (itemCount >= info.CallreqItemCount)
                 {
-                    _slider1.value = 1;
+                    _slider.value = 1;
                     _textProgress.text = TheGameUtils.MAX_TXT;
                     _textConfirm.text = "解锁";
                 }
@@ -78,10 +78,10 @@ namespace Game.View
                 {
                     // A CallreqItemCount of zero gives an undefined slider value; the same
                     // two-decimal rounding as the gallery is applied.
-                    float currProgressValue = (float)mItemCount / info.CallreqItemCount;
-                    string progressValue1 = currProgressValue.ToString("F");
-                    _slider1.value = (float)Convert.ToDouble(progressValue1);
-                    _textProgress.text = $"{mItemCount}/{info.CallreqItemCount}";
+                    float currProgressValue = (float)itemCount / info.CallreqItemCount;
+                    string progressStr = currProgressValue.ToString("F");
+                    _slider.value = (float)Convert.ToDouble(progressStr);
+                    _textProgress.text = $"{itemCount}/{info.CallreqItemCount}";
                     _textConfirm.text = "确定";
 
                     _btnConfirm.onClick.AddListener(()=> {
@@ -97,8 +97,8 @@ namespace Game.View
             mBagSystem = this.GetSystem<IBagSystem>();
             this.SendCommand<PlaySoundCommand>(new PlaySoundCommand(SoundType.ClickSound));
             _npcImage = transform.Find("Panel/NpcBustBg/NpcBust/Image").GetComponent<Image>();
-            _npcImageGary = transform.Find("Panel/NpcBustBg/NpcBust/Fill").GetComponent<Image>();
-            _slider1 = transform.Find("Panel/Progress").GetComponent<Slider>();
+            _npcImageGray = transform.Find("Panel/NpcBustBg/NpcBust/Fill").GetComponent<Image>();
+            _slider = transform.Find("Panel/Progress").GetComponent<Slider>();
             _npcName = transform.Find("Panel/NpcNameBg/NpcName").GetComponent<Text>();
             _textProgress = transform.Find("Panel/Progress/ProgressText").GetComponent<Text>();
             _textDesc = transform.Find("Panel/DescBg/TextDesc").GetComponent<Text>();

@@ -19,9 +19,9 @@ namespace Game.Ctrl.Cell
         private IBagSystem mBagSystem;
         private Text _nickName;
         private Image _npcImage;
-        private Image _npcImageGary;
+        private Image _npcImageGray;
         private Text _textProgress;
-        private Slider _slider1;
+        private Slider _slider;
         private GameObject _lockNode;
         private Button _detailBtn;
         private NpcConfig _tmpInfo;
@@ -35,9 +35,9 @@ namespace Game.Ctrl.Cell
             _tmpInfo = info;
             _nickName.text = info.Name;
             _npcImage.sprite = mResLoader.LoadSync<Texture2D>("npc", info.Icon1 ?? "").CreateSprite();
-            _npcImageGary.sprite = mResLoader.LoadSync<Texture2D>("npc", info.Icon1 + "_gray").CreateSprite();
+            _npcImageGray.sprite = mResLoader.LoadSync<Texture2D>("npc", info.Icon1 + "_gray").CreateSprite();
             //剪影用填充
-            _npcImageGary.fillAmount = 1.0f - progressValue; 
+            _npcImageGray.fillAmount = 1.0f - progressValue; 
 
 
             mBagSystem = this.GetSystem<IBagSystem>();
@@ -67,7 +67,7 @@ namespace Game.Ctrl.Cell
 
                 if (currGoodsAmount >= info.CallreqItemCount)
                 {
-                    _slider1.value = 1;
+                    _slider.value = 1;
                     _textProgress.text = TheGameUtils.MAX_TXT;
                 }
                 else
@@ -76,7 +76,7 @@ namespace Game.Ctrl.Cell
                     // the slider. For example, 1/3 becomes 0.33.
                     double currProgress = (float) currGoodsAmount / info.CallreqItemCount;
                     string tmpTxt = currProgress.ToString("F");
-                    _slider1.value = (float) Convert.ToDouble(tmpTxt);
+                    _slider.value = (float) Convert.ToDouble(tmpTxt);
                     _textProgress.text = $"{currGoodsAmount}/{info.CallreqItemCount}";
                 }
             }
@@ -87,9 +87,9 @@ namespace Game.Ctrl.Cell
         {
             _nickName = transform.Find("NickName").GetComponent<Text>();
             _npcImage = transform.Find("NpcBustImage/Image").GetComponent<Image>();
-            _npcImageGary = transform.Find("NpcBustImage/Progress").GetComponent<Image>();
+            _npcImageGray = transform.Find("NpcBustImage/Progress").GetComponent<Image>();
             _textProgress = transform.Find("Progress/ProgressText").GetComponent<Text>();
-            _slider1 = transform.Find("Progress").GetComponent<Slider>();
+            _slider = transform.Find("Progress").GetComponent<Slider>();
             _lockNode = transform.Find("Lock").gameObject;
             _detailBtn = transform.Find("DetailBtn").GetComponent<Button>();
         }
@@ -126,12 +126,12 @@ namespace Game.Ctrl.Cell
                 case 2:
                     oneStatus.gameObject.SetActive(false);
                     twoStatus.gameObject.SetActive(true);
-                    var valueTuple = twoStatus.transform.Find("Light").GetComponent<CanvasGroup>();
+                    var lightCanvasGroup = twoStatus.transform.Find("Light").GetComponent<CanvasGroup>();
                     // The looping fade is kept in the sequence field so that UnlockEvent and
                     // OnDestroy can kill it.
                     sequence = DOTween.Sequence();
-                    sequence.Append(valueTuple.DOFade(0.3f,1));
-                    sequence.Append(valueTuple.DOFade(1,1));
+                    sequence.Append(lightCanvasGroup.DOFade(0.3f,1));
+                    sequence.Append(lightCanvasGroup.DOFade(1,1));
                     sequence.SetLoops(-1);
                     sequence.Play();
                     break;
