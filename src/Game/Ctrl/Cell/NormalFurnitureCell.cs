@@ -66,8 +66,8 @@ namespace Game.Ctrl.Cell
             _curSuite = key;
             _suiteSingleInfo = mNormalFurnitureSystem.GetNorSuiteDict()[key];
             _info = LoadingGameConf.Instance.NormalSuiteDictById[_suiteSingleInfo.Id];
-            string text = "";
-            string text2 = "";
+            string goodsName = "";
+            string buyName = "";
             // A single price with no separator is a list of one level. Only an empty value leaves
             // the array null, which later reads as "no levels".
             if (_info.UpLevel != "")
@@ -109,7 +109,7 @@ namespace Game.Ctrl.Cell
                     if (_suiteSingleInfo.Status == 1)
                     {
                         IsBuy(true);
-                        text2 = "购买" + _info.TypeName;
+                        buyName = "购买" + _info.TypeName;
                         DisplayPrice(0);
                         // A looping fade from 1s to 0.3s to 1 on the buy highlight. Buy kills it
                         // before ResetData, otherwise a second sequence would stack on the same
@@ -123,7 +123,7 @@ namespace Game.Ctrl.Cell
                     else
                     {
                         IsBuy(false);
-                        text = _info.Name;
+                        goodsName = _info.Name;
                         // Once Level equals the list length there is no next price, and indexing
                         // _levelArr[Level] would be out of range.
                         if (_buffArr != null && _levelArr != null && _levelArr.Length != _suiteSingleInfo.Level)
@@ -174,7 +174,7 @@ namespace Game.Ctrl.Cell
                 });
             }
 
-            InitUI(text, text2, _info.Icon);
+            InitUI(goodsName, buyName, _info.Icon);
         }
 
         void UpdateSmallFurnitureBuff()
@@ -228,10 +228,10 @@ namespace Game.Ctrl.Cell
 
         private void IsBuy(bool flag)
         {
-            Transform SubOne = _mTransform.Find("UnLock");
-            SubOne.Find("ProgressBg").gameObject.SetActive(!flag);
-            SubOne.Find("GoodsName").gameObject.SetActive(!flag);
-            SubOne.Find("BuyName").gameObject.SetActive(flag);
+            Transform unLock = _mTransform.Find("UnLock");
+            unLock.Find("ProgressBg").gameObject.SetActive(!flag);
+            unLock.Find("GoodsName").gameObject.SetActive(!flag);
+            unLock.Find("BuyName").gameObject.SetActive(flag);
             _buyLight.gameObject.SetActive(flag);
             _buyNew.gameObject.SetActive(flag);
         }
@@ -388,39 +388,39 @@ namespace Game.Ctrl.Cell
                 return;
             }
 
-            var valueTuple = mNormalFurnitureSystem.GetNorSuiteDict()[_curSuite];
+            var suite = mNormalFurnitureSystem.GetNorSuiteDict()[_curSuite];
 
-            if (valueTuple.Status == 1)
+            if (suite.Status == 1)
             {
-                NormalSuite info = LoadingGameConf.Instance.NormalSuiteDictById[valueTuple.Id];
+                NormalSuite info = LoadingGameConf.Instance.NormalSuiteDictById[suite.Id];
                 Buy(_curSuite,info);
                 return;
             }
-            int num = valueTuple.Level;
+            int level = suite.Level;
             // The buff value comes from the current level index, before it is incremented; the price
             // is the one shown for that level, after the discount.
-            int num2 = int.Parse(_buffArr[num]);
-            int num3 = needGold;
-            if (!mPlayerBaseSystem.ReduceMoney(num3))
+            int buffValue = int.Parse(_buffArr[level]);
+            int price = needGold;
+            if (!mPlayerBaseSystem.ReduceMoney(price))
             {
                 CommonUI.Instance.ShowBannerTips("金币不足，无法购买");
                 return;
             }
-            num++;
+            level++;
             // While within the list, this is a plain level-up. Reaching the end triggers a suite
             // upgrade, or a finish when NextId is 0.
-            if (num < _levelArr.Length)
+            if (level < _levelArr.Length)
             {
-                float setValue = num * 1.0f / _levelArr.Length;
+                float setValue = level * 1.0f / _levelArr.Length;
 
                 _levelProgressImage.GetComponent<RectTransform>().sizeDelta = new Vector2(136 * setValue, 16);
 
-                _buyName.text = Convert.ToInt32(_levelArr[num]).ToString();
-                mNormalFurnitureSystem.AddSuiteLevel(_curSuite, num);
+                _buyName.text = Convert.ToInt32(_levelArr[level]).ToString();
+                mNormalFurnitureSystem.AddSuiteLevel(_curSuite, level);
                 mPlayerBaseSystem.AddExperience(_info.Exp);
-                this.GetModel<IBuffModel>().CreateOrUpdateBuff(_info.BuffID, num2);
-                DisplayPrice(num);
-                _levelText.text = string.Format("{0}级", valueTuple.TotalLv);
+                this.GetModel<IBuffModel>().CreateOrUpdateBuff(_info.BuffID, buffValue);
+                DisplayPrice(level);
+                _levelText.text = string.Format("{0}级", suite.TotalLv);
                 this.SendCommand(new NormalFurnitureLevelCommand(_curSuite, _info.Id, true, false)); //通知点后端数据
 
                 
@@ -433,7 +433,7 @@ namespace Game.Ctrl.Cell
                 {
                     if (_info.NextId == 0)
                     {
-                        mNormalFurnitureSystem.AddSuiteLevel(_curSuite, num);
+                        mNormalFurnitureSystem.AddSuiteLevel(_curSuite, level);
                         this.SendCommand(new NormalFurnitureLevelCommand(_curSuite, _info.Id, true, false)); //通知点后端数据
                     }
                     else
@@ -443,7 +443,7 @@ namespace Game.Ctrl.Cell
                     }
 
                     mPlayerBaseSystem.AddExperience(_info.Exp);
-                    this.GetModel<IBuffModel>().CreateOrUpdateBuff(_info.BuffID, num2);
+                    this.GetModel<IBuffModel>().CreateOrUpdateBuff(_info.BuffID, buffValue);
 
                     ResetData(_curSuite);
                     
@@ -452,11 +452,11 @@ namespace Game.Ctrl.Cell
                 {
                     // The money was already deducted above, so it is refunded when the scene level
                     // blocks the upgrade.
-                    mPlayerBaseSystem.AddMoney(num3,false);
+                    mPlayerBaseSystem.AddMoney(price,false);
                     CommonUI.Instance.ShowBannerTips("场景等级不足");
                 }
             }
-            if (num ==2&&_info.Id == 101)
+            if (level ==2&&_info.Id == 101)
             {
                 this.GetSystem<IBuryPointSystem>().UpLoadData("xqnew_10");
             }
