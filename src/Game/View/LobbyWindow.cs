@@ -279,7 +279,7 @@ namespace Game.View
             {
                 // Ratio is rounded to two decimals via "F" before use, e.g. 37 of 120 exp gives
                 // 0.31 and shows 31%.
-                double i = (float)exp / (float)sceneExpDict[level].Exp;
+                double i = (float)exp / sceneExpDict[level].Exp;
                 string str = i.ToString("F");
                 _progressImage.DOFillAmount((float)System.Convert.ToDouble(str), 0.12f);
                 _progressText.GetComponent<Text>().text = string.Format("{0}%", (float)System.Convert.ToDouble(str) * 100);

@@ -220,13 +220,13 @@ namespace Game.View
             //礼包第1个是关卡水滴
             int droplet_each = Convert.ToInt32(Math.Ceiling((MonoSingleton<JobSgltSc>.Instance.CurrJobSalaryPerSec + Math.Floor(this.GetModel<IBuffModel>().GetBuffAddition(1001) / 24f / 3600f)) * 720d));
             List<int> cellItemCountList = new List<int>();
-            cellItemCountList.Add(Convert.ToInt32(droplet_each));
+            cellItemCountList.Add(droplet_each);
             // The first pass adds the five item rewards after the gold; later passes give only the
             // gold.
             if (isFirstPass)
             {
                 cellItemIdList = new List<int>() { data.BasicItemId, data.ItemId1, data.ItemId2, data.ItemId3, data.ItemId4, data.ItemId5 };
-                cellItemCountList = new List<int>() { Convert.ToInt32(droplet_each), data.ItemNum1, data.ItemNum2, data.ItemNum3, data.ItemNum4, data.ItemNum5 };
+                cellItemCountList = new List<int>() { droplet_each, data.ItemNum1, data.ItemNum2, data.ItemNum3, data.ItemNum4, data.ItemNum5 };
             }
 
             int index = 0;

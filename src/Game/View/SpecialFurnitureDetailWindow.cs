@@ -138,7 +138,7 @@ namespace Game.View
             // Example: 3 held of 5 needed gives 0.6, formatted "0.60" and parsed back as 0.6. With
             // requireNum 0 and nothing held the result is NaN and the bar shows full with the max
             // text.
-            float tmpValue = (float)hasNum / (float)requireNum;
+            float tmpValue = (float)hasNum / requireNum;
             string tmpStr = tmpValue.ToString("F");
             float t = (float)Convert.ToDouble(tmpStr);
             if (!float.IsNaN(t))

@@ -204,9 +204,8 @@ namespace Game.Ctrl.Cell
                         // BuffValue is in units of 1/10000. For example, 1500 gives a discount of
                         // 0.85.
                         discount = (1f - (single.BuffValue / 10000f));
-                        int level = _suiteSingleInfo.Level;
                         
-                        DisplayPrice(level);
+                        DisplayPrice(_suiteSingleInfo.Level);
                     }
                 }
             }
