@@ -94,7 +94,7 @@ namespace Game.View
 
             // Four hours of current salary: per-second rate × 4 × 3600. For example, 2.5 per
             // second gives 36000. The cast truncates any fraction.
-            int gold = (int) (MonoSingleton<JobSgltSc>.Instance.GetCurrPerSecTotalSalary * 4 * 3600);
+            int gold = (int) (MonoSingleton<JobSgltSc>.Instance.GetCurrPerSecTotalSalary * 4 * TheGameUtils.HourToSec);
             Debug.Log($"获得4小时收益，金币+{gold}");
             openWindow.GetComponent<GoldCoinTipWindow>().ShowGold($"+{gold}");
 

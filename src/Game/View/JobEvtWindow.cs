@@ -112,7 +112,7 @@ namespace Game.View
         /// </summary>
         private void closeEvtFun(int amount = 0)
         {
-            if (ecs.RewardId == 10000)
+            if (ecs.RewardId == (int)TaskSlgtSc.RewardId.Money)
             {
                 if (amount > 0)
                 {

@@ -60,7 +60,7 @@ namespace Game.View
             foreach (var item in MonoSingleton<TaskSlgtSc>.Instance.CurrNormalCfg.Rewards)
             {
                 // Item 10000 is the gold reward already shown by addSpecalGold.
-                if (item.Key == 10000) continue;
+                if (item.Key == (int)TaskSlgtSc.RewardId.Money) continue;
                 // Clones the template row only when there are more rewards than existing rows;
                 // extra rows from a longer earlier list stay as they were.
                 if (index > RewardList.childCount - 1)
@@ -77,14 +77,14 @@ namespace Game.View
         private void addSpecalGold()
         {
             Transform first = RewardList.GetChild(0);
-            first.GetComponentInChildren<Image>().sprite = TheGameUtils.GetIconHtfxSpriteById(10000);
+            first.GetComponentInChildren<Image>().sprite = TheGameUtils.GetIconHtfxSpriteById((int)TaskSlgtSc.RewardId.Money);
             // Only the buff addition is divided by the seconds in a day; the salary per second is
             // added as is, then the sum is scaled by GoldFactor and truncated. For example salary
             // 2, buff 86400 and factor 100 give (2 + 1) * 100 = 300.
             int num = (int)((MonoSingleton<JobSgltSc>.Instance.CurrJobSalaryPerSec + this.GetModel<IBuffModel>().GetBuffAddition(1001) / SomeUtils.TOTAL_SEC_ONE_DAY_F) * MonoSingleton<TaskSlgtSc>.Instance.CurrNormalCfg.GoldFactor);
             // Writes the computed amount back into the config's reward table, so the claim step
             // sees the same gold value shown here.
-            MonoSingleton<TaskSlgtSc>.Instance.CurrNormalCfg.Rewards[10000] = num;
+            MonoSingleton<TaskSlgtSc>.Instance.CurrNormalCfg.Rewards[(int)TaskSlgtSc.RewardId.Money] = num;
 
             first.GetComponentInChildren<Text>().text = num.ToString();
         }

@@ -254,7 +254,7 @@ namespace Game.View
                     image.sprite = mResLoader.LoadSync<Texture2D>("suipian", cfg.Icon ?? "").CreateSprite();
                 }
                 // Gold uses the common icon; other type 4 items keep whatever sprite the cell had.
-                if (cfg.Type == 4 && cfg.Id == 10000)
+                if (cfg.Type == 4 && cfg.Id == (int)TaskSlgtSc.RewardId.Money)
                 {
                     image.sprite = mResLoader.LoadSync<Texture2D>("common", "common_icon3").CreateSprite();
                 }
