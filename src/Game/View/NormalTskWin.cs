@@ -54,12 +54,12 @@ namespace Game.View
             DoingTxt.localPosition = RewardBtn.localPosition;
             // Must run before the loop below: it writes the gold amount into the reward table and
             // fills child 0, which the loop then skips.
-            addSpecalGold();
+            addSpecialGold();
             // Child 0 is reserved for the gold reward, so other rewards start at child 1.
             int index = 1;
             foreach (var item in MonoSingleton<TaskSlgtSc>.Instance.CurrNormalCfg.Rewards)
             {
-                // Item 10000 is the gold reward already shown by addSpecalGold.
+                // Item 10000 is the gold reward already shown by addSpecialGold.
                 if (item.Key == (int)TaskSlgtSc.RewardId.Money) continue;
                 // Clones the template row only when there are more rewards than existing rows;
                 // extra rows from a longer earlier list stay as they were.
@@ -74,19 +74,19 @@ namespace Game.View
             }
             UpdateView();
         }
-        private void addSpecalGold()
+        private void addSpecialGold()
         {
             Transform first = RewardList.GetChild(0);
             first.GetComponentInChildren<Image>().sprite = TheGameUtils.GetIconHtfxSpriteById((int)TaskSlgtSc.RewardId.Money);
             // Only the buff addition is divided by the seconds in a day; the salary per second is
             // added as is, then the sum is scaled by GoldFactor and truncated. For example salary
             // 2, buff 86400 and factor 100 give (2 + 1) * 100 = 300.
-            int num = (int)((MonoSingleton<JobSgltSc>.Instance.CurrJobSalaryPerSec + this.GetModel<IBuffModel>().GetBuffAddition(1001) / SomeUtils.TOTAL_SEC_ONE_DAY_F) * MonoSingleton<TaskSlgtSc>.Instance.CurrNormalCfg.GoldFactor);
+            int gold = (int)((MonoSingleton<JobSgltSc>.Instance.CurrJobSalaryPerSec + this.GetModel<IBuffModel>().GetBuffAddition(1001) / SomeUtils.TOTAL_SEC_ONE_DAY_F) * MonoSingleton<TaskSlgtSc>.Instance.CurrNormalCfg.GoldFactor);
             // Writes the computed amount back into the config's reward table, so the claim step
             // sees the same gold value shown here.
-            MonoSingleton<TaskSlgtSc>.Instance.CurrNormalCfg.Rewards[(int)TaskSlgtSc.RewardId.Money] = num;
+            MonoSingleton<TaskSlgtSc>.Instance.CurrNormalCfg.Rewards[(int)TaskSlgtSc.RewardId.Money] = gold;
 
-            first.GetComponentInChildren<Text>().text = num.ToString();
+            first.GetComponentInChildren<Text>().text = gold.ToString();
         }
         protected override void OnDisable()
         {
@@ -100,14 +100,14 @@ namespace Game.View
             // here.
             var pair = this.GetModel<ITaskModel>().NormalTskDic.First();
             var curr = pair.Value;
-            var tatol = MonoSingleton<TaskSlgtSc>.Instance.CurrNormalCfg.ConditionNum;
+            var total = MonoSingleton<TaskSlgtSc>.Instance.CurrNormalCfg.ConditionNum;
             this.transform.Find("Panel/DesTxt").GetComponent<Text>().text = MonoSingleton<TaskSlgtSc>.Instance.CurrNormalCfg.Desc;
-            this.transform.Find("Panel/progessTxt").GetComponent<Text>().text = $"{curr}/{tatol}";
+            this.transform.Find("Panel/progessTxt").GetComponent<Text>().text = $"{curr}/{total}";
             // A ConditionNum of zero gives NaN or infinity for the slider value.
-            this.transform.Find("Panel/Slider").GetComponent<Slider>().value = (float)curr / tatol;
+            this.transform.Find("Panel/Slider").GetComponent<Slider>().value = (float)curr / total;
             // Reaching or passing the condition count shows the finish icon and the claim button
             // instead of the in-progress text.
-            if (curr < tatol)
+            if (curr < total)
             {
                 FinishIcon.localScale = Vector3.zero;
 
