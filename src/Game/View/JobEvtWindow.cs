@@ -71,13 +71,13 @@ namespace Game.View
             var _title = transform.Find("Panel/Title").GetComponent<Text>();
             var _content = transform.Find("Panel/Box/Text").GetComponent<Text>();
             var _reward = transform.Find("Panel/RewardTxt").GetComponent<Text>();
-            var BG = transform.Find("Panel/BgImg").GetComponent<Image>();
+            var bgImage = transform.Find("Panel/BgImg").GetComponent<Image>();
             _title.text = ecs.Event_Name;
             _content.text = ecs.Event_Desc;
             _reward.text = ecs.RewardNum.ToString();
 
-            var s9 = jx.LoadSync<Texture2D>("job_bg", _ecs.Bg_Icon).CreateSprite();
-            BG.sprite = s9;
+            var bgSprite = jx.LoadSync<Texture2D>("job_bg", _ecs.Bg_Icon).CreateSprite();
+            bgImage.sprite = bgSprite;
 
             var sprite = TheGameUtils.GetIconHtfxSpriteById(ecs.RewardId);
             // With no sprite for RewardId, the icon keeps whatever the prefab shows.
@@ -93,15 +93,15 @@ namespace Game.View
             {
                 case 0:
                     adBtnTF.transform.position = SomeUtils.OUT_VECT;
-                    var v1 = rewardBtnTF.localPosition;
-                    v1.x = 0;
-                    rewardBtnTF.localPosition = v1;
+                    var rewardPos = rewardBtnTF.localPosition;
+                    rewardPos.x = 0;
+                    rewardBtnTF.localPosition = rewardPos;
                     break;
                 case 2:
                     rewardBtnTF.transform.position = SomeUtils.OUT_VECT;
-                    var v2 = adBtnTF.localPosition;
-                    v2.x = 0;
-                    adBtnTF.localPosition = v2;
+                    var adPos = adBtnTF.localPosition;
+                    adPos.x = 0;
+                    adBtnTF.localPosition = adPos;
                     break;
             }
         }
