@@ -83,25 +83,25 @@ namespace Game.View
                 int count = LoadingChapterConf.Instance.GroupConfigDictById[kv.Value.FbId].Count;
                 // Progress is the saved chapter index over the number of groups in that chapter,
                 // for example index 3 of 4 groups gives 0.75.
-                float value1 = (float) this.GetModel<IStoryModel>().GetOneChapterDict((kv.Value.FbId).ToString()).Index / count;
+                float ratio = (float) this.GetModel<IStoryModel>().GetOneChapterDict((kv.Value.FbId).ToString()).Index / count;
                 // Rounding through a two-decimal string keeps the value equal to what a
                 // two-decimal display would show, for example 0.666 becomes 0.67.
-                string progressValue = value1.ToString("F");
+                string progressValue = ratio.ToString("F");
                 float value = (float) Convert.ToDouble(progressValue);
                 // Cells are cloned from the inactive template and activated, so the clearing loop
                 // above removes them next time.
-                var e = UnityEngine.Object.Instantiate(_npcCell, _npcCell.parent, false);
-                e.gameObject.SetActive(true);
-                e.name = kv.Value.Id.ToString();
-                e.GetComponent<NpcCell>().InitData(kv.Value, value);
-                e.GetComponent<NpcCell>().SpawnNpcDetail = SpawnNpcDetail;
+                var cell = UnityEngine.Object.Instantiate(_npcCell, _npcCell.parent, false);
+                cell.gameObject.SetActive(true);
+                cell.name = kv.Value.Id.ToString();
+                cell.GetComponent<NpcCell>().InitData(kv.Value, value);
+                cell.GetComponent<NpcCell>().SpawnNpcDetail = SpawnNpcDetail;
             }
         }
          
         private void SpawnNpcDetail(NpcConfig info, float progressValue)
         {
-            var mWindow = (NpcDetailWindow) WindowManager.Instance.OpenWindow(WindowType.NpcDetailWindow);
-            mWindow.InitData(info, progressValue);
+            var window = (NpcDetailWindow) WindowManager.Instance.OpenWindow(WindowType.NpcDetailWindow);
+            window.InitData(info, progressValue);
         }
         protected override void OnDisable()
         {

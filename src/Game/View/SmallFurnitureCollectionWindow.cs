@@ -122,9 +122,9 @@ namespace Game.View
         /// </summary>
         private void SpawnSmallFurnitureDetail(SmallFurniture info)
         {
-            SmallFurnitureDetailWindow g = (SmallFurnitureDetailWindow)MonoSingleton<WindowManager>.Instance
+            SmallFurnitureDetailWindow window = (SmallFurnitureDetailWindow)MonoSingleton<WindowManager>.Instance
                 .OpenWindow(WindowType.SmallFurnitureDetailWindow);
-            g.InitData(info);
+            window.InitData(info);
         }
     }
 }

@@ -92,9 +92,9 @@ namespace Game.View
         /// </summary>
         private void SpawnSpecialFurnitureDetail(string key)
         {
-            SpecialFurnitureDetailWindow g = (SpecialFurnitureDetailWindow)MonoSingleton<WindowManager>.Instance
+            SpecialFurnitureDetailWindow window = (SpecialFurnitureDetailWindow)MonoSingleton<WindowManager>.Instance
                 .OpenWindow(WindowType.SpecialFurnitureDetailWindow);
-            g.InitData(key);
+            window.InitData(key);
         }
         
         protected override void OnDisable()
