@@ -168,9 +168,9 @@ namespace Game.View
                     return;
                 }
 
-                bool CheckNextChapterUnlock =
+                bool hasNextChapter =
                     LoadingChapterConf.Instance.ChapterConfigDictById.Keys.ToList().Contains(belongTo + 1);
-                if (!CheckNextChapterUnlock)
+                if (!hasNextChapter)
                 {
                     _skipBtn.SetActive(false);
                     return;

@@ -279,8 +279,8 @@ namespace Game.View
             {
                 // Ratio is rounded to two decimals via "F" before use, e.g. 37 of 120 exp gives
                 // 0.31 and shows 31%.
-                double i = (float)exp / sceneExpDict[level].Exp;
-                string str = i.ToString("F");
+                double ratio = (float)exp / sceneExpDict[level].Exp;
+                string str = ratio.ToString("F");
                 _progressImage.DOFillAmount((float)System.Convert.ToDouble(str), 0.12f);
                 _progressText.GetComponent<Text>().text = string.Format("{0}%", (float)System.Convert.ToDouble(str) * 100);
             }
@@ -467,8 +467,8 @@ namespace Game.View
                             int reqItemId = _eleItem.Value.CallreqItem;
                             if (_item.Value.Contains(reqItemId))
                             {
-                                int danceHouseChipNum = mBagSystem.GetGoodsCount(reqItemId);
-                                if (_eleItem.Value.CallreqItemCount <= danceHouseChipNum)
+                                int reqItemNum = mBagSystem.GetGoodsCount(reqItemId);
+                                if (_eleItem.Value.CallreqItemCount <= reqItemNum)
                                 {
                                     _npcRedPoint.SetActive(true);
                                 }

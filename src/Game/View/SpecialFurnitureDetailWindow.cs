@@ -140,12 +140,12 @@ namespace Game.View
             // text.
             float tmpValue = (float)hasNum / requireNum;
             string tmpStr = tmpValue.ToString("F");
-            float t = (float)Convert.ToDouble(tmpStr);
-            if (!float.IsNaN(t))
+            float progress = (float)Convert.ToDouble(tmpStr);
+            if (!float.IsNaN(progress))
             {
                 // The bar animates only when the rounded ratio differs from the current value; the
                 // count text is set every time.
-                if (Math.Abs(_slider.value - t) > 0)
+                if (Math.Abs(_slider.value - progress) > 0)
                 {
                     _slider.DOValue((float)Convert.ToDouble(tmpStr), 0.12f);
                 }

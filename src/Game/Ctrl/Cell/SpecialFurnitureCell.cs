@@ -88,8 +88,8 @@ namespace Game.Ctrl.Cell
             // cleared first. Otherwise one click would fire both the old and the new action.
             _clickBtn.onClick.RemoveAllListeners();
             this._key = suiteName;
-            var single = this.GetSystem<ISpecialFurnitureSystem>();
-            var data = single.GetSingleSpecialFurnitureData(_key);
+            var specialFurnitureSystem = this.GetSystem<ISpecialFurnitureSystem>();
+            var data = specialFurnitureSystem.GetSingleSpecialFurnitureData(_key);
             // Throws KeyNotFoundException if the suite's Id has no row in SpecialSuiteDictById.
             detailData = LoadingGameConf.Instance.SpecialSuiteDictById[data.Id];
             var count = mBagSystem.GetGoodsCount(detailData.CallreqItem);
