@@ -10,7 +10,7 @@ namespace Game.View
     public class FailWindow : BaseWindow
     {
         public AgainEventDelegate AgainEvent;
-        public SkipeventDelegate SkipEvent;
+        public SkipEventDelegate SkipEvent;
 
         private GameObject _skipBtn;
 
@@ -168,9 +168,9 @@ namespace Game.View
                     return;
                 }
 
-                bool CheckNextChapterUnlock =
+                bool hasNextChapter =
                     LoadingChapterConf.Instance.ChapterConfigDictById.Keys.ToList().Contains(belongTo + 1);
-                if (!CheckNextChapterUnlock)
+                if (!hasNextChapter)
                 {
                     _skipBtn.SetActive(false);
                     return;

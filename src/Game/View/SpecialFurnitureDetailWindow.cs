@@ -138,14 +138,14 @@ namespace Game.View
             // Example: 3 held of 5 needed gives 0.6, formatted "0.60" and parsed back as 0.6. With
             // requireNum 0 and nothing held the result is NaN and the bar shows full with the max
             // text.
-            float tmpValue = (float)hasNum / (float)requireNum;
+            float tmpValue = (float)hasNum / requireNum;
             string tmpStr = tmpValue.ToString("F");
-            float t = (float)Convert.ToDouble(tmpStr);
-            if (!float.IsNaN(t))
+            float progress = (float)Convert.ToDouble(tmpStr);
+            if (!float.IsNaN(progress))
             {
                 // The bar animates only when the rounded ratio differs from the current value; the
                 // count text is set every time.
-                if (Math.Abs(_slider.value - t) > 0)
+                if (Math.Abs(_slider.value - progress) > 0)
                 {
                     _slider.DOValue((float)Convert.ToDouble(tmpStr), 0.12f);
                 }
