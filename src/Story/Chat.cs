@@ -345,26 +345,26 @@ namespace Story
                 {
                     
                     
-                    int int_Temp1 = 0;
+                    int nextChapterId = 0;
                    // Takes the first chapter, in dictionary order, with a higher id and Plot_Fb
-                   // set to 1. If none is found, int_Temp1 stays 0.
+                   // set to 1. If none is found, nextChapterId stays 0.
                    foreach (KeyValuePair<int, ChapterConfig> keyValuePair in LoadingChapterConf.Instance.ChapterConfigDictById)
                    {
                        if (keyValuePair.Value.Id > belong&&keyValuePair.Value.Plot_Fb==1)
                        {
-                           int_Temp1 = keyValuePair.Value.Id;
+                           nextChapterId = keyValuePair.Value.Id;
                            break;
                        }
                    }
                    
                    
-                    if (LoadingChapterConf.Instance.ChapterConfigDictById.Keys.ToList().Contains(int_Temp1)
-                        && LoadingChapterConf.Instance.ChapterConfigDictById[int_Temp1].SceneValue <=
+                    if (LoadingChapterConf.Instance.ChapterConfigDictById.Keys.ToList().Contains(nextChapterId)
+                        && LoadingChapterConf.Instance.ChapterConfigDictById[nextChapterId].SceneValue <=
                         this.GetSystem<IPlayerBaseSystem>().GetLevel())
                     {
                         // The new chapter starts at part "1".
-                        this.GetModel<IStoryModel>().SetOneChapterIndex(int_Temp1.ToString(), "1");
-                        this.GetModel<IStoryModel>().SetChapterIndex(int_Temp1);
+                        this.GetModel<IStoryModel>().SetOneChapterIndex(nextChapterId.ToString(), "1");
+                        this.GetModel<IStoryModel>().SetChapterIndex(nextChapterId);
                     }
                 }
                
@@ -420,21 +420,21 @@ namespace Story
                         !this.GetModel<IStoryModel>().UnlockFbIds.Contains(belong))
                     {
                         
-                        int int_Temp1 = 0;
+                        int nextChapterId = 0;
                         foreach (KeyValuePair<int, ChapterConfig> keyValuePair in LoadingChapterConf.Instance.ChapterConfigDictById)
                         {
                             if (keyValuePair.Value.Id > belong&&keyValuePair.Value.Plot_Fb==1)
                             {
-                                int_Temp1 = keyValuePair.Value.Id;
+                                nextChapterId = keyValuePair.Value.Id;
                                 break;
                             }
                         }
-                        if (LoadingChapterConf.Instance.ChapterConfigDictById.Keys.ToList().Contains(int_Temp1)
-                            && LoadingChapterConf.Instance.ChapterConfigDictById[int_Temp1].SceneValue <=
+                        if (LoadingChapterConf.Instance.ChapterConfigDictById.Keys.ToList().Contains(nextChapterId)
+                            && LoadingChapterConf.Instance.ChapterConfigDictById[nextChapterId].SceneValue <=
                             this.GetSystem<IPlayerBaseSystem>().GetLevel())
                         {
-                            this.GetModel<IStoryModel>().SetOneChapterIndex(int_Temp1.ToString(), "1");
-                            this.GetModel<IStoryModel>().SetChapterIndex(int_Temp1);
+                            this.GetModel<IStoryModel>().SetOneChapterIndex(nextChapterId.ToString(), "1");
+                            this.GetModel<IStoryModel>().SetChapterIndex(nextChapterId);
                         }
                     
                     }
