@@ -297,18 +297,12 @@ namespace Story
         /// </summary>
         private void AgainEvent(bool sp = true)
         {
-            int int_Temp = LoadingChapterConf.Instance.GroupConfigDictById[belong].Count;
-
             if (MonoSingleton<StrengthGOSc>.Instance != null && !MonoSingleton<StrengthGOSc>.Instance.changeStrenNum(-1))
             {
                 OpenWatchAd();
                 return;
             }
 
-            var allChapter = this.GetModel<IStoryModel>().GetChapterDataDict();
-            int chapterIndex = this.GetModel<IStoryModel>().GetChapterIndex();
-            
-            
                     GroupConfig info;
                     info = LoadingChapterConf.Instance.GroupConfigDictById[belong][part-1];
             
@@ -331,7 +325,6 @@ namespace Story
             }
 
 
-            int int_Temp = LoadingChapterConf.Instance.GroupConfigDictById[belong].Count;
             
             this.SendCommand(new SetFlowerCommand(belong.ToString(), part.ToString(), 1));
             
@@ -407,8 +400,6 @@ namespace Story
         /// </summary>
         private void NextEvent(bool special = false)
         {
-            int int_Temp = LoadingChapterConf.Instance.GroupConfigDictById[belong].Count;
-            
             if (special)
             {
                 this.SendCommand(new SetFlowerCommand(belong.ToString(), part.ToString(), 1));
