@@ -236,14 +236,14 @@ namespace Story
                             }
 
                             var passWindow = (PassWindow)WindowManager.Instance.OpenWindow(WindowType.PassWindow);
-                            SingleChapterData temp = this.GetModel<IStoryModel>().GetOneChapterDict(belong.ToString());
-                            passWindow.SetData(_extendData, isPass, temp.PassPart[part.ToString()]);
+                            SingleChapterData chapterData = this.GetModel<IStoryModel>().GetOneChapterDict(belong.ToString());
+                            passWindow.SetData(_extendData, isPass, chapterData.PassPart[part.ToString()]);
 
-                            var allChapter1 = this.GetModel<IStoryModel>().GetChapterDataDict();
-                            int chapterIndex1 = this.GetModel<IStoryModel>().GetChapterIndex();
+                            var allChapter = this.GetModel<IStoryModel>().GetChapterDataDict();
+                            int chapterIndex = this.GetModel<IStoryModel>().GetChapterIndex();
                             // part moves to the chapter's JumpTo now, so the later NextEvent and
                             // any retry use that part rather than the one just won.
-                            this.part =  allChapter1[chapterIndex1.ToString()].JumpTo;
+                            this.part =  allChapter[chapterIndex.ToString()].JumpTo;
                             
                             passWindow.NextLevelEvent = () =>
                             {
@@ -267,7 +267,7 @@ namespace Story
                     // Set before the interstitial is shown so closing it restores the feed ad.
                     RewardListener.CloseCallBack = () =>
                     {
-                        this.GetSystem<IADSystem2>().ShowFeedAdForVisibility(true);;
+                        this.GetSystem<IADSystem2>().ShowFeedAdForVisibility(true);
                     };
                     
                     this.GetSystem<IADSystem2>().ShowInterstitialAd(CallBack);
@@ -465,7 +465,7 @@ namespace Story
         private void RefreshData(GroupConfig data)
         {
             chatScrollerController.CleanAll();
-            ChatExtendData temp = new ChatExtendData
+            ChatExtendData extendData = new ChatExtendData
             {
                 Belong = data.Belong,
                 Part = data.Part,
@@ -488,14 +488,14 @@ namespace Story
                 LoseDesc = data.LoseDesc
             };
 
-            SetData(temp);
+            SetData(extendData);
             Exec();
         }
 
         private void NewRefreshData(GroupConfig data)
         {
             chatScrollerController.CleanAll();
-            ChatExtendData temp = new ChatExtendData
+            ChatExtendData extendData = new ChatExtendData
             {
                 Belong = data.Belong,
                 Part = data.Part,
@@ -518,7 +518,7 @@ namespace Story
                 LoseDesc = data.LoseDesc
             };
 
-            NewSetData(temp);
+            NewSetData(extendData);
             Exec();
         }
         
@@ -530,7 +530,7 @@ namespace Story
         private void OpenWatchAd()
         {
 
-            Action callBack1 = () =>
+            Action closeCallBack = () =>
             {
                 this.GetSystem<IADSystem>().ShowFeedAdForVisibility(true, null);
             };
@@ -540,7 +540,7 @@ namespace Story
                 WindowManager.Instance.OpenWindow(WindowType.WatchAdWindow);
             };
             
-            RewardListener.CloseCallBack = callBack1;
+            RewardListener.CloseCallBack = closeCallBack;
 
             this.GetSystem<IADSystem2>().ShowInterstitialAd(callBack);
         }
@@ -593,9 +593,9 @@ namespace Story
                             if (chatDict[toId].To1 == 1)
                             {
 
-                                Transform notic = UIRoot.GetNoticeStation();
+                                Transform noticeStation = UIRoot.GetNoticeStation();
 
-                                GameObject g = GameObject.Instantiate(EQIQWindow, notic);
+                                GameObject g = GameObject.Instantiate(EQIQWindow, noticeStation);
                                 Log.I("加情商");
 
                                 g.GetComponent<Base.EQIQWindow>().ShowEQIQ(1);
@@ -604,9 +604,9 @@ namespace Story
                             }
                             else if (chatDict[toId].To1 == 2)
                             {
-                                Transform notic = UIRoot.GetNoticeStation();
+                                Transform noticeStation = UIRoot.GetNoticeStation();
 
-                                GameObject g = GameObject.Instantiate(EQIQWindow, notic);
+                                GameObject g = GameObject.Instantiate(EQIQWindow, noticeStation);
                                 Log.I("加智商");
                                 g.GetComponent<Base.EQIQWindow>().ShowEQIQ(2);
                             }
@@ -635,16 +635,16 @@ namespace Story
             {
                 var child = bottom.GetChild(i);
                 float height = child.GetChild(0).GetComponent<RectTransform>().rect.height;
-                var childTemp = child.GetComponent<RectTransform>();
+                var childRect = child.GetComponent<RectTransform>();
                 // Labels 60 or more tall (two lines or more) get a 111-high button; shorter ones
                 // get 81.
                 if (height >= 60)
                 {
-                    childTemp.sizeDelta = new Vector2(childTemp.rect.width, 111);
+                    childRect.sizeDelta = new Vector2(childRect.rect.width, 111);
                 }
                 else
                 {
-                    childTemp.sizeDelta = new Vector2(childTemp.rect.width, 81);
+                    childRect.sizeDelta = new Vector2(childRect.rect.width, 81);
                 }
             }
             // Drops the panel 500 below its place, then slides it back up over 0.3 s; the net
