@@ -52,7 +52,7 @@ namespace Story
                 lockBox.SetActive(false);
             else
                 lockBox.SetActive(true);
-            var isOne = false;
+            var isSpecial = false;
             foreach (var item in MonoSingleton<LoadingGameConf>.Instance.GetNpcConfigDict())
                 if (item.Value.FbId == info.Id)
                     descImage.transform.Find("Viewport/Content/Text").GetComponent<Text>().text = item.Value.Desc;
@@ -61,25 +61,25 @@ namespace Story
             // "6/9".
             if (info.Plot_Fb == 1)
             {
-                var m = 0;
+                var stars = 0;
                 foreach (var item in _sin.PassPart.Values)
                     if (item == 1)
-                        m++;
+                        stars++;
                     else if (item == 3 || item == 4)
-                        m += 2;
+                        stars += 2;
                     else
-                        m += 3;
+                        stars += 3;
 
-                effort.text = $"{m}/{list.Count * 3}";
-                SumNum = m;
+                effort.text = $"{stars}/{list.Count * 3}";
+                SumNum = stars;
             }
             else
             {
                 // Special chapters show a description instead of stars, and unlock by id in
                 // UnlockFbIds.
-                isOne = true;
-                var boss = this.GetModel<IStoryModel>().UnlockFbIds;
-                if (boss != null && boss.Contains(info.Id))
+                isSpecial = true;
+                var unlockFbIds = this.GetModel<IStoryModel>().UnlockFbIds;
+                if (unlockFbIds != null && unlockFbIds.Contains(info.Id))
                     lockBox.SetActive(false);
                 else
                     lockBox.SetActive(true);
@@ -91,8 +91,8 @@ namespace Story
             }
 
             // Stars show only for normal chapters; the description shows only for special ones.
-            effortBg.SetActive(!isOne);
-            descImage.gameObject.SetActive(isOne);
+            effortBg.SetActive(!isSpecial);
+            descImage.gameObject.SetActive(isSpecial);
         }
 
         public void OpenLevelPage()
