@@ -108,11 +108,10 @@ namespace Story
                 {
                     if (item.Id != 1)
                     {
-                        var cellTypes = ChapterData.CellTypes.Normal;
                         _data.Add(new ChapterData
                         {
                             ChapterConfig = item,
-                            CellType = cellTypes
+                            CellType = ChapterData.CellTypes.Normal
                         });
                     }
                 }
