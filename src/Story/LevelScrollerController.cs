@@ -28,7 +28,7 @@ namespace Story
         public Text strengthText;
 
         private List<GroupConfig> _list;
-        private SingleChapterData _dict;
+        private SingleChapterData _chapterData;
 
         public void Close()
         {
@@ -36,16 +36,16 @@ namespace Story
         }
 
         /// <summary>
-        /// Must run before Start, because Start reloads the scroller and jumps using _dict. _data
-        /// is first created here, and list and dict are kept so Refresh can rebuild.
+        /// Must run before Start, because Start reloads the scroller and jumps using _chapterData.
+        /// _data is first created here, and list and chapterData are kept so Refresh can rebuild.
         /// </summary>
-        public void SetData(List<GroupConfig> list, string titleName, SingleChapterData dict)
+        public void SetData(List<GroupConfig> list, string titleName, SingleChapterData chapterData)
         {
             titleText.text = titleName;
             _data = new List<LevelCellData>();
 
             _list = list;
-            _dict = dict;
+            _chapterData = chapterData;
             LoadContent();
         }
 
@@ -59,9 +59,9 @@ namespace Story
                     int flower = 0;
                     // Pass records are keyed by Part as a string. A level with no record gets zero
                     // flowers.
-                    if (_dict.PassPart.ContainsKey(groupConfig.Part.ToString()))
+                    if (_chapterData.PassPart.ContainsKey(groupConfig.Part.ToString()))
                     {
-                        int value = _dict.PassPart[groupConfig.Part.ToString()];
+                        int value = _chapterData.PassPart[groupConfig.Part.ToString()];
 
                         // Maps the stored value to flowers: 1 gives one, 3 or 4 give two, and any
                         // other value gives three.
@@ -79,9 +79,9 @@ namespace Story
                         }
                     }
 
-                    // Unlock goes by list position, not Part. Rows 0 through _dict.Index are open,
-                    // so Index 2 opens the first three rows.
-                    bool unlock = (i <= _dict.Index);
+                    // Unlock goes by list position, not Part. Rows 0 through _chapterData.Index are
+                    // open, so Index 2 opens the first three rows.
+                    bool unlock = (i <= _chapterData.Index);
                     _data.Add(new LevelCellData()
                     {
                         Flower = flower,
@@ -98,7 +98,7 @@ namespace Story
             scroller.ReloadData();
 
             // JumpTo is one-based, so a JumpTo of 1 scrolls to data index 0.
-            scroller.JumpToDataIndex(_dict.JumpTo - 1, scrollerOffset: 0f, cellOffset: 0f, useSpacing: true,
+            scroller.JumpToDataIndex(_chapterData.JumpTo - 1, scrollerOffset: 0f, cellOffset: 0f, useSpacing: true,
                 tweenType: EnhancedScroller.TweenType.easeOutSine, tweenTime: 0.5f);
 
             // The list is rebuilt when a BackChapterPageEvent arrives. The event is unregistered
