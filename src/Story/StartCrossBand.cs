@@ -22,16 +22,16 @@ namespace Story
             
             // Starts at local X -720, moves to 0 over 1 s, waits 0.5 s, then fades over 1 s, for
             // 2.5 s in total.
-            float width = -720;
+            float startX = -720;
             
-            var _canvasGroup = transform.GetComponent<CanvasGroup>();
-            _canvasGroup.alpha = 1;
-            actionNode.localPosition = new Vector3(width, actionNode.localPosition.y);
+            var canvasGroup = transform.GetComponent<CanvasGroup>();
+            canvasGroup.alpha = 1;
+            actionNode.localPosition = new Vector3(startX, actionNode.localPosition.y);
             
             _sequence = DOTween.Sequence();
             _sequence.Append(actionNode.DOLocalMoveX(0, 1));
             _sequence.AppendInterval(0.5f);
-            _sequence.Append(_canvasGroup.DOFade(0f, 1f));
+            _sequence.Append(canvasGroup.DOFade(0f, 1f));
         }
         
         
@@ -42,16 +42,16 @@ namespace Story
         {
             textMsg.text = msg;
             
-            float width = -720;
+            float startX = -720;
             
-            var _canvasGroup = transform.GetComponent<CanvasGroup>();
-            _canvasGroup.alpha = 1;
-            actionNode.localPosition = new Vector3(width, actionNode.localPosition.y);
+            var canvasGroup = transform.GetComponent<CanvasGroup>();
+            canvasGroup.alpha = 1;
+            actionNode.localPosition = new Vector3(startX, actionNode.localPosition.y);
             
             _sequence = DOTween.Sequence();
             _sequence.Append(actionNode.DOLocalMoveX(0, 1));
             _sequence.AppendInterval(0.5f);
-            _sequence.Append(_canvasGroup.DOFade(0f, 1f));
+            _sequence.Append(canvasGroup.DOFade(0f, 1f));
         }
 
         void Awake()
