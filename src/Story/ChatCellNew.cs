@@ -41,7 +41,7 @@ namespace Story
         longBox.gameObject.SetActive(false);
 
         // Reference text mesh
-        Text textbox = shortBox.GetChild(0).GetComponent<Text>();
+        Text shortbox = shortBox.GetChild(0).GetComponent<Text>();
         Text longbox = longBox.GetChild(0).GetComponent<Text>();
         Text targetBox;
 
@@ -49,7 +49,7 @@ namespace Story
         if (data.SomeText.Length < 15)
         {
             shortBox.gameObject.SetActive(true);
-            targetBox = textbox;
+            targetBox = shortbox;
         }
         else
         {
