@@ -6,7 +6,7 @@ namespace Story
     public class ChatCellData
     {
         /// <summary>
-        /// Spacer is never created in the shown code; the scroller uses the player prefab only for
+        /// Spacer is never created in this game; the scroller uses the player prefab only for
         /// MyText and the NPC prefab for everything else.
         /// </summary>
         public enum CellTypes
