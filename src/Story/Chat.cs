@@ -236,14 +236,14 @@ namespace Story
                             }
 
                             var passWindow = (PassWindow)WindowManager.Instance.OpenWindow(WindowType.PassWindow);
-                            SingleChapterData temp = this.GetModel<IStoryModel>().GetOneChapterDict(belong.ToString());
-                            passWindow.SetData(_extendData, isPass, temp.PassPart[part.ToString()]);
+                            SingleChapterData chapterData = this.GetModel<IStoryModel>().GetOneChapterDict(belong.ToString());
+                            passWindow.SetData(_extendData, isPass, chapterData.PassPart[part.ToString()]);
 
-                            var allChapter1 = this.GetModel<IStoryModel>().GetChapterDataDict();
-                            int chapterIndex1 = this.GetModel<IStoryModel>().GetChapterIndex();
+                            var allChapter = this.GetModel<IStoryModel>().GetChapterDataDict();
+                            int chapterIndex = this.GetModel<IStoryModel>().GetChapterIndex();
                             // part moves to the chapter's JumpTo now, so the later NextEvent and
                             // any retry use that part rather than the one just won.
-                            this.part =  allChapter1[chapterIndex1.ToString()].JumpTo;
+                            this.part =  allChapter[chapterIndex.ToString()].JumpTo;
                             
                             passWindow.NextLevelEvent = () =>
                             {
@@ -267,7 +267,7 @@ namespace Story
                     // Set before the interstitial is shown so closing it restores the feed ad.
                     RewardListener.CloseCallBack = () =>
                     {
-                        this.GetSystem<IADSystem2>().ShowFeedAdForVisibility(true);;
+                        this.GetSystem<IADSystem2>().ShowFeedAdForVisibility(true);
                     };
                     
                     this.GetSystem<IADSystem2>().ShowInterstitialAd(CallBack);
@@ -297,18 +297,12 @@ namespace Story
         /// </summary>
         private void AgainEvent(bool sp = true)
         {
-            int int_Temp = LoadingChapterConf.Instance.GroupConfigDictById[belong].Count;
-
             if (MonoSingleton<StrengthGOSc>.Instance != null && !MonoSingleton<StrengthGOSc>.Instance.changeStrenNum(-1))
             {
                 OpenWatchAd();
                 return;
             }
 
-            var allChapter = this.GetModel<IStoryModel>().GetChapterDataDict();
-            int chapterIndex = this.GetModel<IStoryModel>().GetChapterIndex();
-            
-            
                     GroupConfig info;
                     info = LoadingChapterConf.Instance.GroupConfigDictById[belong][part-1];
             
@@ -331,7 +325,6 @@ namespace Story
             }
 
 
-            int int_Temp = LoadingChapterConf.Instance.GroupConfigDictById[belong].Count;
             
             this.SendCommand(new SetFlowerCommand(belong.ToString(), part.ToString(), 1));
             
@@ -345,26 +338,26 @@ namespace Story
                 {
                     
                     
-                    int int_Temp1 = 0;
+                    int nextChapterId = 0;
                    // Takes the first chapter, in dictionary order, with a higher id and Plot_Fb
-                   // set to 1. If none is found, int_Temp1 stays 0.
+                   // set to 1. If none is found, nextChapterId stays 0.
                    foreach (KeyValuePair<int, ChapterConfig> keyValuePair in LoadingChapterConf.Instance.ChapterConfigDictById)
                    {
                        if (keyValuePair.Value.Id > belong&&keyValuePair.Value.Plot_Fb==1)
                        {
-                           int_Temp1 = keyValuePair.Value.Id;
+                           nextChapterId = keyValuePair.Value.Id;
                            break;
                        }
                    }
                    
                    
-                    if (LoadingChapterConf.Instance.ChapterConfigDictById.Keys.ToList().Contains(int_Temp1)
-                        && LoadingChapterConf.Instance.ChapterConfigDictById[int_Temp1].SceneValue <=
+                    if (LoadingChapterConf.Instance.ChapterConfigDictById.Keys.ToList().Contains(nextChapterId)
+                        && LoadingChapterConf.Instance.ChapterConfigDictById[nextChapterId].SceneValue <=
                         this.GetSystem<IPlayerBaseSystem>().GetLevel())
                     {
                         // The new chapter starts at part "1".
-                        this.GetModel<IStoryModel>().SetOneChapterIndex(int_Temp1.ToString(), "1");
-                        this.GetModel<IStoryModel>().SetChapterIndex(int_Temp1);
+                        this.GetModel<IStoryModel>().SetOneChapterIndex(nextChapterId.ToString(), "1");
+                        this.GetModel<IStoryModel>().SetChapterIndex(nextChapterId);
                     }
                 }
                
@@ -407,8 +400,6 @@ namespace Story
         /// </summary>
         private void NextEvent(bool special = false)
         {
-            int int_Temp = LoadingChapterConf.Instance.GroupConfigDictById[belong].Count;
-            
             if (special)
             {
                 this.SendCommand(new SetFlowerCommand(belong.ToString(), part.ToString(), 1));
@@ -420,21 +411,21 @@ namespace Story
                         !this.GetModel<IStoryModel>().UnlockFbIds.Contains(belong))
                     {
                         
-                        int int_Temp1 = 0;
+                        int nextChapterId = 0;
                         foreach (KeyValuePair<int, ChapterConfig> keyValuePair in LoadingChapterConf.Instance.ChapterConfigDictById)
                         {
                             if (keyValuePair.Value.Id > belong&&keyValuePair.Value.Plot_Fb==1)
                             {
-                                int_Temp1 = keyValuePair.Value.Id;
+                                nextChapterId = keyValuePair.Value.Id;
                                 break;
                             }
                         }
-                        if (LoadingChapterConf.Instance.ChapterConfigDictById.Keys.ToList().Contains(int_Temp1)
-                            && LoadingChapterConf.Instance.ChapterConfigDictById[int_Temp1].SceneValue <=
+                        if (LoadingChapterConf.Instance.ChapterConfigDictById.Keys.ToList().Contains(nextChapterId)
+                            && LoadingChapterConf.Instance.ChapterConfigDictById[nextChapterId].SceneValue <=
                             this.GetSystem<IPlayerBaseSystem>().GetLevel())
                         {
-                            this.GetModel<IStoryModel>().SetOneChapterIndex(int_Temp1.ToString(), "1");
-                            this.GetModel<IStoryModel>().SetChapterIndex(int_Temp1);
+                            this.GetModel<IStoryModel>().SetOneChapterIndex(nextChapterId.ToString(), "1");
+                            this.GetModel<IStoryModel>().SetChapterIndex(nextChapterId);
                         }
                     
                     }
@@ -474,7 +465,7 @@ namespace Story
         private void RefreshData(GroupConfig data)
         {
             chatScrollerController.CleanAll();
-            ChatExtendData temp = new ChatExtendData
+            ChatExtendData extendData = new ChatExtendData
             {
                 Belong = data.Belong,
                 Part = data.Part,
@@ -497,14 +488,14 @@ namespace Story
                 LoseDesc = data.LoseDesc
             };
 
-            SetData(temp);
+            SetData(extendData);
             Exec();
         }
 
         private void NewRefreshData(GroupConfig data)
         {
             chatScrollerController.CleanAll();
-            ChatExtendData temp = new ChatExtendData
+            ChatExtendData extendData = new ChatExtendData
             {
                 Belong = data.Belong,
                 Part = data.Part,
@@ -527,7 +518,7 @@ namespace Story
                 LoseDesc = data.LoseDesc
             };
 
-            NewSetData(temp);
+            NewSetData(extendData);
             Exec();
         }
         
@@ -539,7 +530,7 @@ namespace Story
         private void OpenWatchAd()
         {
 
-            Action callBack1 = () =>
+            Action closeCallBack = () =>
             {
                 this.GetSystem<IADSystem>().ShowFeedAdForVisibility(true, null);
             };
@@ -549,7 +540,7 @@ namespace Story
                 WindowManager.Instance.OpenWindow(WindowType.WatchAdWindow);
             };
             
-            RewardListener.CloseCallBack = callBack1;
+            RewardListener.CloseCallBack = closeCallBack;
 
             this.GetSystem<IADSystem2>().ShowInterstitialAd(callBack);
         }
@@ -602,9 +593,9 @@ namespace Story
                             if (chatDict[toId].To1 == 1)
                             {
 
-                                Transform notic = UIRoot.GetNoticeStation();
+                                Transform noticeStation = UIRoot.GetNoticeStation();
 
-                                GameObject g = GameObject.Instantiate(EQIQWindow, notic);
+                                GameObject g = GameObject.Instantiate(EQIQWindow, noticeStation);
                                 Log.I("加情商");
 
                                 g.GetComponent<Base.EQIQWindow>().ShowEQIQ(1);
@@ -613,9 +604,9 @@ namespace Story
                             }
                             else if (chatDict[toId].To1 == 2)
                             {
-                                Transform notic = UIRoot.GetNoticeStation();
+                                Transform noticeStation = UIRoot.GetNoticeStation();
 
-                                GameObject g = GameObject.Instantiate(EQIQWindow, notic);
+                                GameObject g = GameObject.Instantiate(EQIQWindow, noticeStation);
                                 Log.I("加智商");
                                 g.GetComponent<Base.EQIQWindow>().ShowEQIQ(2);
                             }
@@ -644,16 +635,16 @@ namespace Story
             {
                 var child = bottom.GetChild(i);
                 float height = child.GetChild(0).GetComponent<RectTransform>().rect.height;
-                var childTemp = child.GetComponent<RectTransform>();
+                var childRect = child.GetComponent<RectTransform>();
                 // Labels 60 or more tall (two lines or more) get a 111-high button; shorter ones
                 // get 81.
                 if (height >= 60)
                 {
-                    childTemp.sizeDelta = new Vector2(childTemp.rect.width, 111);
+                    childRect.sizeDelta = new Vector2(childRect.rect.width, 111);
                 }
                 else
                 {
-                    childTemp.sizeDelta = new Vector2(childTemp.rect.width, 81);
+                    childRect.sizeDelta = new Vector2(childRect.rect.width, 81);
                 }
             }
             // Drops the panel 500 below its place, then slides it back up over 0.3 s; the net
