@@ -20,7 +20,7 @@ namespace Hall
 
         private Dictionary<int, Common.NpcConfig> npcConfigDict;
         private Dictionary<int, Common.SmallFurniture> smallFurnitureDict;
-        private Dictionary<int, Common.JobConfig> jobConfgDictionary;
+        private Dictionary<int, Common.JobConfig> jobConfigDict;
         public Dictionary<int, List<Common.SmallFurniture>> SmallFurnitureDictByBuffId;
         public Dictionary<int, Common.SmallFurniture> SmallFurnitureDictByGuideId;
         public Dictionary<int, Common.NormalSuite> NormalSuiteDictById;
@@ -42,7 +42,7 @@ namespace Hall
 
             npcConfigDict = CsvController.LoadCsvData<Common.NpcConfig>("NpcConfig", false, false);
             smallFurnitureDict = CsvController.LoadCsvData<Common.SmallFurniture>("SmallFurniture", false, false);
-            jobConfgDictionary = CsvController.LoadCsvData<Common.JobConfig>("job", false, false);
+            jobConfigDict = CsvController.LoadCsvData<Common.JobConfig>("job", false, false);
             EventCfgDic = CsvController.LoadCsvData<Common.EventCfg>("event", false, false);
             MainTskCfgs = CsvController.LoadCsvData<Common.MainTskCfg>("MainTask", false, false);
             NormalTskCfgs=CsvController.LoadCsvData<Common.NormalTskCfg>("NormalTask", false, false);
@@ -123,7 +123,7 @@ namespace Hall
         //获取职业表
         public Dictionary<int, Common.JobConfig> GetJobConfigDict()
         {
-            return jobConfgDictionary;
+            return jobConfigDict;
         }
 
     }
