@@ -93,9 +93,9 @@ namespace Hall
         {
             // The initial skin is set directly, without the shine or animator triggers.
             UpdateBg(this.GetModel<IPlayerBaseModel>().Skin.Value);
-            var norMalSys = this.GetSystem<INormalFurnitureSystem>();
+            var normalSys = this.GetSystem<INormalFurnitureSystem>();
             //遍历普通家具可做什么操作
-            foreach (var single in norMalSys.GetNorSuiteDict())
+            foreach (var single in normalSys.GetNorSuiteDict())
             {
                 // Normal furniture with Status 2 and special furniture with UnClock 1 are replayed
                 // with both flags false, so no carry animation or particles run.
@@ -126,7 +126,7 @@ namespace Hall
         private void UpdateSuite(NormalFurnitureLevelEvent obj)
         {
             var type = obj.Furniture;
-            var objType = suite.Find($"{type}");
+            var furniture = suite.Find($"{type}");
 
             if (obj.NeedCarryAnim)
             {
@@ -147,7 +147,7 @@ namespace Hall
 
                 var pos = mMainCameraPos[index];
                 m2DCamera.transform.position = pos;
-                this.SendCommand(new SpawnCarryAnimCommand(objType.position, UpdateFurnitureDelegateEvent, obj));
+                this.SendCommand(new SpawnCarryAnimCommand(furniture.position, UpdateFurnitureDelegateEvent, obj));
             }
             else
             {
@@ -233,9 +233,9 @@ namespace Hall
         /// Does nothing while the previous effect is still playing. When the effect finishes, it
         /// hides itself and sends particles from the furniture to the lobby's scene level text.
         /// </summary>
-        public void FurnitureUpParticle(Transform sameFurnitureArr, Transform child)
+        public void FurnitureUpParticle(Transform furniture, Transform child)
         {
-            var aimTrans = sameFurnitureArr.Find("Effect_ShenJi");
+            var aimTrans = furniture.Find("Effect_ShenJi");
             if (!aimTrans.GetComponentsInChildren<ParticleOver>(true)[0].IsFinish)
             {
                 return;
