@@ -23,10 +23,10 @@ namespace Particle
             if(isAllStopped) {
                 // Instances spawned from "MyPool" go back to it under the UI recycle parent. Any
                 // other instance is destroyed.
-                SpawnPool pm = PathologicalGames.PoolManager.Pools["MyPool"];
-                if(pm.IsSpawned(transform)) {
+                SpawnPool spawnPool = PathologicalGames.PoolManager.Pools["MyPool"];
+                if(spawnPool.IsSpawned(transform)) {
                     Transform pool=UIRoot.GetRecyclePool();
-                    pm.Despawn(transform,pool);
+                    spawnPool.Despawn(transform,pool);
                 }
                 else {
                     Destroy(gameObject);
