@@ -35,9 +35,9 @@ namespace YUtils
         /// <summary>
         /// Stores under the decimal text of the int key, so SaveSet(d, 3, x) writes d["3"].
         /// </summary>
-        public static void SaveSet(this Dictionary<string, int> dic, int key, int mValue)
+        public static void SaveSet(this Dictionary<string, int> dic, int key, int value)
         {
-            dic[key.ToString()] = mValue;
+            dic[key.ToString()] = value;
         }
 
         /// <summary>

@@ -14,8 +14,8 @@ namespace Utils.TimeUtils
             var dtStart = TimeZoneInfo.ConvertTime(new DateTime(1970, 1, 1), TimeZoneInfo.Utc, TimeZoneInfo.Local);
             // Appending seven zeros turns seconds into ticks (100ns units), e.g. "60" becomes
             // 600000000 ticks, one minute. Input must be whole seconds as digits.
-            var lTime = long.Parse(timeStamp + "0000000");
-            var toNow = new TimeSpan(lTime); //这是时间戳的时间
+            var ticks = long.Parse(timeStamp + "0000000");
+            var toNow = new TimeSpan(ticks); //这是时间戳的时间
             return dtStart.Add(toNow);
         }
 
