@@ -10,7 +10,7 @@ namespace ShootingEditor2D
         public Action OnFinish { get; set; }
 
         public float StartSeconds { get; set; }
-        public float FinishTimes { get; set; }
+        public float FinishSeconds { get; set; }
 
         public DelayTypeState State { get; set; }
     }

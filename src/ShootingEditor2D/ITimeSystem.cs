@@ -21,9 +21,9 @@ namespace ShootingEditor2D
         float CurrentTime { get; }
 
         /// <summary>
-        /// onFinish runs once second seconds have elapsed.
+        /// onFinish runs once the given seconds have elapsed.
         /// </summary>
-        void AddDelayTask(float second, Action onFinish);
+        void AddDelayTask(float seconds, Action onFinish);
     }
 
     

@@ -56,9 +56,9 @@ namespace ShootingEditor2D
                 {
                     task.State = DelayTypeState.Started;
                     task.StartSeconds = CurrentTime;
-                    task.FinishTimes = CurrentTime + task.Seconds;
+                    task.FinishSeconds = CurrentTime + task.Seconds;
                 }
-                else if (task.State == DelayTypeState.Started && CurrentTime >= task.FinishTimes)
+                else if (task.State == DelayTypeState.Started && CurrentTime >= task.FinishSeconds)
                 {
                     task.State = DelayTypeState.Finish;
                     mDelayTasks.Remove(node);
