@@ -78,7 +78,7 @@ public class ChooseWayWin : BaseWindow
         else
         {
             AuthLogin keyData = NetworkFun.GetIns.getData();
-            Network.HTTPController.SendHttpReq("visitor-reg", keyData, new System.Action<byte[]>(VisitorRegCallBack));
+            Network.HTTPController.SendHttpReq("visitor-reg", keyData, VisitorRegCallBack);
         }
     }
 

@@ -41,7 +41,7 @@ public class LoginUIWin : BaseWindow
         Init init = new Init();
         init.Ut = NetworkFun.GetIns.getUT();
         init.Magic = init.Ut % 877 + 397;
-        Network.HTTPController.SendHttpReq("init", init, new System.Action<byte[]>(initCallBack));
+        Network.HTTPController.SendHttpReq("init", init, initCallBack);
     }
 
     private void initCallBack(byte[] msg)
@@ -102,7 +102,7 @@ public class LoginUIWin : BaseWindow
                 EnterGameWin.CurLoginAcType = LoginAcType.Guest;
                 AuthLogin keyData = NetworkFun.GetIns.getData();
                 
-                Network.HTTPController.SendHttpReq("visitor-reg", keyData, new System.Action<byte[]>(VisitorRegCallBack));
+                Network.HTTPController.SendHttpReq("visitor-reg", keyData, VisitorRegCallBack);
                 break;
             case LoginAcType.WeiXin:
                 Debug.Log("打开微信");
