@@ -55,7 +55,7 @@ public class FlowerBtnSc : AbstractFindLoveGameController,IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
         int chapter = transform.parent.GetComponent<ChapterPageCellView>().Info.Id;
-        TaskSlgtSc.Instance.CurrMainTaskChaperNum  = chapter;
+        TaskSlgtSc.Instance.CurrMainTaskChapterNum  = chapter;
         // MainTskPageSc reads the chapter and the cells read the flower total when built, so both
         // must be set before the window opens.
         TaskSlgtSc.Instance.CurrTotalFlowerNum = cpc.SumNum;

@@ -32,7 +32,7 @@ public class MainTskPageSc : MonoBehaviour
         int rewardedCount = 0;
         foreach (var item in TaskSlgtSc.Instance.MainTskCfgSons)
         {
-            if (item.Value.CheckPoint == TaskSlgtSc.Instance.CurrMainTaskChaperNum)
+            if (item.Value.CheckPoint == TaskSlgtSc.Instance.CurrMainTaskChapterNum)
             {
                 GameObject newCell = Instantiate(cell, content);
                 MainTskCellSc newScr = newCell.GetComponent<MainTskCellSc>();

@@ -25,7 +25,7 @@ public class TaskSlgtSc : MonoSingleton<TaskSlgtSc>, IController
 
     public Dictionary<int, NormalTskCfgSon> NormalTskCfgSons = new Dictionary<int, NormalTskCfgSon>();
     public Dictionary<int, MainTskCfgSon> MainTskCfgSons = new Dictionary<int, MainTskCfgSon>();
-    public int CurrMainTaskChaperNum;
+    public int CurrMainTaskChapterNum;
     public int CurrTotalFlowerNum;
 
     public NormalTskCfgSon CurrNormalCfg
