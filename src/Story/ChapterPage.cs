@@ -190,7 +190,7 @@ namespace Story
             // The list must be non-empty; its first group's Belong becomes the current chapter
             // index.
             this.GetModel<IStoryModel>().SetChapterIndex(list[0].Belong);
-            ((Game.View.LevelWindow)MonoSingleton<WindowManager>.Instance.OpenWindow(WindowType.LevelWindow)).GetRoot()
+            MonoSingleton<WindowManager>.Instance.OpenWindow(WindowType.LevelWindow).GetRoot()
                 .GetComponent<LevelScrollerController>()
                 .SetData(list, titleName, sin);
         }

@@ -41,20 +41,20 @@ namespace Story
         longBox.gameObject.SetActive(false);
 
         // Reference text mesh
-        Text shortbox = shortBox.GetChild(0).GetComponent<Text>();
-        Text longbox = longBox.GetChild(0).GetComponent<Text>();
+        Text shortText = shortBox.GetChild(0).GetComponent<Text>();
+        Text longText = longBox.GetChild(0).GetComponent<Text>();
         Text targetBox;
 
         // Pick short vs. long box
         if (data.SomeText.Length < 15)
         {
             shortBox.gameObject.SetActive(true);
-            targetBox = shortbox;
+            targetBox = shortText;
         }
         else
         {
             longBox.gameObject.SetActive(true);
-            targetBox = longbox;
+            targetBox = longText;
         }
 
         // Set text
@@ -93,7 +93,7 @@ namespace Story
             // Apply cached values
             RectTransform textBoxSize = longBox.GetComponent<RectTransform>();
             // Only the long box has a cached height; the short box keeps its prefab size.
-            if (longbox.gameObject.activeSelf){
+            if (longText.gameObject.activeSelf){
                 textBoxSize.sizeDelta = new Vector2(textBoxSize.rect.width, data.ChatBoxHeight);
             }
             

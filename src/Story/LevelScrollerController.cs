@@ -204,7 +204,7 @@ namespace Story
 
 
             //使用新的Chat 窗口            
-            GameObject go = ((ChatWindow)WindowManager.Instance.OpenWindow(WindowType.ChatWindow)).GetRoot().gameObject;
+            GameObject go = WindowManager.Instance.OpenWindow(WindowType.ChatWindow).GetRoot().gameObject;
             
             go.GetComponent<Chat>().SetData(data);
         }
