@@ -51,7 +51,7 @@ public class EnterGameWin : BaseWindow
 
         Debug.Log(CurLoginAcType);
         // 设置默认头像
-        transform.Find("Panel/IcoImg").GetComponent<Image>().sprite = TextureExtensions.CreateSprite(jx.LoadSync<Texture2D>(
+        transform.Find("Panel/IcoImg").GetComponent<Image>().sprite = TextureExtensions.CreateSprite(resLoader.LoadSync<Texture2D>(
             "login", ICON_URL[(int)CurLoginAcType] ?? ""));
     }
 

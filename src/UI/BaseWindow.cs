@@ -25,7 +25,7 @@ public class BaseWindow : IController
     /// <summary>Every Button of the prefab, inactive ones included.</summary>
     protected Button[] buttonList;
     /// <summary>The window's own loader, recycled with the instance.</summary>
-    protected ResLoader jx = ResLoader.Allocate();
+    protected ResLoader resLoader = ResLoader.Allocate();
     protected bool visible;
 
     private static readonly float SCALE_TIME = 0.2f;
@@ -44,7 +44,7 @@ public class BaseWindow : IController
     {
         if (!transform)
         {
-            var go = Object.Instantiate(jx.LoadSync<GameObject>(resName), Station());
+            var go = Object.Instantiate(resLoader.LoadSync<GameObject>(resName), Station());
             go.name = resName;
             transform = go.transform;
             Awake();
@@ -87,7 +87,7 @@ public class BaseWindow : IController
         }
         Object.Destroy(transform.gameObject);
         transform = null;
-        jx.Recycle2Cache();
+        resLoader.Recycle2Cache();
         WindowManager.Instance.Forget(selfType, this);
     }
 

@@ -23,7 +23,7 @@ namespace Game.View
         {
             base.Awake();
             mPlayerBaseModel = this.GetModel<IPlayerBaseModel>();
-            _goldCoin = jx.LoadSync<GameObject>("GoldCoinWindow");
+            _goldCoin = resLoader.LoadSync<GameObject>("GoldCoinWindow");
             // Found by global name, so a HangBtn object must exist in the scene when this window
             // wakes.
             _hangBtn = GameObject.Find("HangBtn").transform;

@@ -76,7 +76,7 @@ namespace Game.View
             _content.text = ecs.Event_Desc;
             _reward.text = ecs.RewardNum.ToString();
 
-            var bgSprite = jx.LoadSync<Texture2D>("job_bg", _ecs.Bg_Icon).CreateSprite();
+            var bgSprite = resLoader.LoadSync<Texture2D>("job_bg", _ecs.Bg_Icon).CreateSprite();
             bgImage.sprite = bgSprite;
 
             var sprite = TheGameUtils.GetIconHtfxSpriteById(ecs.RewardId);

@@ -42,8 +42,8 @@ namespace Game.View
         {
             _info = info;
             int itemCount = mBagSystem.GetGoodsCount(info.CallreqItem);
-            _npcImage.sprite = jx.LoadSync<Texture2D>("npc", info.Icon2??"").CreateSprite();
-            _npcImageGray.sprite = jx.LoadSync<Texture2D>("npc", info.Icon2 + "_gray").CreateSprite();
+            _npcImage.sprite = resLoader.LoadSync<Texture2D>("npc", info.Icon2??"").CreateSprite();
+            _npcImageGray.sprite = resLoader.LoadSync<Texture2D>("npc", info.Icon2 + "_gray").CreateSprite();
             _npcName.text = info.Name;
             _textDesc.text = info.Desc;
             // The window can be filled again while open, so earlier confirm handlers are dropped

@@ -64,7 +64,7 @@ namespace Game.View
         /// </summary>
         public void InitData(SmallFurniture tmpInfo)
         {
-            _iconImage.sprite = jx.LoadSync<Texture2D>("xiaowujian", tmpInfo.Icon).CreateSprite();
+            _iconImage.sprite = resLoader.LoadSync<Texture2D>("xiaowujian", tmpInfo.Icon).CreateSprite();
             _buffDescText.text = tmpInfo.BuffDesc;
             _smallFurnitureNameText.text = tmpInfo.Name;
             _descText.text = tmpInfo.Desc;

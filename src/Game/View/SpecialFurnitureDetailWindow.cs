@@ -132,7 +132,7 @@ namespace Game.View
             {
                 UnLock(true);//已解锁
             }
-            _bigImage.sprite = jx.LoadSync<Texture2D>("jzjj", requestData.Icon).CreateSprite();
+            _bigImage.sprite = resLoader.LoadSync<Texture2D>("jzjj", requestData.Icon).CreateSprite();
             _goodsNameText.text = requestData.Name;
             _gradeNumText.text = $"{singleData.Level}级";
             // Example: 3 held of 5 needed gives 0.6, formatted "0.60" and parsed back as 0.6. With

@@ -61,7 +61,7 @@ namespace Game.View
         {
             _npcName.text = npcName;
             _desc.text = desc;
-            _image.sprite = jx.LoadSync<Texture2D>("jzjj", icon2).CreateSprite();
+            _image.sprite = resLoader.LoadSync<Texture2D>("jzjj", icon2).CreateSprite();
         }
     }
 }
