@@ -415,12 +415,6 @@ public class CsvController
             return null;
         }
 
-        if (textAsset == null)
-        {
-            UnityEngine.Debug.Log(path + "模块无效，因为没有获取到表格文件");
-            return null;
-        }
-
         //按行读取表格
         var fileStream = new System.IO.StreamReader(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(textAsset.text)), System.Text.Encoding.Default);
         string splitLineString;
